@@ -309,7 +309,7 @@ public class CCharDestGhost : MonoBehaviour, IOnDemandUpdate {
 		return s_Instance.enabled;
 	}
 
-	public static void ShowGhost( bool show, Vector2 screen_pos, bool is_gamepad ) {
+	public static void ShowGhost( bool show, Vector2 screen_pos, bool is_gamepad = false ) {
 		if ( !s_Instance ) {
 			return;
 		}
@@ -373,7 +373,7 @@ public class CCharDestGhost : MonoBehaviour, IOnDemandUpdate {
 		}
 	}
 
-	public static void UpdateGhostPos( Vector2 screen_pos, bool is_gamepad, bool is_tap ) {
+	public static void UpdateGhostPos( Vector2 screen_pos, bool is_gamepad = false, bool is_tap = false ) {
 		bool destination_invalid = false;
 		ESpotValidity current_spot_validity = ESpotValidity.VALID;
 

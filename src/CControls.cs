@@ -398,7 +398,7 @@ public class CControls : MonoBehaviour, IInputHandler {
 				// A non-active squad member is only remembered as a drag candidate if it belongs
 				// to the player, is in the normal state and has action points left. A later drag
 				// in Input_Touch_Drag can then make it the active character.
-				if(cc && cc.GetCharType() == ECharacterTypes.PLAYER && cc.GetCurrState() == ECharStates.NORMAL && cc.GetCharDataComponent().GetCurrAP() > 0) {
+				if(cc && cc.GetCharType() == ECharType.OPERATOR && cc.GetCurrState() == ECharStates.NORMAL && cc.GetCharDataComponent().GetCurrAP() > 0) {
 					m_NonActCharTapped = hits[idx_closest].collider.gameObject;
 				}
 			}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// The main menu of the starter scene: its music and sounds follow the volumes set in the options.
+/// </summary>
+public class CGUIMainMenu : MonoBehaviour
+{
+	public AudioSource m_MenuMusic;
+	public AudioSource m_MenuSFX;
+
+	private static CGUIMainMenu s_Instance;
+
+	private void Awake()
+	{
+		s_Instance = this;
+	}
+
+	private void Start()
+	{
+		// In Start, after CLevelInit's Awake restored the volumes.
+		AdjustMusicVolume();
+		AdjustSFXVolume();
+	}
+
+	public static void ResetStaticVars()
+	{
+		s_Instance = null;
+	}
+
+	public static EMainMenuState GetMenuState()
+	{
+		return CGUIOptions.IsActive() ? EMainMenuState.OPTIONS : EMainMenuState.MAIN;
+	}
+
+	public static void AdjustMusicVolume()
+	{
+		s_Instance.m_MenuMusic.volume = CMusic.volume;
+	}
+
+	public static void AdjustSFXVolume()
+	{
+		s_Instance.m_MenuSFX.volume = CGameSounds.volume;
+	}
+}

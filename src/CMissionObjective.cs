@@ -1,0 +1,87 @@
+using UnityEngine;
+
+/// <summary>
+/// A mission objective, named by its object (e.g. "Obj_OpenBox"). Game events activate, complete
+/// or fail it; the datapad lists the active ones. The save writes each objective's name, m_State
+/// and m_IsActive ("true"/"false"), which RestoreObjFromString reads back.
+/// </summary>
+public class CMissionObjective : MonoBehaviour
+{
+	public enum EMissionObjectiveState
+	{
+		NOTDEF,			//< as a filter: any state
+		IN_PROGRESS,
+		COMPLETED,
+		FAILED,
+	}
+
+	public enum EMissionObjectiveType
+	{
+		PRIMARY,
+		SECONDARY,
+	}
+
+	public string m_TextKey;
+	public EMissionObjectiveType m_Type = EMissionObjectiveType.PRIMARY;
+	public EMissionObjectiveState m_State = EMissionObjectiveState.IN_PROGRESS;
+	public bool m_IsActive = false;
+
+	/// <summary>
+	/// One line per active objective of the type (and of the state, unless NOTDEF), colored by its
+	/// state.
+	/// </summary>
+	public static string GetFormatedObjectivesList(EMissionObjectiveType type, EMissionObjectiveState state)
+	{
+		string list = string.Empty;
+		foreach (CMissionObjective obj in FindObjectsOfType(typeof(CMissionObjective)) as CMissionObjective[])
+		{
+			if (!obj.m_IsActive || obj.m_Type != type || (state != EMissionObjectiveState.NOTDEF && obj.m_State != state))
+			{
+				continue;
+			}
+
+			string color = "[FFFFFF]";
+			if (obj.m_State == EMissionObjectiveState.COMPLETED)
+				color = "[2BFF00]";
+			else if (obj.m_State == EMissionObjectiveState.FAILED)
+				color = "[FF3030]";
+
+			list += color + "- " + CText.GetText(obj.m_TextKey) + "[-]\n";
+		}
+		return list;
+	}
+
+	/// <summary>
+	/// Any state change also makes the objective active (shown). Like a dialog, an objective the
+	/// level does not hold is ignored.
+	/// </summary>
+	public static void SetObjectiveState(string name, EMissionObjectiveState state)
+	{
+		CMissionObjective obj = Find(name);
+		if (!obj)
+			return;
+		obj.m_State = state;
+		obj.m_IsActive = true;
+	}
+
+	public static void RestoreObjFromString(string name, string state, string isActive)
+	{
+		CMissionObjective obj = Find(name);
+		if (!obj)
+			return;
+		obj.m_State = (EMissionObjectiveState)System.Enum.Parse(typeof(EMissionObjectiveState), state);
+		obj.m_IsActive = isActive == "true";
+	}
+
+	static CMissionObjective Find(string name)
+	{
+		foreach (CMissionObjective obj in FindObjectsOfType(typeof(CMissionObjective)) as CMissionObjective[])
+		{
+			if (obj.name == name)
+			{
+				return obj;
+			}
+		}
+		return null;
+	}
+}

@@ -1,0 +1,5 @@
+public enum EAIBehaviourType
+{
+	NORMAL,
+	SMART,
+}

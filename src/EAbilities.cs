@@ -1,0 +1,7 @@
+public enum EAbilities
+{
+	NONE,
+	BASIC_SHOT,
+	AIMED_SHOT,
+	KNIFE_ATTACK,
+}

@@ -1,0 +1,6 @@
+public enum EActionCamProb
+{
+	NEVER,
+	LOW,
+	HIGH,
+}

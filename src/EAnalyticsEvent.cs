@@ -1,0 +1,4 @@
+public enum EAnalyticsEvent
+{
+	LEVEL_STARTED,
+}

@@ -1,0 +1,5 @@
+public enum ECameraStrategyMode
+{
+	OUTDOOR,
+	INDOOR,
+}

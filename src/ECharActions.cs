@@ -1,0 +1,7 @@
+public enum ECharActions
+{
+	NOTDEF,
+	MOVE,
+	COVERING_FROM_GRENADE,
+	DEAD,
+}

@@ -1,0 +1,7 @@
+public enum ECharStates
+{
+	NORMAL,
+	SLEEPING,
+	INCAPACITATED,
+	DEAD,
+}

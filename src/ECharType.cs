@@ -1,0 +1,5 @@
+public enum ECharType
+{
+	OPERATOR,
+	TERRORIST,
+}

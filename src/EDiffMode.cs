@@ -1,0 +1,5 @@
+public enum EDiffMode
+{
+	DEFAULT,
+	VETERAN,
+}

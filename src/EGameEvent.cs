@@ -1,0 +1,14 @@
+// NONE is 0: a dialog runs its event only when it is not 0 (CGUICharIngameTalk)
+public enum EGameEvent
+{
+	NONE,
+	OBJECTIVE_ACTIVATE,
+	OBJECTIVE_COMPLETED,
+	OBJECTIVE_FAILED,
+	SHOW_DIALOG,
+	WAKE_UP_CHAR,
+	SET_CONDITION,
+	MISSION_DONE,
+	TUTORIAL_NEXT_STEP,
+	SPAWN_CHAR_GROUP,
+}

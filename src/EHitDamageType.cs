@@ -1,0 +1,5 @@
+public enum EHitDamageType
+{
+	SHOT,
+	EXPLOSION,
+}

@@ -1,0 +1,5 @@
+public enum EMainMenuState
+{
+	MAIN,
+	OPTIONS,
+}

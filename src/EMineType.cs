@@ -1,0 +1,5 @@
+public enum EMineType
+{
+	PROXIMIY_MINE,
+	REMOTELY_CONTROLED_MINE,
+}

@@ -1,0 +1,6 @@
+public enum EMissionDoneResult
+{
+	NOT_DONE,
+	WON_OPERATORS_REACHED_EXIT_ZONE,
+	WON_POSITION_HELD,
+}

@@ -1,0 +1,6 @@
+public enum ESpecialStates
+{
+	NONE,
+	OVERWATCH,
+	EXTRA_COVER,
+}

@@ -1,0 +1,5 @@
+public enum EWeaponGroup
+{
+	TERRORIST_REGULAR,
+	TERRORIST_LONG_RANGE,
+}

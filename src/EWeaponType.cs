@@ -1,0 +1,9 @@
+public enum EWeaponType
+{
+	NONE,
+	PISTOL,
+	SHOTGUN,
+	ASSAULT_RIFLE,
+	LIGHT_MACHINE_GUN,
+	SNIPER_RIFLE,
+}

@@ -1,0 +1,50 @@
+// Stand-in for the Unity engine's Screen: a 1280x720 screen at 96 dpi unless SetResolution changes it; SleepTimeout constants.
+namespace UnityEngine
+{
+	public enum ScreenOrientation
+	{
+		Unknown = 0,
+		Portrait = 1,
+		PortraitUpsideDown = 2,
+		LandscapeLeft = 3,
+		Landscape = 3,
+		LandscapeRight = 4,
+		AutoRotation = 5
+	}
+
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+		public const int SystemSetting = -2;
+	}
+
+	public static class Screen
+	{
+		public static int width { get; private set; }
+		public static int height { get; private set; }
+		public static float dpi { get { return 96f; } }
+		public static bool fullScreen { get; set; }
+		public static bool showCursor { get; set; }
+		public static int sleepTimeout { get; set; }
+		public static ScreenOrientation orientation { get; set; }
+
+		static Screen() { Reset(); }
+
+		public static void SetResolution(int width, int height, bool fullscreen)
+		{
+			Screen.width = width;
+			Screen.height = height;
+			fullScreen = fullscreen;
+		}
+
+		internal static void Reset()
+		{
+			width = 1280;
+			height = 720;
+			fullScreen = false;
+			showCursor = true;
+			sleepTimeout = SleepTimeout.SystemSetting;
+			orientation = ScreenOrientation.LandscapeLeft;
+		}
+	}
+}
