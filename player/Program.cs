@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 public static class Program
 {
@@ -14,7 +15,7 @@ public static class Program
 		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
 		Scenes.Start();
 		string line;
-		while ((line = input.ReadLine()) != null)
+		while (!Engine.QuitRequested && (line = input.ReadLine()) != null)
 		{
 			line = line.Trim();
 			if (line.Length == 0 || line.StartsWith("#"))
@@ -42,7 +43,7 @@ public static class Program
 			case "drag": Finger(w, true); return "";
 			case "release": Finger(w, false); return "";
 			case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Engine.RunFrames(1); return "";
-			case "click": Click(w[1]); return "";
+			case "click": Click(string.Join(" ", w.Skip(1))); return "";
 			case "send": Send(w); return "";
 			case "call": return Call(w);
 			case "show": return Show();
@@ -75,13 +76,18 @@ public static class Program
 		Engine.RunFrames(1);
 	}
 
+	// the path may hold spaces: it is the longest run of words naming an object, METHOD [ARG] follow
 	static void Send(string[] w)
 	{
-		GameObject go = Find(w[1]);
-		if (w.Length > 3)
-			go.SendMessage(w[2], Arg(string.Join(" ", w.Skip(3)), null), SendMessageOptions.RequireReceiver);
+		int n = w.Length - 2;
+		while (n > 1 && GameObject.Find(string.Join(" ", w, 1, n)) == null)
+			n--;
+		GameObject go = Find(string.Join(" ", w, 1, n));
+		string method = w[n + 1];
+		if (w.Length > n + 2)
+			go.SendMessage(method, Arg(string.Join(" ", w.Skip(n + 2)), null), SendMessageOptions.RequireReceiver);
 		else
-			go.SendMessage(w[2], SendMessageOptions.RequireReceiver);
+			go.SendMessage(method, SendMessageOptions.RequireReceiver);
 		Engine.RunFrames(1);
 	}
 
@@ -140,7 +146,7 @@ public static class Program
 			CCharData d = c.GetCharDataComponent();
 			Vector3 p = c.transform.position;
 			o.AppendLine(string.Format(CultureInfo.InvariantCulture, "char {0} ({1:F1},{2:F1},{3:F1}) AP {4} HP {5} {6}",
-				c.name, p.x, p.y, p.z, d.GetCurrAP(), d.GetHP(), c.GetState()));
+				c.name, p.x, p.y, p.z, d.GetCurrAP(), d.GetHP(), c.GetCurrState()));
 		}
 		foreach (UILabel l in Object.FindObjectsOfType(typeof(UILabel)))
 			if (l.enabled && !string.IsNullOrEmpty(l.text))

@@ -127,7 +127,7 @@ public class CCharacter : MonoBehaviour
 	public bool IsAwareOfEnemy()
 	{
 		CCharAI ai = GetAIComponent();
-		return !ai || ai.Get_IsAwareOfEnemy();
+		return m_CharType == ECharType.OPERATOR || !ai || ai.Get_IsAwareOfEnemy();
 	}
 
 	public void SetCharActionInterrupted(bool interrupted)

@@ -37,6 +37,7 @@ public class CCharacterManager
 		s_SelectedEnemy = null;
 		s_PlayerGlobalVisList.Clear();
 		s_OpponentGlobalVisList.Clear();
+		CCharSenses.SetEnemyDetectionActive(true);	// a ghost shown when the level went leaves it off
 	}
 
 	#region registration

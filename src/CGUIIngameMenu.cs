@@ -55,6 +55,9 @@ public class CGUIIngameMenu : MonoBehaviour
 	public static void EnableBcg(bool enable)
 	{
 		s_Instance.m_Bcg.SetActive(enable);
+		// the panel shown over the background (mission text, menu, mission end) takes the clicks
+		if (enable)
+			CInput.EnableNGUIButtons(true);
 	}
 
 	public static void EnableOpenIngameMenu(bool enable)

@@ -25,6 +25,11 @@ public class CKillTrigger : MonoBehaviour
 		m_HasCharsToKill = m_CharsList.Count > 0;
 	}
 
+	void OnDestroy()
+	{
+		s_KillTriggers.Remove(this);
+	}
+
 	public static void ClearList()
 	{
 		s_KillTriggers.Clear();

@@ -84,6 +84,7 @@ namespace UnityEngine
 			Shader.s_Shaders.Clear();
 			Random.seed = 0;
 			Physics.gravity = new Vector3(0f, -9.81f, 0f);
+			Physics.ResetState();
 			for (int a = 0; a < 32; a++)
 				for (int b = 0; b < 32; b++)
 					Physics.IgnoreLayerCollision(a, b, false);

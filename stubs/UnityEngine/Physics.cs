@@ -45,6 +45,13 @@ namespace UnityEngine
 		}
 
 		/// The enabled colliders of active objects, in creation order.
+		internal static void ResetState()
+		{
+			s_IgnoredPairs.Clear();
+			s_Triggers.Clear();
+			s_Contacts.Clear();
+		}
+
 		static List<Collider> LiveColliders()
 		{
 			List<Collider> list = new List<Collider>();
