@@ -173,8 +173,7 @@ public static partial class Scenes
 		for (int i = 0; i < 3; i++)
 		{
 			GameObject spot = At(Obj("Mortar/MortarSpot" + (i + 1), gameplay), 8f + 6f * i, 20f + 3f * i);
-			spot.AddComponent<CMortarExplosion>();
-			Particles(spot, "Particle");
+			spot.AddComponent<CMortarExplosion>().m_ParticleSystem = Particles(spot, "Particle");
 		}
 		MissionDef(gameplay, "TestMissionEscape1", EGeneratedMissionType.ESCAPE_AND_EVASION, null);
 		MissionDef(gameplay, "TestMissionHoldPos1", EGeneratedMissionType.HOLD_POSITION, null);

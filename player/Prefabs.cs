@@ -44,6 +44,12 @@ public static partial class Scenes
 				go.AddComponent<MeshRenderer>();
 				if (name.Contains("Grenade") || name == "Flashbang")
 					go.AddComponent<ParticleSystem>();
+				if (name == "SmokeGrenade")	// the cloud shots pass through
+				{
+					SphereCollider cloud = Obj("Cloud", go).AddComponent<SphereCollider>();
+					cloud.isTrigger = true;
+					cloud.radius = 3f;
+				}
 				return go;
 			});
 		}
@@ -241,6 +247,11 @@ public static partial class Scenes
 		CGUICtrlHints h = hints.AddComponent<CGUICtrlHints>();
 		h.m_HintImage = Sprite(hints, "Image");
 		h.m_HintText = Label(hints, "Text");
+
+		GameObject inapp = Obj("Anchor Top/InAppText", p);
+		Sprite(inapp, "Background");
+		Label(inapp, "InappText");
+		inapp.AddComponent<CGUIInAppText>();
 
 		GameObject cover = Obj("CoverInfo", p);
 		CGUICoverInfo c = cover.AddComponent<CGUICoverInfo>();

@@ -98,7 +98,7 @@ public class CCharAI : MonoBehaviour
 	/// </summary>
 	public void StartTurn()
 	{
-		if (m_LastTurnUnderFire < CTurnManager.GetCurrentTurn() - 1)
+		if (m_LastTurnUnderFire < CTurnManager.GetCurrentTurn())
 		{
 			m_UnderFireCounter = 0;
 		}

@@ -30,11 +30,6 @@ public class CCharActionManager : MonoBehaviour
 		return m_ActionUnderway;
 	}
 
-	public ECharActions GetCurrAction()
-	{
-		return m_CurrAction;
-	}
-
 	#region starting actions
 	/// <summary>
 	/// An action without parameters; nextAction follows it when it ends.
@@ -218,6 +213,7 @@ public class CCharActionManager : MonoBehaviour
 		TurnTo(target.transform.position);
 		if (m_Char.GetCharType() == ECharType.TERRORIST)
 			m_Char.SetForcedVisMode(true);
+		CCameraManager.SwitchToActionCamera(m_Char, target);
 
 		if (ability == EAbilities.KNIFE_ATTACK)
 		{
@@ -260,6 +256,7 @@ public class CCharActionManager : MonoBehaviour
 		}
 
 		yield return new WaitForSeconds(c_AfterAttackTime);
+		CCameraManager.SwitchBackFromActionCamera();
 		EndAction();
 	}
 

@@ -11,8 +11,6 @@ public class CCharAnimation : MonoBehaviour
 	private static CWeaponFlash[] s_Flashes = null;
 	private static int s_NextFlash = 0;
 
-	private string m_CurrAnim = string.Empty;
-
 	public static void ResetStaticVars()
 	{
 		s_Flashes = null;
@@ -21,14 +19,8 @@ public class CCharAnimation : MonoBehaviour
 
 	public void PlayAnim(string clip)
 	{
-		m_CurrAnim = clip;
 		if (animation)
 			animation.Play(clip);
-	}
-
-	public string GetCurrAnim()
-	{
-		return m_CurrAnim;
 	}
 
 	/// <summary>

@@ -43,11 +43,6 @@ public class CCharData : MonoBehaviour
 		return m_CurrAP;
 	}
 
-	public int GetMaxAP()
-	{
-		return m_MaxAP;
-	}
-
 	public void SetAP(int ap)
 	{
 		m_CurrAP = Mathf.Clamp(ap, 0, m_MaxAP);

@@ -7,7 +7,6 @@ using UnityEngine;
 public class CCharRing
 {
 	private CCharacter m_Char;
-	private bool m_Shown = false;
 
 	public CCharRing(CCharacter ch)
 	{
@@ -16,16 +15,11 @@ public class CCharRing
 
 	public void Refresh()
 	{
-		m_Shown = CCharacterManager.GetActiveChar() == m_Char && CCharacterManager.IsActiveCharSelected()
+		bool shown = CCharacterManager.GetActiveChar() == m_Char && CCharacterManager.IsActiveCharSelected()
 			&& m_Char.GetCurrState() == ECharStates.NORMAL && CTurnManager.GetCurrState() != ETurnState.ENM_ACTION_UNDERWAY;
 
 		Transform ring = m_Char.transform.Find("Ring");
 		if (ring)
-			ring.gameObject.SetActive(m_Shown);
-	}
-
-	public bool IsShown()
-	{
-		return m_Shown;
+			ring.gameObject.SetActive(shown);
 	}
 }

@@ -46,11 +46,6 @@ public class CCharWalkRange
 		s_ShownFor = null;
 	}
 
-	public static CCharacter GetShownFor()
-	{
-		return s_ShownFor;
-	}
-
 	private static void PlaceRing(GameObject ring, CCharacter ch, float radius, bool show)
 	{
 		ring.transform.position = ch.transform.position + Vector3.up * 0.05f;

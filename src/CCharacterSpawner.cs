@@ -31,9 +31,4 @@ public class CCharacterSpawner
 				ch.SetTurnsToSpawn(turns);
 		}
 	}
-
-	public static bool WasGroupOrdered(string groupName)
-	{
-		return s_OrderedGroups.Contains(groupName);
-	}
 }

@@ -55,11 +55,6 @@ public class CCoverEnvSilhouette
 		s_HilitedEnv = null;
 	}
 
-	public static CCoverEnvelope GetHilitedEnv()
-	{
-		return s_HilitedEnv;
-	}
-
 	private static void ShowSilhouette(CCoverEnvelope env, bool show)
 	{
 		Transform silhouette = env ? env.transform.Find("Silhouette") : null;

@@ -24,11 +24,6 @@ public class CCoverEnvelope : MonoBehaviour
 		m_Occupants = new CCharacter[m_Positions.Length];
 	}
 
-	public int GetPositionsCount()
-	{
-		return m_Positions.Length;
-	}
-
 	public Vector3 GetPositionByOccupyIndex(int idx)
 	{
 		return m_Positions[idx].position;

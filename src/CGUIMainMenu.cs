@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -15,11 +16,16 @@ public class CGUIMainMenu : MonoBehaviour
 		s_Instance = this;
 	}
 
-	private void Start()
+	private IEnumerator Start()
 	{
 		// In Start, after CLevelInit's Awake restored the volumes.
 		AdjustMusicVolume();
 		AdjustSFXVolume();
+
+		// CLevelInit turns the buttons off at every scene start and back on in missions only.
+		while (!CLevelInit.IsLevelReadyToRun())
+			yield return null;
+		CInput.EnableNGUIButtons(true);
 	}
 
 	public static void ResetStaticVars()

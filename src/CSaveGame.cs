@@ -33,39 +33,39 @@ public class CSaveGame : MonoBehaviour {
 		{
 			w.WriteStartElement("SaveGame");
 
-			w.WriteElementString("CurrentCamp", CLevelInit.GetCurrCampaignIdx().ToString());
-			w.WriteElementString("CurrentLvl", CLevelInit.GetCurrLevelIdx().ToString());
+			Write(w, "CurrentCamp", CLevelInit.GetCurrCampaignIdx().ToString());
+			Write(w, "CurrentLvl", CLevelInit.GetCurrLevelIdx().ToString());
 			if(CLevelInit.IsGeneratedMission())
-				w.WriteElementString("GeneratedMissionType", CLevelInit.GetGeneratedMissionType().ToString());
-			w.WriteElementString("ActiveCharIdx", CCharacterManager.GetActiveCharIdx().ToString());
-			w.WriteElementString("CurrentTurn", CTurnManager.GetCurrentTurn().ToString());
-			w.WriteElementString("TutorialStage", CTutorial.GetCurrTutorialStage().ToString());
+				Write(w, "GeneratedMissionType", CLevelInit.GetGeneratedMissionType().ToString());
+			Write(w, "ActiveCharIdx", CCharacterManager.GetActiveCharIdx().ToString());
+			Write(w, "CurrentTurn", CTurnManager.GetCurrentTurn().ToString());
+			Write(w, "TutorialStage", CTutorial.GetCurrTutorialStage().ToString());
 
 			// camera
 			CCameraStrategy t_Cam = CCameraManager.GetStrategyCamera();
 			Vector3 t_CamPos = t_Cam.transform.position;
 			Quaternion t_CamRot = t_Cam.transform.rotation;
-			w.WriteElementString("CameraPosX", t_CamPos.x.ToString());
-			w.WriteElementString("CameraPosY", t_CamPos.y.ToString());
-			w.WriteElementString("CameraPosZ", t_CamPos.z.ToString());
-			w.WriteElementString("CameraAngle", t_Cam.transform.eulerAngles.y.ToString());
-			w.WriteElementString("CameraRotX", t_CamRot.x.ToString());
-			w.WriteElementString("CameraRotY", t_CamRot.y.ToString());
-			w.WriteElementString("CameraRotZ", t_CamRot.z.ToString());
-			w.WriteElementString("CameraRotW", t_CamRot.w.ToString());
-			w.WriteElementString("CameraFOW", t_Cam.GetCameraComponent().fieldOfView.ToString());
-			w.WriteElementString("CameraMode", t_Cam.GetCameraMode().ToString());
+			Write(w, "CameraPosX", t_CamPos.x.ToString());
+			Write(w, "CameraPosY", t_CamPos.y.ToString());
+			Write(w, "CameraPosZ", t_CamPos.z.ToString());
+			Write(w, "CameraAngle", t_Cam.transform.eulerAngles.y.ToString());
+			Write(w, "CameraRotX", t_CamRot.x.ToString());
+			Write(w, "CameraRotY", t_CamRot.y.ToString());
+			Write(w, "CameraRotZ", t_CamRot.z.ToString());
+			Write(w, "CameraRotW", t_CamRot.w.ToString());
+			Write(w, "CameraFOW", t_Cam.GetCameraComponent().fieldOfView.ToString());
+			Write(w, "CameraMode", t_Cam.GetCameraMode().ToString());
 
 			// mortar fire
-			w.WriteElementString("MortarFireActive", CMortarExplosion.IsMortarFireActive() ? "true" : "false");
+			Write(w, "MortarFireActive", CMortarExplosion.IsMortarFireActive() ? "true" : "false");
 			foreach(CMortarExplosion t_Spot in FindObjectsOfType(typeof(CMortarExplosion)) as CMortarExplosion[])
 			{
 				w.WriteStartElement("MortarExplosion");
-				w.WriteElementString("MortarZoneName", t_Spot.name);
-				w.WriteElementString("MortarZoneIsActive", t_Spot.m_Active ? "true" : "false");
-				w.WriteElementString("MortarZoneKeepDisabled", t_Spot.m_KeepDisabled ? "true" : "false");
-				w.WriteElementString("MortarZoneTurnsTillExpl", t_Spot.m_TurnsTillExplodes.ToString());
-				w.WriteElementString("MortarZoneTurnsSinceActive", t_Spot.m_TurnsSinceActive.ToString());
+				Write(w, "MortarZoneName", t_Spot.name);
+				Write(w, "MortarZoneIsActive", t_Spot.m_Active ? "true" : "false");
+				Write(w, "MortarZoneKeepDisabled", t_Spot.m_KeepDisabled ? "true" : "false");
+				Write(w, "MortarZoneTurnsTillExpl", t_Spot.m_TurnsTillExplodes.ToString());
+				Write(w, "MortarZoneTurnsSinceActive", t_Spot.m_TurnsSinceActive.ToString());
 				w.WriteEndElement();
 			}
 
@@ -81,10 +81,10 @@ public class CSaveGame : MonoBehaviour {
 			foreach(CKillTrigger t_Trg in FindObjectsOfType(typeof(CKillTrigger)) as CKillTrigger[])
 			{
 				w.WriteStartElement("KillTrigger");
-				w.WriteElementString("KillTrigName", t_Trg.name);
+				Write(w, "KillTrigName", t_Trg.name);
 				foreach(CCharacter t_Char in t_Trg.GetCharsList())
-					w.WriteElementString("KillTrigListChar", t_Char.name);
-				w.WriteElementString("KillTrigSpawnGroup", t_Trg.m_SpawnGroup);
+					Write(w, "KillTrigListChar", t_Char.name);
+				Write(w, "KillTrigSpawnGroup", t_Trg.m_SpawnGroup);
 				w.WriteEndElement();
 			}
 
@@ -92,19 +92,19 @@ public class CSaveGame : MonoBehaviour {
 			{
 				List<CCharacter> t_Inside = t_Zone.GetCharsInside();
 				w.WriteStartElement("TriggerZone");
-				w.WriteElementString("TriggerZoneName", t_Zone.name);
-				w.WriteElementString("TriggerZoneIsActive", t_Zone.IsActive() ? "true" : "false");
-				w.WriteElementString("TriggerZoneCharsInside", t_Inside.Count.ToString());
+				Write(w, "TriggerZoneName", t_Zone.name);
+				Write(w, "TriggerZoneIsActive", t_Zone.IsActive() ? "true" : "false");
+				Write(w, "TriggerZoneCharsInside", t_Inside.Count.ToString());
 				foreach(CCharacter t_Char in t_Inside)
-					w.WriteElementString("TriggerZoneInsideListChar", t_Char.name);
+					Write(w, "TriggerZoneInsideListChar", t_Char.name);
 				w.WriteEndElement();
 			}
 
 			foreach(CDetectedTrigger t_Trg in FindObjectsOfType(typeof(CDetectedTrigger)) as CDetectedTrigger[])
 			{
 				w.WriteStartElement("DetectedTrigger");
-				w.WriteElementString("DetectedTriggerName", t_Trg.name);
-				w.WriteElementString("DetectedTriggerIsActive", t_Trg.IsActive() ? "true" : "false");
+				Write(w, "DetectedTriggerName", t_Trg.name);
+				Write(w, "DetectedTriggerIsActive", t_Trg.IsActive() ? "true" : "false");
 				w.WriteEndElement();
 			}
 
@@ -112,24 +112,33 @@ public class CSaveGame : MonoBehaviour {
 			foreach(CMissionObjective t_Obj in FindObjectsOfType(typeof(CMissionObjective)) as CMissionObjective[])
 			{
 				w.WriteStartElement("Objective");
-				w.WriteElementString("ObjectiveName", t_Obj.name);
-				w.WriteElementString("ObjectiveState", t_Obj.m_State.ToString());
-				w.WriteElementString("ObjectiveIsActive", t_Obj.m_IsActive ? "true" : "false");
+				Write(w, "ObjectiveName", t_Obj.name);
+				Write(w, "ObjectiveState", t_Obj.m_State.ToString());
+				Write(w, "ObjectiveIsActive", t_Obj.m_IsActive ? "true" : "false");
 				w.WriteEndElement();
 			}
 
 			// stats and conditions
 			foreach(EStats t_Stat in System.Enum.GetValues(typeof(EStats)))
-				w.WriteElementString("Stat_" + t_Stat, CStats.GetStatAsString(t_Stat));
+				Write(w, "Stat_" + t_Stat, CStats.GetStatAsString(t_Stat));
 
 			foreach(string t_Cond in CConditions.GetConditionNames())
-				w.WriteElementString("Cond_" + t_Cond, CConditions.IsTrue(t_Cond) ? "true" : "false");
+				Write(w, "Cond_" + t_Cond, CConditions.IsTrue(t_Cond) ? "true" : "false");
 
 			w.WriteEndElement();
 		}
 
 		t_Stream.Close();
 		Debug.Log(" *** SAVED **** " + Application.persistentDataPath + "/" + save_name);
+	}
+
+	// An empty value is written as <X></X>, not <X />: CLoadGame's step onto the text node must
+	// land on the end tag (an empty value), not on the indentation after the element.
+	static void Write(XmlWriter w, string name, string value)
+	{
+		w.WriteStartElement(name);
+		w.WriteString(value);
+		w.WriteFullEndElement();
 	}
 
 	static void WriteGlobalVisList(XmlWriter w, bool playerChars, string name)
@@ -139,13 +148,13 @@ public class CSaveGame : MonoBehaviour {
 			if(!t_Data.Char)
 				continue;
 
-			w.WriteElementString(name + "_LastTurnSeen", t_Data.LastTurnSeen.ToString());
-			w.WriteElementString(name + "_LastKnownPositionX", t_Data.LastKnownPos.x.ToString());
-			w.WriteElementString(name + "_LastKnownPositionY", t_Data.LastKnownPos.y.ToString());
-			w.WriteElementString(name + "_LastKnownPositionZ", t_Data.LastKnownPos.z.ToString());
+			Write(w, name + "_LastTurnSeen", t_Data.LastTurnSeen.ToString());
+			Write(w, name + "_LastKnownPositionX", t_Data.LastKnownPos.x.ToString());
+			Write(w, name + "_LastKnownPositionY", t_Data.LastKnownPos.y.ToString());
+			Write(w, name + "_LastKnownPositionZ", t_Data.LastKnownPos.z.ToString());
 			foreach(string t_Aware in t_Data.CharsAwareOfIt)
-				w.WriteElementString(name + "_SeenByEnemies", t_Aware);
-			w.WriteElementString(name, t_Data.Char.name);
+				Write(w, name + "_SeenByEnemies", t_Aware);
+			Write(w, name, t_Data.Char.name);
 		}
 	}
 
@@ -166,62 +175,62 @@ public class CSaveGame : MonoBehaviour {
 		Quaternion t_Rot = chr.transform.rotation;
 
 		w.WriteStartElement("Character");
-		w.WriteElementString("CharName", chr.name);
-		w.WriteElementString("CharAP", t_Data.GetCurrAP().ToString());
-		w.WriteElementString("CharHP", Mathf.CeilToInt(t_Data.GetHP()).ToString());
-		w.WriteElementString("CharTurnsBeforeDeath", t_Data.GetTurnsBeforeDies().ToString());
-		w.WriteElementString("CharPosX", t_Pos.x.ToString());
-		w.WriteElementString("CharPosY", t_Pos.y.ToString());
-		w.WriteElementString("CharPosZ", t_Pos.z.ToString());
-		w.WriteElementString("CharRotX", t_Rot.x.ToString());
-		w.WriteElementString("CharRotY", t_Rot.y.ToString());
-		w.WriteElementString("CharRotZ", t_Rot.z.ToString());
-		w.WriteElementString("CharRotW", t_Rot.w.ToString());
-		w.WriteElementString("CharVisVariant", t_Vis ? t_Vis.m_CharVariant : string.Empty);
-		w.WriteElementString("CharVisHeadCover", t_Vis ? t_Vis.m_HeadCover : string.Empty);
-		w.WriteElementString("CharVisTextureVariant", t_Vis ? t_Vis.m_TextureVariant : string.Empty);
-		w.WriteElementString("SpawnGroup", chr.m_SpawnGroupName);
-		w.WriteElementString("CharHasSpawned", chr.HasSpawned() ? "true" : "false");
-		w.WriteElementString("CharTurnsBeforeSpawn", chr.GetTurnsToSpawn().ToString());
-		w.WriteElementString("CharCurrCoverEnv", t_Env ? t_Env.name : "none");
-		w.WriteElementString("CharImpaired", t_Move.IsCharImpaired() ? "true" : "false");
+		Write(w, "CharName", chr.name);
+		Write(w, "CharAP", t_Data.GetCurrAP().ToString());
+		Write(w, "CharHP", Mathf.CeilToInt(t_Data.GetHP()).ToString());
+		Write(w, "CharTurnsBeforeDeath", t_Data.GetTurnsBeforeDies().ToString());
+		Write(w, "CharPosX", t_Pos.x.ToString());
+		Write(w, "CharPosY", t_Pos.y.ToString());
+		Write(w, "CharPosZ", t_Pos.z.ToString());
+		Write(w, "CharRotX", t_Rot.x.ToString());
+		Write(w, "CharRotY", t_Rot.y.ToString());
+		Write(w, "CharRotZ", t_Rot.z.ToString());
+		Write(w, "CharRotW", t_Rot.w.ToString());
+		Write(w, "CharVisVariant", t_Vis ? t_Vis.m_CharVariant : string.Empty);
+		Write(w, "CharVisHeadCover", t_Vis ? t_Vis.m_HeadCover : string.Empty);
+		Write(w, "CharVisTextureVariant", t_Vis ? t_Vis.m_TextureVariant : string.Empty);
+		Write(w, "SpawnGroup", chr.m_SpawnGroupName);
+		Write(w, "CharHasSpawned", chr.HasSpawned() ? "true" : "false");
+		Write(w, "CharTurnsBeforeSpawn", chr.GetTurnsToSpawn().ToString());
+		Write(w, "CharCurrCoverEnv", t_Env ? t_Env.name : "none");
+		Write(w, "CharImpaired", t_Move.IsCharImpaired() ? "true" : "false");
 		foreach(GameObject t_Go in chr.GetHiddenByMe())
 			if(t_Go)
-				w.WriteElementString("CharHidingObj", t_Go.name);
-		w.WriteElementString("CharAmmoCount", t_Weap.GetAmmoCount().ToString());
-		w.WriteElementString("CharWeaponSilenced", t_Weap.HasSilencerAttached() ? "true" : "false");
-		w.WriteElementString("CharWeapon", t_Data.GetWeapon());
-		w.WriteElementString("CharWeaponGroup", t_Data.GetWeaponGroup());
-		for(int i=0; i<5; i++)
+				Write(w, "CharHidingObj", t_Go.name);
+		Write(w, "CharAmmoCount", t_Weap.GetAmmoCount().ToString());
+		Write(w, "CharWeaponSilenced", t_Weap.HasSilencerAttached() ? "true" : "false");
+		Write(w, "CharWeapon", t_Data.GetWeapon());
+		Write(w, "CharWeaponGroup", t_Data.GetWeaponGroup());
+		for(int i=0; i<CCharInventory.c_SlotsCount; i++)
 		{
-			w.WriteElementString("CharInvItemNameSlot" + i, t_Inv.GetItemName(i));
-			w.WriteElementString("CharInvItemCountSlot" + i, t_Inv.GetItemCount(i).ToString());
+			Write(w, "CharInvItemNameSlot" + i, t_Inv.GetItemName(i));
+			Write(w, "CharInvItemCountSlot" + i, t_Inv.GetItemCount(i).ToString());
 		}
-		w.WriteElementString("CharState", chr.GetCharState().ToString());
-		w.WriteElementString("CharSpecState", chr.GetStateManagerComponent().GetCurrentSpecialState().ToString());
+		Write(w, "CharState", chr.GetCharState().ToString());
+		Write(w, "CharSpecState", chr.GetStateManagerComponent().GetCurrentSpecialState().ToString());
 
 		CCharAI t_AI = chr.GetAIComponent();
 		if(t_AI)
 		{
-			w.WriteElementString("CharAIBehaviourType", t_AI.Get_AIBehaviorType());
-			w.WriteElementString("CharAIBehaviourSpecialType", t_AI.Get_AIBehaviourSpecialType());
-			w.WriteElementString("CharASpecialBehaviourDestination", t_AI.Get_SpecialBehaviourDestination());
-			w.WriteElementString("CharScriptedBehavior", t_AI.Get_SpecialScript());
-			w.WriteElementString("CharIsAwareOfEnemy", t_AI.Get_IsAwareOfEnemy() ? "true" : "false");
-			w.WriteElementString("CharLastTarget", CharName(t_AI.Get_LastTarget()));
-			w.WriteElementString("CharLastTurnFired", t_AI.Get_m_LastTurnFired().ToString());
-			w.WriteElementString("CharUnderFireCounter", t_AI.Get_UnderFireCounter().ToString());
-			w.WriteElementString("CharLastAttacker", CharName(t_AI.Get_LastAttacker()));
-			w.WriteElementString("CharLastTurnUnderFire", t_AI.Get_LastTurnUnderFire().ToString());
-			w.WriteElementString("CharLastKnifeAttacker", CharName(t_AI.Get_LastKnifeAttacker()));
-			w.WriteElementString("CharAttackedByKnifeInTurn", t_AI.Get_AttackedByKnifeInTurn().ToString());
-			w.WriteElementString("CharLastHeardShooter", CharName(t_AI.Get_LastHeardShooter()));
-			w.WriteElementString("CharExplosionHeard", t_AI.Get_ExplosionHeard() ? "true" : "false");
+			Write(w, "CharAIBehaviourType", t_AI.Get_AIBehaviorType());
+			Write(w, "CharAIBehaviourSpecialType", t_AI.Get_AIBehaviourSpecialType());
+			Write(w, "CharASpecialBehaviourDestination", t_AI.Get_SpecialBehaviourDestination());
+			Write(w, "CharScriptedBehavior", t_AI.Get_SpecialScript());
+			Write(w, "CharIsAwareOfEnemy", t_AI.Get_IsAwareOfEnemy() ? "true" : "false");
+			Write(w, "CharLastTarget", CharName(t_AI.Get_LastTarget()));
+			Write(w, "CharLastTurnFired", t_AI.Get_m_LastTurnFired().ToString());
+			Write(w, "CharUnderFireCounter", t_AI.Get_UnderFireCounter().ToString());
+			Write(w, "CharLastAttacker", CharName(t_AI.Get_LastAttacker()));
+			Write(w, "CharLastTurnUnderFire", t_AI.Get_LastTurnUnderFire().ToString());
+			Write(w, "CharLastKnifeAttacker", CharName(t_AI.Get_LastKnifeAttacker()));
+			Write(w, "CharAttackedByKnifeInTurn", t_AI.Get_AttackedByKnifeInTurn().ToString());
+			Write(w, "CharLastHeardShooter", CharName(t_AI.Get_LastHeardShooter()));
+			Write(w, "CharExplosionHeard", t_AI.Get_ExplosionHeard() ? "true" : "false");
 			Vector3 t_Expl = t_AI.Get_LastExplosionPosition();
-			w.WriteElementString("CharLastExplosionPositionX", t_Expl.x.ToString());
-			w.WriteElementString("CharLastExplosionPositionY", t_Expl.y.ToString());
-			w.WriteElementString("CharLastExplosionPositionZ", t_Expl.z.ToString());
-			w.WriteElementString("CharPatrolWaitTurnCount", t_AI.Get_PatrolWaitTurnCount().ToString());
+			Write(w, "CharLastExplosionPositionX", t_Expl.x.ToString());
+			Write(w, "CharLastExplosionPositionY", t_Expl.y.ToString());
+			Write(w, "CharLastExplosionPositionZ", t_Expl.z.ToString());
+			Write(w, "CharPatrolWaitTurnCount", t_AI.Get_PatrolWaitTurnCount().ToString());
 		}
 		w.WriteEndElement();
 	}

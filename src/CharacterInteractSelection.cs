@@ -8,12 +8,10 @@ using System.Collections.Generic;
 public class CharacterInteractSelection
 {
 	private static bool s_Active = false;
-	private static CCharacter s_Actor = null;
 
 	public static void Reset()
 	{
 		s_Active = false;
-		s_Actor = null;
 	}
 
 	public static bool IsActive()
@@ -21,30 +19,9 @@ public class CharacterInteractSelection
 		return s_Active;
 	}
 
-	/// <summary>
-	/// Shows the icons of what the actor can use; false (and no mode) when there is nothing.
-	/// </summary>
-	public static bool StartSelection(CCharacter actor)
-	{
-		CCharToCharInteraction.EvaluateNearCharsInteractions(actor.transform.position, actor, false, false);
-		s_Active = CCharToCharInteraction.GetNear(actor.transform.position, actor, false).Count > 0;
-		s_Actor = s_Active ? actor : null;
-		return s_Active;
-	}
-
-	public static void Select(CCharInteractionIcons target)
-	{
-		if (!s_Active)
-			return;
-		CCharacter actor = s_Actor;
-		EndSelection();
-		CCharToCharInteraction.Interact(actor, target);
-	}
-
 	public static void EndSelection()
 	{
 		s_Active = false;
-		s_Actor = null;
 		CCharToCharInteraction.HideAllInteractionIcons();
 	}
 }

@@ -10,8 +10,7 @@ public class AiTests
 	{
 		World.Fresh();
 		World.Load("Scene_1_1", 3f);
-		Program.Click(Hud + "Anchor Middle/MissionTextPanel/ButtonContinue");
-		Program.Click("_GUIDatapad/Camera/AnchorCenterObj/ButtonExit");
+		World.CloseMissionText();
 	}
 
 	static CCharacter C(string name) { return CCharacterManager.GetAnyCharForName(name); }

@@ -9,8 +9,7 @@ public class CharacterTests
 	{
 		World.Fresh();
 		World.Load("Scene_1_1", 3f);
-		Program.Click("_GUIHUD/GUICamera/Anchor/Panel HUD/Anchor Middle/MissionTextPanel/ButtonContinue");
-		Program.Click("_GUIDatapad/Camera/AnchorCenterObj/ButtonExit");
+		World.CloseMissionText();
 		World.Run(0.5f);
 	}
 

@@ -11,8 +11,7 @@ public class InputTests
 	{
 		World.Fresh();
 		World.Load("Scene_1_1", 3f);
-		Program.Click(Hud + "Anchor Middle/MissionTextPanel/ButtonContinue");
-		Program.Click("_GUIDatapad/Camera/AnchorCenterObj/ButtonExit");
+		World.CloseMissionText();
 		World.Run(0.5f);
 	}
 

@@ -14,8 +14,7 @@ public class MissionTests
 		World.Fresh();
 		Engine.RegisterScene("Scene_1_1", () => { Scenes.BuildLevel_1_1(); if (extra != null) extra(); });
 		World.Load("Scene_1_1", 3f);
-		Program.Click(Hud + "Anchor Middle/MissionTextPanel/ButtonContinue");
-		Program.Click(Pad + "ButtonExit");
+		World.CloseMissionText();
 	}
 
 	static CCharacter C(string name) { return CCharacterManager.GetAnyCharForName(name); }

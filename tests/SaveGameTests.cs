@@ -10,8 +10,7 @@ public class SaveGameTests
 	static void StartLevel()
 	{
 		World.Load("Scene_1_1", 3f);
-		Program.Click(Hud + "Anchor Middle/MissionTextPanel/ButtonContinue");
-		Program.Click("_GUIDatapad/Camera/AnchorCenterObj/ButtonExit");
+		World.CloseMissionText();
 	}
 
 	static CCharacter C(string name) { return CCharacterManager.GetAnyCharForName(name); }
@@ -81,6 +80,7 @@ public class SaveGameTests
 		Assert.Equal(EAIBehaviourType.SMART, ai.m_AIBehaviourType);
 		Assert.True(ai.Get_IsAwareOfEnemy());
 		Assert.Same(C("Operator2"), ai.Get_LastTarget());
+		Assert.Equal("", ai.Get_SpecialScript());	// an empty value stays empty: the enemy still takes part in its turn
 		Assert.Equal(4, CTurnManager.GetCurrentTurn());
 		Assert.Equal(CMissionObjective.EMissionObjectiveState.COMPLETED, Obj("Obj_ReachExit").m_State);
 		Assert.Equal(CMissionObjective.EMissionObjectiveState.IN_PROGRESS, Obj("Obj_KillAll").m_State);

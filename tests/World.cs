@@ -31,6 +31,13 @@ public static class World
 		Run(seconds);
 	}
 
+	// A level's start: the mission text's Continue, then the datapad's Exit, as the player clicks them.
+	public static void CloseMissionText()
+	{
+		Program.Click("_GUIHUD/GUICamera/Anchor/Panel HUD/Anchor Middle/MissionTextPanel/ButtonContinue");
+		Program.Click("_GUIDatapad/Camera/AnchorCenterObj/ButtonExit");
+	}
+
 	public static void Run(float seconds)
 	{
 		Engine.RunFrames(Mathf.CeilToInt(seconds * 30f) + 1);

@@ -12,6 +12,7 @@ namespace UnityEngine
 
 		internal static List<GameObject> s_Objects = new List<GameObject>();
 		internal static List<Component> s_Components = new List<Component>();
+		static HashSet<GameObject> s_Dying = new HashSet<GameObject>();	// as Unity, objects being destroyed are inactive in their OnDisable/OnDestroy
 		internal static List<Coroutine> s_Coroutines = new List<Coroutine>();
 		internal static List<KeyValuePair<Object, double>> s_PendingDestroys = new List<KeyValuePair<Object, double>>();
 		internal static int s_PrefabDepth;
@@ -255,7 +256,7 @@ namespace UnityEngine
 		internal static IEnumerable<Component> ActiveComponents()
 		{
 			foreach (Component c in s_Components.ToArray())
-				if (!c.m_Destroyed && c.gameObject.activeInHierarchy)
+				if (!c.m_Destroyed && !s_Dying.Contains(c.gameObject) && c.gameObject.activeInHierarchy)
 					yield return c;
 		}
 
@@ -373,6 +374,7 @@ namespace UnityEngine
 			}
 			else if (obj is Component)
 				comps.Add((Component)obj);
+			s_Dying.UnionWith(objects);
 			foreach (Component c in comps)
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
@@ -409,6 +411,7 @@ namespace UnityEngine
 			}
 			obj.m_Destroyed = true;
 			s_Components.RemoveAll(c => c.m_Destroyed);
+			s_Dying.ExceptWith(objects);
 		}
 
 		// ---- coroutines ----

@@ -1,0 +1,356 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The game's flow: start-up, the loader, level start, the turn cycle, save and load, the back button and scene changes.
+public class FlowJobTests
+{
+	const string Hud = "_GUIHUD/GUICamera/Anchor/Panel HUD/";
+
+	static int RunUntil(System.Func<bool> done, int maxFrames)
+	{
+		int f = 0;
+		for (; f < maxFrames && !done(); f++)
+			Engine.RunFrames(1);
+		return f;
+	}
+
+	static void Tap(Vector3 pos)
+	{
+		Vector3 s = CCameraManager.GetStrategyCamera().GetCameraComponent().WorldToScreenPoint(pos);
+		Engine.SetMouse(new Vector2(s.x, s.y), true);
+		Engine.RunFrames(1);
+		Engine.SetMouse(new Vector2(s.x, s.y), false);
+		Engine.RunFrames(2);
+	}
+
+	static string Scene { get { return Application.loadedLevelName; } }
+
+	// level 1-1 past its mission text and datapad
+	static void StartLevel()
+	{
+		World.Load("Scene_1_1", 2f);
+		World.CloseMissionText();
+		World.Run(0.5f);
+	}
+
+	static CCharacter Op(int idx) { return CCharacterManager.GetOperatorForIdx(idx); }
+
+	static bool PlayerTurn(int turn)
+	{
+		return CTurnManager.GetCurrentTurn() == turn && CTurnManager.GetCurrState() == ETurnState.WAITING_FOR_PLR_ACTION;
+	}
+
+	// Escape, pressed after the given frames
+	static void Back(int wait = 16)
+	{
+		Engine.RunFrames(wait);
+		Engine.PressKey(KeyCode.Escape);
+		Engine.RunFrames(1);
+	}
+
+	// loads through the loader and waits for the level's mission text
+	static void LevelLoaded(string scene)
+	{
+		Assert.True(RunUntil(() => Scene == scene, 40) < 40);
+		Assert.True(RunUntil(CGUIHUD.IsMissionTextVisible, 90) < 90);
+	}
+
+	// Off Android the downloader opens the menu at once; on Android it offers the download and opens the menu once the file is there.
+	[Fact]
+	public void StartUpGoesFromTheDownloaderToTheMenu()
+	{
+		World.Fresh();
+		World.Load("Scene_Downloader");
+		Assert.Equal("Scene_Starter", Scene);
+		Assert.NotNull(Object.FindObjectOfType(typeof(CGUIMainMenu)));
+
+		World.Fresh("Android");
+		World.Load("Scene_Downloader", 2f);
+		Assert.Equal("Scene_Downloader", Scene);
+		Assert.Contains("The game needs to download 200MB of game content.\nIt's recommended to use WIFI connection.", Engine.GUILabels);
+		Assert.Contains("Start Download", Engine.GUILabels);
+		Engine.ClickGUIButton("Start Download");
+		Assert.True(RunUntil(() => Scene == "Scene_Starter", 30) < 30);
+		Assert.True(File.Exists(Path.Combine(World.DataPath, "obb", "main.1.obb")));
+
+		// the file fetched, the next start loads without a click
+		World.Load("Scene_Downloader");
+		Assert.Equal(new[] { "LOADING. PLEASE WAIT." }, Engine.GUILabels.ToArray());
+		World.Run(0.6f);
+		Assert.Equal("Scene_Starter", Scene);
+	}
+
+	// The loader shows the loading text, a hint and the target's background, loads what the transition data names and goes once the scene is up.
+	[Fact]
+	public void LoaderLoadsTheSceneTheTransitionDataNames()
+	{
+		World.Fresh();
+		string[] hints = new string[4];
+		for (int i = 0; i < 4; i++)
+			hints[i] = "Hint: " + CText.GetText("LOADING_HINT_" + (i + 1));
+		var cases = new[] {
+			new { camp = 0, lvl = 0, scene = "Scene_Starter", bcg = (string)null },
+			new { camp = 101, lvl = 1, scene = "Scene_Intro", bcg = "LoadingScreenLevel_1_5" },
+			new { camp = 201, lvl = 1, scene = "Scene_2_1_Cutscene", bcg = "LoadingScreenLevel_2_1" },
+			new { camp = -1, lvl = -1, scene = "Scene_Starter", bcg = "LoadingScreenMenu" },
+			new { camp = 1, lvl = 1, scene = "Scene_1_1", bcg = "LoadingScreenLevel_1_1" } };
+		foreach (var c in cases)
+		{
+			// the first: the game started at the loader, with no transition data
+			if (c.bcg == null)
+				Engine.LoadScene("Scene_Loader");
+			else
+				CLevelInit.LoadScene(c.camp, c.lvl);
+			Engine.RunFrames(1);
+			Assert.Equal("Scene_Loader", Scene);
+			CLoaderScene loader = CLoaderScene.s_Instance;
+			Assert.InRange(RunUntil(() => Scene != "Scene_Loader", 40), 19, 22);
+			Assert.Equal(c.scene, Scene);
+			Assert.Equal("Loading...", loader.m_LoadingText.GetComponent<UILabel>().text);
+			Assert.Contains(loader.m_TriviaText.GetComponent<UILabel>().text, hints);
+			Texture bcg = loader.m_BcgTexture.mainTexture;
+			Assert.Equal(c.bcg, bcg ? bcg.name : null);
+			if (c.scene != "Scene_1_1")
+			{
+				World.Run(1f);
+				Assert.False(loader);
+				Assert.False(CLoaderScene.IsVisible());
+			}
+		}
+		// a level hides the loader's texts behind its mission text; the loader goes once the game runs
+		World.Run(2f);
+		Assert.True(CGUIHUD.IsMissionTextVisible());
+		Assert.False(CLoaderScene.s_Instance.m_LoadingText.activeSelf);
+		Assert.True(CLoaderScene.IsVisible());
+		World.CloseMissionText();
+		World.Run(2f);
+		Assert.Null(CLoaderScene.s_Instance);
+		Assert.Null(GameObject.Find("GUILoader"));
+	}
+
+	// Level start: options from the settings, first-start values once, the level from the scene name, the mission text, turn 1, one loot box per group.
+	[Fact]
+	public void LevelStartSetsUpFromSettingsAndSceneName()
+	{
+		World.Fresh();
+		string player = CPlayerID.GetPlayerName();
+		CTools.StoreFloat(0.3f, "Prefs_MasterVolume", player);
+		CTools.StoreBool(true, "Prefs_VeteranDiffEnabled", player);
+		GameObject[] boxes = new GameObject[3];
+		Engine.RegisterScene("Scene_2_3", () =>
+		{
+			Scenes.BuildLevel_1_1();
+			for (int i = 0; i < 3; i++)
+				(boxes[i] = Scenes.At(new GameObject("GroupBox" + i), 20f + i, 5f)).AddComponent<CLootBox>().m_BelongsToAltGroup = 4;
+		});
+		World.Load("Scene_2_3", 2f);
+		Assert.Equal(0.3f, AudioListener.volume);
+		Assert.True(CLevelInit.IsVeteranModeEnabled());
+		Assert.Equal("true", PlayerPrefs.GetString("AT_AlreadyStarted"));
+		Assert.Equal(CGameplayInitValues.s_InitalCredits, CCredits.Get());
+		Assert.Equal(2, CLevelInit.GetCurrCampaignIdx());
+		Assert.Equal(3, CLevelInit.GetCurrLevelIdx());
+		Assert.True(CGUIHUD.IsMissionTextVisible());
+		Assert.Equal(CText.GetText("MISSION_BACKGROUND_2_3"), GameObject.Find(Hud + "Anchor Middle/MissionTextPanel/Text").GetComponent<UILabel>().text);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(CTurnManager.IsTurnModeActive());
+		Assert.Equal(1, CTurnManager.GetCurrentTurn());
+		Assert.Equal(ETurnState.WAITING_FOR_PLR_ACTION, CTurnManager.GetCurrState());
+		Assert.Single(System.Array.FindAll(boxes, b => b.activeSelf));
+		Assert.True(GameObject.Find("LootBox").activeSelf);
+		Assert.False(CLevelInit.GetMoveOnlyInsideArea());
+
+		// a later start keeps the credits; a hold-position generated mission keeps moves within 20 m of its zone
+		CCredits.Set(55);
+		CTransLevelData.SetGeneratedMission(true, EGeneratedMissionType.HOLD_POSITION);
+		World.Load("Scene_1_1", 2f);
+		Assert.Equal(55, CCredits.Get());
+		Assert.Equal(CText.GetText("MISSION_BACKGROUND_HOLDPOS"), GameObject.Find(Hud + "Anchor Middle/MissionTextPanel/Text").GetComponent<UILabel>().text);
+		Assert.True(CLevelInit.GetMoveOnlyInsideArea());
+		Assert.Equal(new Vector3(10f, 0f, 10f), CLevelInit.GetMoveAreaCenter());
+		Assert.NotNull(GameObject.Find("_Gameplay/_GeneratedMissions/Gameplay/TestMissionHoldPos1/HoldZone"));
+		Assert.Null(GameObject.Find("_Gameplay/_GeneratedMissions/Gameplay/TestMissionEscape1"));
+		World.CloseMissionText();
+		World.Run(0.5f);
+		CCharacter op = CCharacterManager.GetActiveChar();
+		op.transform.position = new Vector3(24f, 0f, 10f);
+		Tap(new Vector3(31f, 0f, 10f));
+		Assert.False(CCharDestGhost.GhostActive());
+		Assert.Equal(CText.GetText("LEAVING_PERIMETER"), GameObject.Find("FlyOutText_" + op.name).GetComponent<UILabel>().text);
+		Tap(new Vector3(17f, 0f, 10f));
+		Assert.True(CCharDestGhost.FirstSceneTapActive());
+
+		// the game saved on losing focus; loaded on level start, the saved mission type wins over the transition data
+		Program.Run("send _GeneralManager OnApplicationPause true");
+		Assert.Equal(0f, Time.timeScale);
+		CTransLevelData.SetGeneratedMission(false, EGeneratedMissionType.RANDOM);
+		CTransLevelData.SetLoadSavedGameOnInit(true);
+		World.Load("Scene_1_1", 2f);
+		Assert.True(CLevelInit.IsGeneratedMission());
+		Assert.Equal(EGeneratedMissionType.HOLD_POSITION, CLevelInit.GetGeneratedMissionType());
+		Assert.True(CLevelInit.GetMoveOnlyInsideArea());
+		Assert.True(Vector3.Distance(new Vector3(24f, 0f, 10f), CCharacterManager.GetAnyCharForName(op.name).transform.position) < 0.01f);
+	}
+
+	// The next player turn counts the turn in the stats, counts the dying down and autosaves; the save, asked for on level start, brings that turn back.
+	[Fact]
+	public void TurnStartAutosavesAndTheSaveLoadsOnLevelStart()
+	{
+		World.Fresh();
+		StartLevel();
+		string save = Path.Combine(World.DataPath, "savegame.sav");
+		Assert.False(File.Exists(save));
+		Assert.StartsWith("1\n", CStats.GetFormatedStatValColumn(EGameStatType.LEVEL));
+		Op(2).Hit(100, CCharacterManager.GetAnyCharForName("Terrorist1").gameObject, Vector3.forward, false, EHitDamageType.SHOT);
+		Op(1).transform.position = new Vector3(14f, 0f, 12f);
+		Program.Click(Hud + "AnchorTR/ButtonEndTurn");
+		Assert.True(RunUntil(() => PlayerTurn(2), 240) < 240);
+		Assert.True(File.Exists(save));
+		Assert.StartsWith("2\n0:0", CStats.GetFormatedStatValColumn(EGameStatType.LEVEL));
+		World.Run(1.6f);
+		Assert.Equal(2, Op(2).GetCharDataComponent().GetTurnsBeforeDies());
+		Assert.Equal(ECharStates.INCAPACITATED, Op(2).GetCurrState());
+
+		// main menu's continue: the level through the loader, restored, with no mission text
+		Op(1).transform.position = new Vector3(5f, 0f, 5f);
+		CTransLevelData.SetLoadSavedGameOnInit(true);
+		CLevelInit.LoadScene(1, 1);
+		Engine.RunFrames(1);
+		Assert.True(RunUntil(() => Scene == "Scene_1_1", 30) < 30);
+		Assert.True(RunUntil(() => CLoaderScene.s_Instance == null, 120) < 120);
+		Engine.RunFrames(1);
+		Assert.True(CLevelInit.WasGameRestored());
+		Assert.False(CGUIHUD.IsMissionTextVisible());
+		Assert.False(CTransLevelData.ShouldLoadeSavedGameOnInit());
+		Assert.Equal(2, CTurnManager.GetCurrentTurn());
+		Assert.True(Vector3.Distance(new Vector3(14f, 0f, 12f), Op(1).transform.position) < 0.01f);
+		Assert.Equal(ECharStates.INCAPACITATED, Op(2).GetCurrState());
+		Assert.StartsWith("2\n", CStats.GetFormatedStatValColumn(EGameStatType.LEVEL));
+	}
+
+	// Back closes the topmost thing first: mission text, datapad panels, the datapad, talk, panels, spot selection, ghost; else it opens the datapad.
+	[Fact]
+	public void BackButtonClosesTheTopmostThingFirst()
+	{
+		World.Fresh();
+		World.Load("Scene_1_1", 2f);
+		Tap(new Vector3(8f, 0f, 12f));
+		Assert.False(CCharDestGhost.GhostActive());
+		Back();
+		Assert.False(CGUIHUD.IsMissionTextVisible());
+		Assert.True(CGUIDatapad.IsDatapadActive());
+		Back(1);
+		Assert.True(CGUIDatapad.IsDatapadActive());
+
+		const string Pad = "_GUIDatapad/Camera/AnchorCenterObj/";
+		Program.Click(Pad + "ButtonControls");
+		Assert.True(CGUIDatapad.IsControlsPanelVisible());
+		Back();
+		Assert.False(CGUIDatapad.IsControlsPanelVisible());
+		Program.Click(Pad + "ButtonOptions");
+		Assert.True(CGUIOptions.IsActive());
+		Back();
+		Assert.False(CGUIOptions.IsActive());
+		Assert.True(CGUIDatapad.IsDatapadActive());
+		Back();
+		Assert.False(CGUIDatapad.IsDatapadActive());
+		World.Run(1f);
+
+		// the in-game menu takes the taps
+		Program.Click(Hud + "AnchorTL/ButtonMenu");
+		Assert.True(CGUIIngameMenu.IsInGameMenuActive());
+		Tap(new Vector3(8f, 0f, 12f));
+		Assert.False(CCharDestGhost.GhostActive());
+		Program.Click("_GUIHUD/GUICamera/Anchor/Panel InGame Menu/ButtonContinue");
+		Assert.False(CGUIIngameMenu.IsInGameMenuActive());
+
+		// a talk takes no button clicks; back skips its node
+		CGUICharIngameTalk.PlayDialog("Dlg_GenericKillEnmsFirst");
+		World.Run(0.5f);
+		Assert.True(CGUICharIngameTalk.IsActive());
+		Program.Click(Hud + "AnchorTL/ButtonDatapad");
+		Assert.False(CGUIDatapad.IsDatapadActive());
+		Back();
+		Assert.True(CGUICharIngameTalk.IsActive());
+		World.Run(1f);
+		Assert.False(CGUICharIngameTalk.IsActive());
+		World.Run(0.5f);
+
+		Program.Click(Hud + "EnemyButtons/EnemyButton0");
+		Assert.True(CGUIEnemyPanel.IsPanelVisible());
+		Back();
+		Assert.False(CGUIEnemyPanel.IsPanelVisible());
+		Assert.Null(CCharacterManager.GetSelectedEnemy());
+		CGUIActCharPanel.ToggleActiveCharPanel(true, 0);
+		Engine.RunFrames(1);
+		Program.Click(Hud + "Anchor BR/ActCharPanel/ButtonFragGrenade");
+		Assert.True(CLevelSpotSelection.IsActive());
+		Back();
+		Assert.False(CLevelSpotSelection.IsActive());
+		CGUIActCharPanel.ToggleActiveCharPanel(true, 0);
+		Back();
+		Assert.False(CGUIActCharPanel.IsPanelVisible());
+		Tap(new Vector3(8f, 0f, 12f));
+		Assert.True(CCharDestGhost.GhostActive());
+		Back();
+		Assert.False(CCharDestGhost.GhostActive());
+		Back();
+		Assert.True(CGUIDatapad.IsDatapadActive());
+	}
+
+	// In the main menu back quits, but not from the options, nor within half a second of the last press.
+	[Fact]
+	public void BackInTheMainMenuQuitsAfterTheDebounce()
+	{
+		World.Fresh();
+		World.Load("Scene_Starter", 0.6f);
+		Program.Run("call CGUIOptions.OpenOptions");
+		Back(0);
+		Assert.True(CGUIOptions.IsActive());
+		Program.Click("UI Root (2D)/Camera/Anchor/PanelOptions/ButtonBack");
+		Assert.False(CGUIOptions.IsActive());
+		Back(2);
+		Assert.False(Engine.QuitRequested);
+		Back();
+		Assert.True(Engine.QuitRequested);
+	}
+
+	// A won mission continues to the next level, LoadNextLevel to the one after; leaving for the menu waits for the talk to end.
+	[Fact]
+	public void SceneNavigationFollowsTheLevelsAndWaitsForTalk()
+	{
+		World.Fresh();
+		Engine.RegisterScene("Scene_1_2", Scenes.BuildLevel_1_1);
+		Engine.RegisterScene("Scene_1_3", Scenes.BuildLevel_1_1);
+		StartLevel();
+		for (int i = 0; i < 4; i++)
+			Op(i).transform.position = new Vector3(32f + i, 0f, 48f);
+		World.Run(0.5f);
+		Assert.True(CGUIHUD.IsMissionEndTextVisible());
+		Assert.Equal(1, CLevelInit.GetNextSceneCampIdx());
+		Assert.Equal(2, CLevelInit.GetNextSceneIdx());
+		Assert.NotNull(GameObject.Find(Hud + "Anchor Middle/MissionEndPanel/ButtonContinue"));
+		Program.Run("send _GUIHUD ContinueToNextLevel");
+		LevelLoaded("Scene_1_2");
+		Assert.Equal(2, CLevelInit.GetCurrLevelIdx());
+
+		CTransLevelData.SetLevelMode(CTransLevelData.ELevelMode.BASIC_TUTORIAL);
+		CLevelInit.LoadNextLevel();
+		Engine.RunFrames(1);
+		LevelLoaded("Scene_1_3");
+		Assert.Equal(CTransLevelData.ELevelMode.NOT_DEF, CTransLevelData.GetLevelMode());
+		World.CloseMissionText();
+		World.Run(0.5f);
+
+		// the datapad's main menu button during a talk
+		Program.Click(Hud + "AnchorTL/ButtonDatapad");
+		CGUICharIngameTalk.PlayDialog("Dlg_GenericKillEnmsFirst");
+		Program.Click("_GUIDatapad/Camera/AnchorCenterObj/ButtonMainMenu");
+		Assert.True(RunUntil(() => !CGUICharIngameTalk.IsActive(), 150) > 90);
+		Assert.Equal("Scene_1_3", Scene);
+		Assert.True(RunUntil(() => Scene == "Scene_Loader", 40) < 40);
+		Assert.Equal(-1, CTransLevelData.GetCampToLoadIdx());
+		Assert.True(RunUntil(() => Scene == "Scene_Starter", 30) < 30);
+	}
+}
