@@ -1,6 +1,5 @@
 // The start: plays the engine's part for the game's scripts. Reads commands from FILE or standard input.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;

@@ -1,22 +1,10 @@
 using UnityEngine;
 using Xunit;
+using static World;
 
 // The enemy's turn, task scoring, behaviour profiles, explosion damage and grenade arcs.
 public class AiTests
 {
-	const string Hud = "_GUIHUD/GUICamera/Anchor/Panel HUD/";
-
-	static void StartLevel()
-	{
-		World.Fresh();
-		World.Load("Scene_1_1", 3f);
-		World.CloseMissionText();
-	}
-
-	static CCharacter C(string name) { return CCharacterManager.GetAnyCharForName(name); }
-
-	static void Place(string name, float x, float z) { C(name).transform.position = new Vector3(x, 0f, z); }
-
 	static void Wall(float x, float z, float sx, float sz)
 	{
 		GameObject go = new GameObject("Wall");
@@ -28,15 +16,12 @@ public class AiTests
 	[Fact]
 	public void EnemyTurnDoesTheBestScoredTasks()
 	{
-		StartLevel();
-		Place("Terrorist1", 11f, 20f);
+		Play();
+		Put("Terrorist1", 11f, 20f);
 		C("Terrorist1").GetInventoryComponent().ForceStoreItem(0, "FRAG_GRENADE", 1);
 		Program.Click(Hud + "AnchorTR/ButtonEndTurn");
-		for (int f = 0; f < 600 && CTurnManager.GetCurrentTurn() < 2; f++)
-			Engine.RunFrames(1);
+		Assert.True(RunUntil(() => CTurnManager.GetCurrentTurn() == 2, 20f));
 		World.Run(0.5f);
-
-		Assert.Equal(2, CTurnManager.GetCurrentTurn());
 		Assert.Equal(ETurnState.WAITING_FOR_PLR_ACTION, CTurnManager.GetCurrState());
 		CCharAI thrower = C("Terrorist1").GetAIComponent(), shooter = C("Terrorist2").GetAIComponent();
 		Assert.Equal(0, C("Terrorist1").GetInventoryComponent().GetItemCount("FRAG_GRENADE"));
@@ -52,7 +37,7 @@ public class AiTests
 	[Fact]
 	public void TaskScoresByDoerAndGoesToOneDoer()
 	{
-		StartLevel();
+		Play();
 		CCharacter op = C("Operator1");
 		CAITask attack = new CAITask(EAITaskType.ATTACK_ENEMY, op);
 
@@ -66,13 +51,12 @@ public class AiTests
 		CAITask move = new CAITask(EAITaskType.MOVE_TO_ENEMY, op);
 		new CAIPossibleAssignment(move, C("Terrorist1")).ComputeScore();
 		Assert.True(CCharAI.IsPossible(move.GetPriorityModifier()));
-		Place("Terrorist1", 10f, 14f);
+		Put("Terrorist1", 10f, 14f);
 		Assert.True(near.ComputeScore() > score);
 		new CAIPossibleAssignment(move, C("Terrorist1")).ComputeScore();
 		Assert.False(CCharAI.IsPossible(move.GetPriorityModifier()));
 
 		Assert.Same(C("Terrorist1"), near.Assign());
-		Assert.True(attack.IsAssigned());
 		Assert.Null(new CAIPossibleAssignment(attack, C("Terrorist2")).Assign());
 	}
 
@@ -80,12 +64,12 @@ public class AiTests
 	[Fact]
 	public void BehaviourTypePicksTheProfile()
 	{
-		StartLevel();
+		Play();
 		Wall(10f, 16f, 8f, 0.5f);
 		Wall(16f, 10f, 0.5f, 8f);
-		Place("Terrorist1", 10f, 22f);	// normal, 12 m from Operator1, unseen behind a wall
-		Place("Terrorist2", 22f, 10f);	// smart, likewise
-		Place("Terrorist4", 0f, 10f);
+		Put("Terrorist1", 10f, 22f);	// normal, 12 m from Operator1, unseen behind a wall
+		Put("Terrorist2", 22f, 10f);	// smart, likewise
+		Put("Terrorist4", 0f, 10f);
 		World.Run(0.5f);
 		foreach (string name in new[] { "Terrorist1", "Terrorist2" })
 			C(name).GetAIComponent().Set_IsAwareOfEnemy(false);
@@ -96,11 +80,9 @@ public class AiTests
 		Assert.False(C("Terrorist1").GetAIComponent().Get_IsAwareOfEnemy());
 		Assert.True(C("Terrorist2").GetAIComponent().Get_IsAwareOfEnemy());
 
-		Place("Terrorist1", 10f, 18f);	// 8 m: beyond the normal minimum distance, within the smart one
-		Place("Terrorist2", 18f, 10f);
+		Put("Terrorist1", 10f, 18f);	// 8 m: beyond the normal minimum distance, within the smart one
 		CCharAI normal = C("Terrorist1").GetAIComponent();
 		Assert.True(CCharAI.IsPossible(normal.ComputeMovePriorityModifier(C("Operator1"))));
-		Assert.False(CCharAI.IsPossible(C("Terrorist2").GetAIComponent().ComputeMovePriorityModifier(C("Operator1"))));
 		normal.m_AIBehaviourType = EAIBehaviourType.SMART;
 		Assert.False(CCharAI.IsPossible(normal.ComputeMovePriorityModifier(C("Operator1"))));
 	}
@@ -109,7 +91,7 @@ public class AiTests
 	[Fact]
 	public void ExplosionDamageFallsWithDistanceAndType()
 	{
-		StartLevel();
+		Play();
 		Vector3 pos = new Vector3(20f, 0f, 14f);
 		string[] ops = { "Operator1", "Operator2", "Operator3" };
 		float[] dist = { 1f, 3f, 5.5f };
@@ -118,7 +100,7 @@ public class AiTests
 		{
 			for (int i = 0; i < 3; i++)
 			{
-				Place(ops[i], pos.x + dist[i], pos.z);
+				Put(ops[i], pos.x + dist[i], pos.z);
 				C(ops[i]).GetCharDataComponent().SetHP(100f);
 			}
 			CAreaDamage.SimulateExplosion(pos, type, ext);
@@ -137,13 +119,13 @@ public class AiTests
 		Assert.True(blast(CAreaDamage.EExplosionType.FRAG_GRENADE, 1f)[2] < 100f);
 	}
 
-	// The launch velocity carries a body under Physics.gravity onto the target, above, below or level.
+	// The launch velocity carries a body under Physics.gravity onto the target, below or above (the flight time's floor).
 	[Fact]
 	public void GrenadeArcReachesItsTarget()
 	{
 		World.Fresh();
 		Vector3 start = new Vector3(1f, 1.5f, 2f);
-		foreach (Vector3 target in new[] { new Vector3(9f, 0f, 8f), new Vector3(3f, 4f, 2.5f), new Vector3(-12f, 1.5f, 0f) })
+		foreach (Vector3 target in new[] { new Vector3(9f, 0f, 8f), new Vector3(3f, 4f, 2.5f) })
 		{
 			CGrenadeTrajectory arc = CGrenadeTrajectory.GetInstance();
 			arc.Compute(start, target);

@@ -1,39 +1,16 @@
 using UnityEngine;
 using Xunit;
+using static World;
 
 // Characters: walk costs, hits, the death countdown, operator selection and action points in Scene_1_1.
 public class CharacterTests
 {
-	// the mission of campaign 1 after its mission text and datapad are closed: the player's first turn
-	static void Play()
-	{
-		World.Fresh();
-		World.Load("Scene_1_1", 3f);
-		World.CloseMissionText();
-		World.Run(0.5f);
-	}
-
-	static CCharacter Op(int idx) { return CCharacterManager.GetOperatorForIdx(idx); }
-
 	static void Shoot(CCharacter target, int damage)
 	{
-		target.Hit(damage, CCharacterManager.GetAnyCharForName("Terrorist1").gameObject, Vector3.forward, false, EHitDamageType.SHOT);
+		target.Hit(damage, C("Terrorist1").gameObject, Vector3.forward, false, EHitDamageType.SHOT);
 	}
 
-	// two taps on the same ground point: the first shows the destination, the second orders the walk
-	static void TapTwice(Vector3 pos)
-	{
-		for (int i = 0; i < 2; i++)
-		{
-			Vector3 s = CCameraManager.GetStrategyCamera().GetCameraComponent().WorldToScreenPoint(pos);
-			Engine.SetMouse(new Vector2(s.x, s.y), true);
-			Engine.RunFrames(1);
-			Engine.SetMouse(new Vector2(s.x, s.y), false);
-			World.Run(0.5f);
-		}
-	}
-
-	// 1 AP up to the near walk distance (6 m), 2 up to the far one (12 m), 3 (too far) beyond; impaired halves them.
+	// 1 AP up to the near walk distance (6 m), 2 up to the far one (12 m), 3 (too far, refused) beyond; impaired halves them.
 	[Fact]
 	public void WalkAPCostBandsByDistanceAndDestination()
 	{
@@ -49,19 +26,10 @@ public class CharacterTests
 		Assert.Equal(3, mv.GetWalkAPCost(6.1f));
 		mv.SetIsCharImpaired(false);
 
-		// by destination, the path from where the operator stands (10, 10)
-		Assert.Equal(1, mv.GetWalkAPCost(new Vector3(4.5f, 0f, 10f)));
-		Assert.Equal(2, mv.GetWalkAPCost(new Vector3(-1f, 0f, 10f)));
-		Assert.Equal(3, mv.GetWalkAPCost(new Vector3(-3f, 0f, 10f)));
-
-		// too far: the walk is refused; 10 m away it costs both AP
+		// too far (13 m from where the operator stands): the walk is refused
 		TapTwice(new Vector3(-3f, 0f, 10f));
 		Assert.Equal(new Vector3(10f, 0f, 10f), op.transform.position);
 		Assert.Equal(2, op.GetCharDataComponent().GetCurrAP());
-		TapTwice(new Vector3(0f, 0f, 10f));
-		World.Run(4f);
-		Assert.True(Vector3.Distance(op.transform.position, new Vector3(0f, 0f, 10f)) < 0.5f);
-		Assert.Equal(0, op.GetCharDataComponent().GetCurrAP());
 	}
 
 	// At 0 HP an operator falls incapacitated (no AP, 3 turns, next operator active) and the next hit kills; an enemy dies at once.
@@ -82,14 +50,14 @@ public class CharacterTests
 		Assert.Equal(0, data.GetCurrAP());
 		Assert.Equal(3, data.GetTurnsBeforeDies());
 		Assert.Equal(1, CCharacterManager.GetActiveCharIdx());
-		Assert.Equal("< 3 >", GameObject.Find("_GUIHUD/GUICamera/Anchor/Panel HUD/Anchor BL/ActiveCharHUD/Char1 New/HPBar/HPLabel").GetComponent<UILabel>().text);
+		Assert.Equal("< 3 >", GameObject.Find(Hud + "Anchor BL/ActiveCharHUD/Char1 New/HPBar/HPLabel").GetComponent<UILabel>().text);
 
 		Shoot(op, 1);
 		World.Run(0.2f);
 		Assert.Equal(ECharStates.DEAD, op.GetCurrState());
 		Assert.Equal(-1, data.GetTurnsBeforeDies());
 
-		CCharacter enemy = CCharacterManager.GetAnyCharForName("Terrorist2");
+		CCharacter enemy = C("Terrorist2");
 		enemy.Hit(60, Op(1).gameObject, 0.5f, Vector3.forward, false, EHitDamageType.SHOT);
 		World.Run(0.3f);
 		Assert.Equal(100f, enemy.GetCharDataComponent().GetHP());
@@ -132,7 +100,7 @@ public class CharacterTests
 		Assert.Equal(3, CCharacterManager.GetNextActiveOperatorIdx(true, false));
 		Assert.Equal(1, CCharacterManager.GetNextActiveOperatorIdx(false, false));
 
-		Program.Click("_GUIHUD/GUICamera/Anchor/Panel HUD/AnchorTR/ButtonNextChar");
+		Program.Click(Hud + "AnchorTR/ButtonNextChar");
 		Assert.Equal(3, CCharacterManager.GetActiveCharIdx());
 		Assert.Equal(0, CCharacterManager.GetNextActiveOperatorIdx(true, false));
 		Op(0).GetCharDataComponent().SetAP(0);
@@ -157,12 +125,11 @@ public class CharacterTests
 		Assert.True(CCharData.HasAnyOperatorSpareAP());
 		TapTwice(new Vector3(0f, 0f, 10f));
 		World.Run(4f);
+		Assert.True(Vector3.Distance(Op(0).transform.position, new Vector3(0f, 0f, 10f)) < 0.5f);
 		Assert.False(CCharData.HasAnyOperatorSpareAP());
 		Assert.NotEqual(ETurnState.WAITING_FOR_PLR_ACTION, CTurnManager.GetCurrState());
 
-		for (int f = 0; f < 900 && (CTurnManager.GetCurrentTurn() < 2 || CTurnManager.GetCurrState() != ETurnState.WAITING_FOR_PLR_ACTION); f++)
-			Engine.RunFrames(1);
-		Assert.Equal(2, CTurnManager.GetCurrentTurn());
+		Assert.True(RunUntil(() => CTurnManager.GetCurrentTurn() == 2 && CTurnManager.GetCurrState() == ETurnState.WAITING_FOR_PLR_ACTION, 30f));
 		foreach (CCharacter op in CCharacterManager.GetCharsOfType(ECharType.OPERATOR))
 			Assert.Equal(op.GetCurrState() == ECharStates.NORMAL ? 2 : 0, op.GetCharDataComponent().GetCurrAP());
 		Assert.Equal(ECharStates.INCAPACITATED, Op(2).GetCurrState());

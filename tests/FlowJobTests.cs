@@ -1,13 +1,12 @@
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static World;
 
 // The game's flow: start-up, the loader, level start, the turn cycle, save and load, the back button and scene changes.
 public class FlowJobTests
 {
-	const string Hud = "_GUIHUD/GUICamera/Anchor/Panel HUD/";
-
-	static int RunUntil(System.Func<bool> done, int maxFrames)
+	static int FramesUntil(System.Func<bool> done, int maxFrames)
 	{
 		int f = 0;
 		for (; f < maxFrames && !done(); f++)
@@ -15,26 +14,7 @@ public class FlowJobTests
 		return f;
 	}
 
-	static void Tap(Vector3 pos)
-	{
-		Vector3 s = CCameraManager.GetStrategyCamera().GetCameraComponent().WorldToScreenPoint(pos);
-		Engine.SetMouse(new Vector2(s.x, s.y), true);
-		Engine.RunFrames(1);
-		Engine.SetMouse(new Vector2(s.x, s.y), false);
-		Engine.RunFrames(2);
-	}
-
 	static string Scene { get { return Application.loadedLevelName; } }
-
-	// level 1-1 past its mission text and datapad
-	static void StartLevel()
-	{
-		World.Load("Scene_1_1", 2f);
-		World.CloseMissionText();
-		World.Run(0.5f);
-	}
-
-	static CCharacter Op(int idx) { return CCharacterManager.GetOperatorForIdx(idx); }
 
 	static bool PlayerTurn(int turn)
 	{
@@ -52,8 +32,8 @@ public class FlowJobTests
 	// loads through the loader and waits for the level's mission text
 	static void LevelLoaded(string scene)
 	{
-		Assert.True(RunUntil(() => Scene == scene, 40) < 40);
-		Assert.True(RunUntil(CGUIHUD.IsMissionTextVisible, 90) < 90);
+		Assert.True(FramesUntil(() => Scene == scene, 40) < 40);
+		Assert.True(FramesUntil(CGUIHUD.IsMissionTextVisible, 90) < 90);
 	}
 
 	// Off Android the downloader opens the menu at once; on Android it offers the download and opens the menu once the file is there.
@@ -71,7 +51,7 @@ public class FlowJobTests
 		Assert.Contains("The game needs to download 200MB of game content.\nIt's recommended to use WIFI connection.", Engine.GUILabels);
 		Assert.Contains("Start Download", Engine.GUILabels);
 		Engine.ClickGUIButton("Start Download");
-		Assert.True(RunUntil(() => Scene == "Scene_Starter", 30) < 30);
+		Assert.True(FramesUntil(() => Scene == "Scene_Starter", 30) < 30);
 		Assert.True(File.Exists(Path.Combine(World.DataPath, "obb", "main.1.obb")));
 
 		// the file fetched, the next start loads without a click
@@ -105,7 +85,7 @@ public class FlowJobTests
 			Engine.RunFrames(1);
 			Assert.Equal("Scene_Loader", Scene);
 			CLoaderScene loader = CLoaderScene.s_Instance;
-			Assert.InRange(RunUntil(() => Scene != "Scene_Loader", 40), 19, 22);
+			Assert.InRange(FramesUntil(() => Scene != "Scene_Loader", 40), 19, 22);
 			Assert.Equal(c.scene, Scene);
 			Assert.Equal("Loading...", loader.m_LoadingText.GetComponent<UILabel>().text);
 			Assert.Contains(loader.m_TriviaText.GetComponent<UILabel>().text, hints);
@@ -190,7 +170,7 @@ public class FlowJobTests
 		Assert.True(CLevelInit.IsGeneratedMission());
 		Assert.Equal(EGeneratedMissionType.HOLD_POSITION, CLevelInit.GetGeneratedMissionType());
 		Assert.True(CLevelInit.GetMoveOnlyInsideArea());
-		Assert.True(Vector3.Distance(new Vector3(24f, 0f, 10f), CCharacterManager.GetAnyCharForName(op.name).transform.position) < 0.01f);
+		Assert.True(Vector3.Distance(new Vector3(24f, 0f, 10f), C(op.name).transform.position) < 0.01f);
 	}
 
 	// The next player turn counts the turn in the stats, counts the dying down and autosaves; the save, asked for on level start, brings that turn back.
@@ -198,14 +178,14 @@ public class FlowJobTests
 	public void TurnStartAutosavesAndTheSaveLoadsOnLevelStart()
 	{
 		World.Fresh();
-		StartLevel();
+		World.Start();
 		string save = Path.Combine(World.DataPath, "savegame.sav");
 		Assert.False(File.Exists(save));
 		Assert.StartsWith("1\n", CStats.GetFormatedStatValColumn(EGameStatType.LEVEL));
-		Op(2).Hit(100, CCharacterManager.GetAnyCharForName("Terrorist1").gameObject, Vector3.forward, false, EHitDamageType.SHOT);
+		Op(2).Hit(100, C("Terrorist1").gameObject, Vector3.forward, false, EHitDamageType.SHOT);
 		Op(1).transform.position = new Vector3(14f, 0f, 12f);
 		Program.Click(Hud + "AnchorTR/ButtonEndTurn");
-		Assert.True(RunUntil(() => PlayerTurn(2), 240) < 240);
+		Assert.True(FramesUntil(() => PlayerTurn(2), 240) < 240);
 		Assert.True(File.Exists(save));
 		Assert.StartsWith("2\n0:0", CStats.GetFormatedStatValColumn(EGameStatType.LEVEL));
 		World.Run(1.6f);
@@ -217,8 +197,8 @@ public class FlowJobTests
 		CTransLevelData.SetLoadSavedGameOnInit(true);
 		CLevelInit.LoadScene(1, 1);
 		Engine.RunFrames(1);
-		Assert.True(RunUntil(() => Scene == "Scene_1_1", 30) < 30);
-		Assert.True(RunUntil(() => CLoaderScene.s_Instance == null, 120) < 120);
+		Assert.True(FramesUntil(() => Scene == "Scene_1_1", 30) < 30);
+		Assert.True(FramesUntil(() => CLoaderScene.s_Instance == null, 120) < 120);
 		Engine.RunFrames(1);
 		Assert.True(CLevelInit.WasGameRestored());
 		Assert.False(CGUIHUD.IsMissionTextVisible());
@@ -243,7 +223,6 @@ public class FlowJobTests
 		Back(1);
 		Assert.True(CGUIDatapad.IsDatapadActive());
 
-		const string Pad = "_GUIDatapad/Camera/AnchorCenterObj/";
 		Program.Click(Pad + "ButtonControls");
 		Assert.True(CGUIDatapad.IsControlsPanelVisible());
 		Back();
@@ -282,9 +261,7 @@ public class FlowJobTests
 		Back();
 		Assert.False(CGUIEnemyPanel.IsPanelVisible());
 		Assert.Null(CCharacterManager.GetSelectedEnemy());
-		CGUIActCharPanel.ToggleActiveCharPanel(true, 0);
-		Engine.RunFrames(1);
-		Program.Click(Hud + "Anchor BR/ActCharPanel/ButtonFragGrenade");
+		ItemButton("ButtonFragGrenade");
 		Assert.True(CLevelSpotSelection.IsActive());
 		Back();
 		Assert.False(CLevelSpotSelection.IsActive());
@@ -323,7 +300,7 @@ public class FlowJobTests
 		World.Fresh();
 		Engine.RegisterScene("Scene_1_2", Scenes.BuildLevel_1_1);
 		Engine.RegisterScene("Scene_1_3", Scenes.BuildLevel_1_1);
-		StartLevel();
+		World.Start();
 		for (int i = 0; i < 4; i++)
 			Op(i).transform.position = new Vector3(32f + i, 0f, 48f);
 		World.Run(0.5f);
@@ -346,11 +323,11 @@ public class FlowJobTests
 		// the datapad's main menu button during a talk
 		Program.Click(Hud + "AnchorTL/ButtonDatapad");
 		CGUICharIngameTalk.PlayDialog("Dlg_GenericKillEnmsFirst");
-		Program.Click("_GUIDatapad/Camera/AnchorCenterObj/ButtonMainMenu");
-		Assert.True(RunUntil(() => !CGUICharIngameTalk.IsActive(), 150) > 90);
+		Program.Click(Pad + "ButtonMainMenu");
+		Assert.True(FramesUntil(() => !CGUICharIngameTalk.IsActive(), 150) > 90);
 		Assert.Equal("Scene_1_3", Scene);
-		Assert.True(RunUntil(() => Scene == "Scene_Loader", 40) < 40);
+		Assert.True(FramesUntil(() => Scene == "Scene_Loader", 40) < 40);
 		Assert.Equal(-1, CTransLevelData.GetCampToLoadIdx());
-		Assert.True(RunUntil(() => Scene == "Scene_Starter", 30) < 30);
+		Assert.True(FramesUntil(() => Scene == "Scene_Starter", 30) < 30);
 	}
 }

@@ -2,45 +2,15 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static World;
 using Object = UnityEngine.Object;
 using Obj = CMissionObjective.EMissionObjectiveState;
 
 // The tutorial, the HUD, the datapad, the options, the dialogs, the small behaviours and the debug tools.
 public class GuiJobTests
 {
-	const string Hud = "_GUIHUD/GUICamera/Anchor/Panel HUD/";
-	const string Pad = "_GUIDatapad/Camera/AnchorCenterObj/";
-
-	static bool RunUntil(Func<bool> done, float maxSeconds)
-	{
-		for (int i = 0; i < maxSeconds * 30f && !done(); i++)
-			Engine.RunFrames(1);
-		return done();
-	}
-
-	static CCharacter Char(string name) { return CCharacterManager.GetAnyCharForName(name); }
 	static T Get<T>(string path) where T : Component { return GameObject.Find(path).GetComponent<T>(); }
 	static string Text(string path) { return Get<UILabel>(path).text; }
-	static bool On(string path) { return GameObject.Find(path) != null; }
-
-	// Level 1-1 past its mission text and datapad; extra adds to the scene
-	static void StartLevel(Action extra = null)
-	{
-		World.Fresh();
-		Engine.RegisterScene("Scene_1_1", () => { Scenes.BuildLevel_1_1(); if (extra != null) extra(); });
-		World.Load("Scene_1_1", 3f);
-		World.CloseMissionText();
-	}
-
-	static void TapTwice(Vector3 pos)
-	{
-		Vector3 s = CCameraManager.GetStrategyCamera().GetCameraComponent().WorldToScreenPoint(pos);
-		for (int i = 0; i < 4; i++)
-		{
-			Engine.SetMouse(new Vector2(s.x, s.y), i % 2 == 0);
-			World.Run(i % 2 * 0.3f);
-		}
-	}
 
 	// the clips of the one-shot sounds heard while the frames run
 	static List<string> Sounds(float seconds)
@@ -58,7 +28,7 @@ public class GuiJobTests
 		return heard;
 	}
 
-	static Obj State(string objective) { return Get<CMissionObjective>("_Gameplay/Objectives/" + objective).m_State; }
+	static Obj State(string objective) { return World.Obj(objective).m_State; }
 	static string Arrows()
 	{
 		string playing = "";
@@ -76,14 +46,14 @@ public class GuiJobTests
 		CTransLevelData.SetLevelMode(CTransLevelData.ELevelMode.BASIC_TUTORIAL);
 		World.Load("Scene_0_0");
 		Program.Run("call CTutorial.EnableTutorial true");
-		Assert.False(On("LootBox"));
+		Assert.False(Shown("LootBox"));
 		Assert.Equal("110000", Arrows());
 		Assert.Equal(new[] { "BootCampShot", "BootCampReloadOut" }, Sounds(5.2f));
 		Program.Click(Hud + "Anchor BL/ActiveCharHUD/Char3 New");
 		Assert.Equal(0, CCharacterManager.GetActiveCharIdx());
 
 		// stage 2: Alpha walks into the zone; the reload at 7 s is not heard
-		CCharacter alpha = Char("Operator1"), bravo = Char("Operator2");
+		CCharacter alpha = C("Operator1"), bravo = C("Operator2");
 		CCharData ap = alpha.GetCharDataComponent();
 		TapTwice(new Vector3(10f, 0f, 13f));
 		Assert.Empty(Sounds(2.5f));
@@ -114,14 +84,14 @@ public class GuiJobTests
 		// stage 6: the third enemy wakes and the arrows point him out
 		NextStep();
 		World.Run(0.2f);
-		Assert.Equal(ECharStates.NORMAL, Char("Terrorist3").GetCurrState());
+		Assert.Equal(ECharStates.NORMAL, C("Terrorist3").GetCurrState());
 		Assert.Equal(Obj.IN_PROGRESS, State("Obj_ThirdTerr"));
 		Assert.Equal("001100", Arrows());
 
 		// stage 7: level 1-1 unlocked, the box shown, a tutorial text kept until skipped
 		NextStep();
 		Assert.True(CTools.RestoreBool("Unlock_Lvl_1_1", false, CPlayerID.GetPlayerName()));
-		Assert.True(On("LootBox"));
+		Assert.True(Shown("LootBox"));
 		Assert.Equal(Obj.COMPLETED, State("Obj_ThirdTerr"));
 		Assert.Equal(Obj.IN_PROGRESS, State("Obj_OpenBox"));
 		Assert.Equal("000011", Arrows());
@@ -151,7 +121,7 @@ public class GuiJobTests
 		World.Load("Scene_1_1", 3f);
 		Assert.Equal(CText.GetText("MISSION_BACKGROUND_1_1"), Text(Hud + "Anchor Middle/MissionTextPanel/Text"));
 		const string b = Hud + "Anchor BL/ActiveCharHUD/Char", b1 = b + "1 New", b2 = b + "2 New";
-		Assert.False(On(b1));
+		Assert.False(Shown(b1));
 		World.CloseMissionText();
 		CGUIInAppText.ShowInappText("Purchase restored");
 		World.Run(1.1f);
@@ -159,7 +129,7 @@ public class GuiJobTests
 		Assert.True(inapp.enabled && inapp.text == "Purchase restored" && inapp.color == Color.white);
 
 		// the active operator's button is raised with his items; a sleeper has none
-		Assert.False(On(b + "4 New"));
+		Assert.False(Shown(b + "4 New"));
 		Assert.Equal("Portrait_ALPHA", Get<UISprite>(Hud + "Anchor BL/Portrait").spriteName);
 
 		Program.Click(b2);
@@ -169,12 +139,10 @@ public class GuiJobTests
 		Assert.Equal("Portrait_BRAVO", Get<UISprite>(Hud + "Anchor BL/Portrait").spriteName);
 		UISprite[] items = GameObject.Find(b2 + "/InvItems").GetComponentsInChildren<UISprite>();
 		Assert.Equal(new[] { "Action_FRAG_GRENADE", "Action_SMOKE_GRENADE", "Action_FLASHBANG", null }, Array.ConvertAll(items, x => x.spriteName));
-		Assert.True(On(b2 + "/APBox1") && On(b2 + "/APBox2"));
+		Assert.True(Shown(b2 + "/APBox1") && Shown(b2 + "/APBox2"));
 
 		// a grenade spot's hint shows until cancelled; overwatch takes all AP
-		CGUIActCharPanel.ToggleActiveCharPanel(true, 0);
-		Engine.RunFrames(1);
-		Program.Click(Hud + "Anchor BR/ActCharPanel/ButtonFragGrenade");
+		ItemButton("ButtonFragGrenade");
 		UILabel hint = Get<UILabel>(Hud + "Anchor Middle/CtrlHints/Text");
 		Assert.True(hint.enabled && hint.text == "Tap the spot to throw the grenade at.");
 		World.Run(0.5f);
@@ -182,15 +150,15 @@ public class GuiJobTests
 		Assert.False(hint.enabled);
 		World.Run(0.5f);
 		Program.Click(Hud + "Anchor BR/ActCharPanel/ButtonOverwatch");
-		Assert.False(On(b2 + "/APBox1") || On(b2 + "/APBox2"));
+		Assert.False(Shown(b2 + "/APBox1") || Shown(b2 + "/APBox2"));
 
 		// a hit flashes and lowers HP; the fallen turn red; an empty magazine blinks
-		CCharacter shooter = Char("Terrorist1");
-		Char("Operator1").Hit(30, shooter.gameObject, Vector3.forward, false, EHitDamageType.SHOT);
+		CCharacter shooter = C("Terrorist1");
+		C("Operator1").Hit(30, shooter.gameObject, Vector3.forward, false, EHitDamageType.SHOT);
 		Assert.Equal(new Color(0.5f, 0f, 0f, 1f), Get<UISprite>(b1 + "/Bcg").color);
 		Assert.Equal("70/100", Text(b1 + "/HPBar/HPLabel"));
-		Char("Operator3").Hit(100, shooter.gameObject, Vector3.forward, false, EHitDamageType.SHOT);
-		Char("Operator1").GetWeaponManagerComponent().SetAmmoCount(0);
+		C("Operator3").Hit(100, shooter.gameObject, Vector3.forward, false, EHitDamageType.SHOT);
+		C("Operator1").GetWeaponManagerComponent().SetAmmoCount(0);
 		Program.Click(b1);
 		World.Run(0.4f);
 		Assert.Equal(new Color(0.7f, 0f, 0f, 0.6f), Get<UISprite>(b + "3 New/Bcg").color);
@@ -207,7 +175,7 @@ public class GuiJobTests
 		CGUICoverInfo.ShowCoverInfo(1f, 2, spot);
 		Assert.Equal(new Color(0.5f, 1f, 0.5f, 0.85f), shield.color);
 		CGUICoverInfo.HideCoverInfo();
-		Assert.False(On(Hud + "CoverInfo"));
+		Assert.False(Shown(Hud + "CoverInfo"));
 		World.Run(4.5f);
 		Assert.False(inapp.enabled);
 
@@ -217,8 +185,8 @@ public class GuiJobTests
 		const string end = Hud + "Anchor Middle/MissionEndPanel/";
 		Assert.True(CGUIHUD.IsMissionEndTextVisible());
 		Assert.Equal(CText.GetText("MISSION_RESULT_WON_OPERATORS_REACHED_EXIT_ZONE"), Text(end + "Label"));
-		Assert.False(On(b2));
-		Assert.True(On(end + "ButtonContinue"));
+		Assert.False(Shown(b2));
+		Assert.True(Shown(end + "ButtonContinue"));
 		Assert.Equal(2, CLevelInit.GetNextSceneIdx());
 		Program.Run("send _GUIHUD EndMissionTextShowStats");
 		Assert.True(Get<UISprite>(end + "ButtonStats/Tick").enabled && !Get<UISprite>(end + "ButtonDebfrief/Tick").enabled);
@@ -230,7 +198,7 @@ public class GuiJobTests
 	[Fact]
 	public void DatapadShowsMapZonesAndControlPanels()
 	{
-		StartLevel(() =>
+		Play(() =>
 		{
 			GameObject zone = new GameObject("MapZone");
 			zone.AddComponent<MeshRenderer>();
@@ -242,7 +210,7 @@ public class GuiJobTests
 		Program.Click(Hud + "AnchorTL/ButtonDatapad");
 		Assert.True(CGUIDatapad.IsDatapadActive());
 		Assert.Equal(0f, Time.timeScale);
-		Assert.False(On(Hud + "Anchor BL/ActiveCharHUD/Char1 New"));
+		Assert.False(Shown(Hud + "Anchor BL/ActiveCharHUD/Char1 New"));
 		Assert.True(zoneRend.enabled);
 		float alpha = zoneRend.material.color.a;
 		Engine.RunFrames(10);
@@ -251,9 +219,9 @@ public class GuiJobTests
 
 		const string c = "_GUIDatapad/Camera/AnchorCenter/", basics = c + "Panel Basics/";
 		Program.Click(Pad + "ButtonControls");
-		Assert.True(CGUIDatapad.IsControlsPanelVisible() && On("_GUIDatapad/Camera/BlackTile"));
+		Assert.True(CGUIDatapad.IsControlsPanelVisible() && Shown("_GUIDatapad/Camera/BlackTile"));
 		Program.Click(c + "Panel Controls/ButtonBasics");
-		Assert.False(On(c + "Panel Controls"));
+		Assert.False(Shown(c + "Panel Controls"));
 		UITexture picture = Get<UITexture>(basics + "Picture");
 		for (int i = 0; i < 7; i++)
 		{
@@ -272,13 +240,13 @@ public class GuiJobTests
 		Program.Click(c + "GamePadControlsParent/ButtonExit");
 		World.Run(0.5f);
 		Program.Click(c + "Panel Controls/ButtonExit");
-		Assert.False(CGUIDatapad.IsControlsPanelVisible() || On("_GUIDatapad/Camera/BlackTile"));
+		Assert.False(CGUIDatapad.IsControlsPanelVisible() || Shown("_GUIDatapad/Camera/BlackTile"));
 
 		// closing resumes the game; no datapad in the enemy turn
 		Program.Click(Pad + "ButtonExit");
 		Assert.False(CGUIDatapad.IsDatapadActive() || zoneRend.enabled);
 		Assert.Equal(1f, Time.timeScale);
-		Assert.True(On(Hud + "Anchor BL/ActiveCharHUD/Char1 New"));
+		Assert.True(Shown(Hud + "Anchor BL/ActiveCharHUD/Char1 New"));
 		Program.Click(Hud + "AnchorTR/ButtonEndTurn");
 		World.Run(0.5f);
 		Assert.Equal(ETurnState.ENM_ACTION_UNDERWAY, CTurnManager.GetCurrState());
@@ -291,7 +259,7 @@ public class GuiJobTests
 	public void OptionsChangeAndStoreThePlayersSettings()
 	{
 		GameObject simple = null, enhanced = null;
-		StartLevel(() =>
+		Play(() =>
 		{
 			(simple = new GameObject("LowPolyTrees")).AddComponent<CEnhancedGFXFeature>().m_IsSimpleGFXFeature = true;
 			(enhanced = new GameObject("GrassDetail")).AddComponent<CEnhancedGFXFeature>();
@@ -301,7 +269,7 @@ public class GuiJobTests
 		Program.Click(Hud + "AnchorTL/ButtonDatapad");
 		Program.Click(Pad + "ButtonOptions");
 		Assert.True(CGUIDatapad.IsOptionsPanelVisible() && CGUIOptions.IsActive());
-		Assert.False(On(Pad + "ButtonExit"));
+		Assert.False(Shown(Pad + "ButtonExit"));
 		const string o = "_GUIDatapad/Camera/AnchorCenter/PanelOptions/OptionsContent", opt = o + "/BasicOptions/";
 		string player = CPlayerID.GetPlayerName();
 		Assert.Equal("English", Text(opt + "ButtonLanguage/Label"));
@@ -329,7 +297,7 @@ public class GuiJobTests
 
 		// audio panel: each step moves a slider by 0.15 within 0..1
 		Program.Run("send " + o + " OpenAudioControls");
-		Assert.True(CGUIOptions.audioControlsShown && !On(o + "/BasicOptions"));
+		Assert.True(CGUIOptions.audioControlsShown && !Shown(o + "/BasicOptions"));
 		Assert.Equal(0.75f, Get<UISlider>(o + "/AudioOptions/SliderMaster").sliderValue);
 		foreach (string step in new[] { "MasterPlus", "MasterPlus", "SFXMinus" })
 			Program.Run("send " + o + " " + step);
@@ -343,7 +311,7 @@ public class GuiJobTests
 		World.Run(0.3f);
 		Program.Click(opt + "ButtonBack");
 		Assert.False(CGUIDatapad.IsOptionsPanelVisible());
-		Assert.True(On(Pad + "ButtonExit"));
+		Assert.True(Shown(Pad + "ButtonExit"));
 	}
 
 	static CIngameDialog Dialog(string name, string[] speakers, string[] keys)
@@ -359,7 +327,7 @@ public class GuiJobTests
 	[Fact]
 	public void DialogPlaysNodesAndWaitsForThePlayersTurn()
 	{
-		StartLevel(() =>
+		Play(() =>
 		{
 			CIngameDialog talk = Dialog("Dlg_Talk", new[] { "ALPHA", "BRAVO", "ALPHA" }, new[] { "DLG_A", "DLG_B", "DLG_C" });
 			talk.m_GameEventToRun = EGameEvent.SET_CONDITION;
@@ -391,10 +359,10 @@ public class GuiJobTests
 		Assert.True(RunUntil(() => !CGUICharIngameTalk.IsActive(), 1f));
 		World.Run(0.6f);
 		Assert.True(CInput.NGUIButtonsEnabled());
-		Assert.False(On(t + "Text"));
+		Assert.False(Shown(t + "Text"));
 
 		Program.Click(Hud + "AnchorTR/ButtonEndTurn");
-		CGUICharIngameTalk.PlayDialog("Dlg_Report", Char("Operator2").gameObject);
+		CGUICharIngameTalk.PlayDialog("Dlg_Report", C("Operator2").gameObject);
 		Assert.Equal("Dlg_Report", CGUICharIngameTalk.GetDialogWaitingToBePlayed());
 		Assert.True(RunUntil(CGUICharIngameTalk.IsActive, 10f));
 		Assert.Equal(2, CTurnManager.GetCurrentTurn());
@@ -416,14 +384,14 @@ public class GuiJobTests
 	[Fact]
 	public void SmallLevelBehavioursDoTheirJob()
 	{
-		StartLevel();
+		Play();
 		Animation painting = Anim("Painting", "Unroll", 5f);
 		CActivateAnimDelayed delayed = painting.gameObject.AddComponent<CActivateAnimDelayed>();
 		delayed.m_DelayTime = 0.5f;
 		delayed.m_AnimName = "Unroll";
 		new GameObject("Shell").AddComponent<CDelayedDestroy>().m_Time = 0.5f;
 		CChildLink link = new GameObject("Marker").AddComponent<CChildLink>();
-		link.m_HorizontalParent = Char("Operator1").transform;
+		link.m_HorizontalParent = C("Operator1").transform;
 		link.m_VerticalParent = new GameObject("Lift").transform;
 		link.m_VerticalParent.position = new Vector3(50f, 3f, 50f);
 		GameObject sign = Scenes.At(new GameObject("Sign"), 20f, 20f);
@@ -445,7 +413,7 @@ public class GuiJobTests
 
 		Engine.RunFrames(12);
 		Assert.False(painting.isPlaying);
-		Assert.True(On("Shell"));
+		Assert.True(Shown("Shell"));
 		Assert.Equal(new Vector3(10f, 3f, 10f), link.transform.position);
 		Vector3 toCam = CCameraManager.GetStrategyCamera().GetCameraComponent().transform.position - sign.transform.position;
 		toCam.y = 0f;
@@ -454,7 +422,7 @@ public class GuiJobTests
 		Assert.Equal(50f * 0.4f, gizmo.eulerAngles.y, 3);
 		World.Run(0.2f);
 		Assert.True(painting.IsPlaying("Unroll"));
-		Assert.False(On("Shell"));
+		Assert.False(Shown("Shell"));
 		Assert.Equal(1, CCharacterManager.GetActiveCharIdx());
 		Assert.Equal("GUIButtonBasicBlue", bcg.spriteName);
 	}
@@ -465,7 +433,7 @@ public class GuiJobTests
 	{
 		World.Fresh();
 		Transform model = new GameObject("Rifle").AddComponent<ModelSpin>().transform;
-		Action<float, bool, int> finger = (x, down, frames) => { Engine.SetMouse(new Vector2(x, 300f), down); Engine.RunFrames(frames); };
+		Action<float, bool, int> finger = (x, down, frames) => Finger(new Vector2(x, 300f), down, frames);
 		finger(600f, true, 1);
 		finger(650f, true, 1);
 		Assert.Equal(10f, model.eulerAngles.y, 3);
@@ -544,7 +512,7 @@ public class GuiJobTests
 	[Fact]
 	public void DebugToolsInADebugBuild()
 	{
-		StartLevel();
+		Play();
 		CShooting.SetDbgNeverHit(true);
 		Assert.False(CShooting.GetDbgNeverHit());
 		Environment.SetEnvironmentVariable("UNITY_DEBUG_BUILD", "1");
@@ -562,14 +530,14 @@ public class GuiJobTests
 				flashed |= Array.Exists(flashes, x => x.isPlaying);
 			}
 			Assert.True(flashed && !Array.Exists(flashes, x => x.isPlaying));
-			Assert.Equal(100f, Char("Terrorist1").GetCharDataComponent().GetHP());
+			Assert.Equal(100f, C("Terrorist1").GetCharDataComponent().GetHP());
 
 			Renderer ground = GameObject.Find("Ground").renderer;
 			CPerfInspector.CheckPerformance(false, true);
 			World.Run(2.9f);
 			Assert.True(ground.enabled);
 			World.Run(0.2f);
-			Assert.False(ground.enabled || Char("Operator2").transform.Find("Body").renderer.enabled);
+			Assert.False(ground.enabled || C("Operator2").transform.Find("Body").renderer.enabled);
 		}
 		finally
 		{

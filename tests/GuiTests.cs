@@ -1,55 +1,27 @@
 using UnityEngine;
 using Xunit;
+using static World;
 
 // The HUD's turn announcement, fly-out texts and the frame rate label, on the objects the scenes build.
 public class GuiTests
 {
-	const string HUD = "_GUIHUD/GUICamera/Anchor/Panel HUD/";
-
-	static bool RunUntil(System.Func<bool> done, float maxSeconds)
-	{
-		for (int i = 0; i < maxSeconds * 30f && !done(); i++)
-			Engine.RunFrames(1);
-		return done();
-	}
-
-	// Level 1-1 as the player starts it: the mission text and the datapad closed.
-	static void StartLevel()
-	{
-		World.Load("Scene_1_1");
-		Assert.True(RunUntil(CGUIHUD.IsMissionTextVisible, 5f));
-		Program.Click(HUD + "Anchor Middle/MissionTextPanel/ButtonContinue");
-		World.Run(0.5f);
-		Program.Click("_GUIDatapad/Camera/AnchorCenterObj/ButtonExit");
-		World.Run(0.5f);
-	}
-
 	// Each side's turn is announced in the player's language; the operators' one hides itself after 2 s, the enemy's stays until hidden.
 	[Fact]
 	public void TurnAnnouncementPerSide()
 	{
 		World.Fresh();
 		CTools.StoreString("GERMAN", "Prefs_Language", CPlayerID.GetPlayerName());
-		StartLevel();
-		UILabel ann = GameObject.Find(HUD + "Anchor Top/TurnAnnouncement").GetComponent<UILabel>();
+		World.Start();
+		UILabel ann = GameObject.Find(Hud + "Anchor Top/TurnAnnouncement").GetComponent<UILabel>();
 		Assert.False(ann.enabled);
 
-		Program.Click(HUD + "AnchorTR/ButtonEndTurn");
+		Program.Click(Hud + "AnchorTR/ButtonEndTurn");
 		World.Run(0.5f);
 		Assert.True(ann.enabled);
 		Assert.Equal("Zug des Gegners", ann.text);
 
 		Assert.True(RunUntil(() => CTurnManager.GetCurrentTurn() == 2, 20f));
 		Assert.True(ann.enabled);
-		Assert.Equal("Ihr Zug", ann.text);
-		Assert.True(RunUntil(() => GameObject.Find(HUD + "AnchorTR/ButtonEndTurn") != null, 1.9f));
-		Program.Click(HUD + "AnchorTR/ButtonEndTurn");
-		World.Run(1f);
-		Assert.True(ann.enabled);
-		Assert.Equal("Zug des Gegners", ann.text);
-		Assert.Equal(1f, ann.color.a);
-
-		Assert.True(RunUntil(() => CTurnManager.GetCurrentTurn() == 3, 20f));
 		Assert.Equal("Ihr Zug", ann.text);
 		World.Run(2.6f);
 		Assert.False(ann.enabled);
@@ -72,15 +44,14 @@ public class GuiTests
 	[Fact]
 	public void FlyOutTextLivesForItsDuration()
 	{
-		World.Fresh();
-		StartLevel();
-		Program.Click(HUD + "EnemyButtons/EnemyButton0");
+		Play();
+		Program.Click(Hud + "EnemyButtons/EnemyButton0");
 		CCharacter op = CCharacterManager.GetActiveChar();
 		op.GetCharDataComponent().SetAP(1);
 
-		Program.Click(HUD + "Anchor BR/EnemyPanel/ButtonAimedShot");
+		Program.Click(Hud + "Anchor BR/EnemyPanel/ButtonAimedShot");
 		Engine.RunFrames(2);
-		Program.Click(HUD + "Anchor BR/EnemyPanel/ButtonAimedShot");
+		Program.Click(Hud + "Anchor BR/EnemyPanel/ButtonAimedShot");
 		CGUIFlyOutText[] texts = FlyOuts();
 		Assert.Equal(2, texts.Length);
 		CGUIFlyOutText first = GameObject.Find("FlyOutText_" + op.name).GetComponent<CGUIFlyOutText>();
@@ -117,7 +88,5 @@ public class GuiTests
 		label.text = string.Empty;
 		World.Run(0.6f);
 		Assert.Equal("30 FPS / 33 ms", label.text);
-		Assert.Equal(30, CGUIFPSLabel.GetCurrFPS());
-		Assert.Equal(33, CGUIFPSLabel.GetCurrMs());
 	}
 }

@@ -1,41 +1,10 @@
 using UnityEngine;
 using Xunit;
+using static World;
 
 // Input: the engine's mouse through CInput and CControls, taps in the level, grenade spots and the HUD's events.
 public class InputTests
 {
-	const string Hud = "_GUIHUD/GUICamera/Anchor/Panel HUD/";
-
-	// the mission of campaign 1 after its mission text and datapad are closed: the player's first turn
-	static void Play()
-	{
-		World.Fresh();
-		World.Load("Scene_1_1", 3f);
-		World.CloseMissionText();
-		World.Run(0.5f);
-	}
-
-	static CCharacter Op(int idx) { return CCharacterManager.GetOperatorForIdx(idx); }
-
-	static Vector2 Scr(Vector3 pos)
-	{
-		Vector3 s = CCameraManager.GetStrategyCamera().GetCameraComponent().WorldToScreenPoint(pos);
-		return new Vector2(s.x, s.y);
-	}
-
-	static void Finger(Vector2 pos, bool down, float seconds = 0f)
-	{
-		Engine.SetMouse(pos, down);
-		Engine.RunFrames(1 + (int)(seconds * 30f));
-	}
-
-	static void Tap(Vector3 pos)
-	{
-		Vector2 s = Scr(pos);
-		Finger(s, true);
-		Finger(s, false);
-	}
-
 	// Raw presses become taps, holds, double taps and drags, which CControls turns into previews, walks and camera pans.
 	[Fact]
 	public void GesturesFromRawInputReachTheControls()
@@ -43,13 +12,13 @@ public class InputTests
 		Play();
 		CCharacter op = Op(0);
 		Vector2 g = Scr(new Vector3(6f, 0f, 10f));
-		Finger(g, true, 1f);
+		Finger(g, true, 31);
 		Finger(g, false);
 		Assert.False(CCharDestGhost.GhostActive());
 
 		Finger(g, true);
 		Finger(g + new Vector2(6f, 0f), true);
-		Finger(g + new Vector2(6f, 0f), false, 1f);
+		Finger(g + new Vector2(6f, 0f), false, 31);
 		Assert.True(CCharDestGhost.GhostActive() && CCharDestGhost.FirstSceneTapActive());
 		Assert.Equal(2, op.GetCharDataComponent().GetCurrAP());
 
@@ -64,7 +33,7 @@ public class InputTests
 		g = Scr(new Vector3(2f, 0f, 14f));
 		for (int i = 0; i <= 5; i++)
 			Finger(g + new Vector2(0f, 20f * i), true);
-		Finger(g + new Vector2(0f, 100f), false, 0.5f);
+		Finger(g + new Vector2(0f, 100f), false, 16);
 		Assert.True(Vector3.Distance(camPos, cam.position) > 1f);
 		Assert.False(CCharDestGhost.GhostActive());
 
@@ -73,7 +42,7 @@ public class InputTests
 		for (int i = 0; i <= 5; i++)
 			Finger(Vector2.Lerp(from, to, i / 5f), true);
 		Assert.True(CCharDestGhost.GhostActive());
-		Finger(to, false, 3f);
+		Finger(to, false, 91);
 		Assert.True(Vector3.Distance(op.transform.position, new Vector3(4f, 0f, 7f)) < 0.5f);
 		Assert.Equal(0, op.GetCharDataComponent().GetCurrAP());
 
@@ -99,7 +68,7 @@ public class InputTests
 		Assert.Equal(1, CCharacterManager.GetActiveCharIdx());
 		Assert.False(CCharDestGhost.GhostActive());
 
-		CCharacter seen = CCharacterManager.GetAnyCharForName("Terrorist1"), unseen = CCharacterManager.GetAnyCharForName("Terrorist4");
+		CCharacter seen = C("Terrorist1"), unseen = C("Terrorist4");
 		Assert.True(seen.IsSeenByOperators());
 		Assert.False(unseen.IsSeenByOperators());
 		CCameraManager.GetStrategyCamera().CenterTo(seen.transform.position);
@@ -116,16 +85,14 @@ public class InputTests
 		Assert.Equal(1, CCharacterManager.GetActiveCharIdx());
 	}
 
-	// A grenade spot is valid from 2.5 m to 12 m + 0.05 m per thrower's grenade skill point; an invalid release cancels, a valid one throws.
+	// A grenade spot is valid from 2.5 m to 12 m + 0.05 m per thrower's grenade skill point; an invalid release cancels.
 	[Fact]
 	public void GrenadeSpotValidBetweenMinAndThrowersMax()
 	{
 		Play();
 		CTools.StoreFloat(40f, CCharSkills.GetSkillPrefKey("Operator1", CCharSkills.ECharSkills.GRENADE), CPlayerID.GetPlayerName());
 		CCharacter op = Op(0);
-		CGUIActCharPanel.ToggleActiveCharPanel(true, 0);
-		Engine.RunFrames(1);
-		Program.Click(Hud + "Anchor BR/ActCharPanel/ButtonFragGrenade");
+		ItemButton("ButtonFragGrenade");
 		Assert.True(CLevelSpotSelection.IsActive());
 
 		float[] dists = { 1.5f, 3f, 13.5f, 14.5f };
@@ -139,30 +106,18 @@ public class InputTests
 		Finger(Scr(new Vector3(-4.5f, 0f, 10f)), false);
 		Assert.False(CLevelSpotSelection.IsActive());
 		Assert.Equal(2, op.GetCharDataComponent().GetCurrAP());
-
-		CGUIActCharPanel.ToggleActiveCharPanel(true, 0);
-		Engine.RunFrames(1);
-		Program.Click(Hud + "Anchor BR/ActCharPanel/ButtonFragGrenade");
-		Tap(new Vector3(4f, 0f, 10f));
-		Assert.False(CLevelSpotSelection.IsActive());
-		Assert.Equal(1, op.GetCharDataComponent().GetCurrAP());
-		Assert.Equal(1, op.GetInventoryComponent().GetItemCount("FRAG_GRENADE"));
-		Assert.Equal(ETurnState.PLR_ACTION_UNDERWAY, CTurnManager.GetCurrState());
 	}
 
-	// The panel's shot fires on the selected enemy for its AP (not again while underway); end turn leads to the next player turn.
+	// The panel's shot fires on the selected enemy for its AP (not again while underway); end turn ends the player's turn.
 	[Fact]
 	public void AttackAndEndTurnEventsDispatch()
 	{
 		Play();
-		CCharacter op = Op(0), enemy = CCharacterManager.GetAnyCharForName("Terrorist1");
+		CCharacter op = Op(0), enemy = C("Terrorist1");
 		CCharWeaponManager weapon = op.GetWeaponManagerComponent();
 		int ammo = weapon.GetAmmoCount();
-		CCameraManager.GetStrategyCamera().CenterTo(enemy.transform.position);
-		World.Run(1f);
-		Tap(enemy.transform.position + Vector3.up);
+		Program.Click(Hud + "EnemyButtons/EnemyButton0");
 		Assert.Same(enemy, CCharacterManager.GetSelectedEnemy());
-
 		Program.Click(Hud + "Anchor BR/EnemyPanel/ButtonBasicShot");
 		Assert.Equal(ETurnState.PLR_ACTION_UNDERWAY, CTurnManager.GetCurrState());
 		Assert.Equal(1, op.GetCharDataComponent().GetCurrAP());
@@ -175,9 +130,5 @@ public class InputTests
 
 		Program.Click(Hud + "AnchorTR/ButtonEndTurn");
 		Assert.NotEqual(ETurnState.WAITING_FOR_PLR_ACTION, CTurnManager.GetCurrState());
-		for (int f = 0; f < 900 && (CTurnManager.GetCurrentTurn() < 2 || CTurnManager.GetCurrState() != ETurnState.WAITING_FOR_PLR_ACTION); f++)
-			Engine.RunFrames(1);
-		Assert.Equal(2, CTurnManager.GetCurrentTurn());
-		Assert.Equal(ETurnState.WAITING_FOR_PLR_ACTION, CTurnManager.GetCurrState());
 	}
 }

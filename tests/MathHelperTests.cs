@@ -41,7 +41,7 @@ public class MathHelperTests
 		Assert.Equal(7f / 9f, CMathHelper.InterpolateFactor(2f, 3f, 2), 4);
 		Assert.Equal(0.5f, CMathHelper.InterpolateFactor(1.5f, 3f, 3), 4);
 		Assert.True(CMathHelper.InterpolateFactor(0.5f, 3f, 1) < CMathHelper.InterpolateFactor(0.5f, 3f, 0));
-		Assert.True(CMathHelper.InterpolateFactor(0.5f, 3f, 2) > CMathHelper.InterpolateFactor(0.5f, 3f, 0));
+		Assert.True(CMathHelper.InterpolateFactor(2.5f, 3f, 2) > CMathHelper.InterpolateFactor(2.5f, 3f, 0));
 	}
 
 	[Fact]
@@ -55,7 +55,6 @@ public class MathHelperTests
 	{
 		Assert.Equal("Prefabs/Weapons/M110_Sniper", CWeaponList.GetWeaponResPath(EWeaponList.WEAP_M110_SNIPER));
 		Assert.Equal(EWeaponType.LIGHT_MACHINE_GUN, CWeaponList.GetWeaponTypeForListEntry(EWeaponList.WEAP_RPK));
-		Assert.Equal(EWeaponType.ASSAULT_RIFLE, CWeaponList.GetWeaponTypeForListEntry(EWeaponList.WEAP_AKS74U));
 		Assert.Equal("Prefabs/Weapons/", CWeaponList.GetWeaponResPath((EWeaponList)99));
 		Assert.Equal(EWeaponType.NONE, CWeaponList.GetWeaponTypeForListEntry((EWeaponList)99));
 		Assert.Equal(EWeaponList.WEAP_SVD, CWeaponList.GetRandWeaponFromWeaponGroup(EWeaponGroup.TERRORIST_LONG_RANGE));

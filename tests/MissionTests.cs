@@ -1,43 +1,17 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static World;
 
 // Objectives, trigger zones, points of interest and turn-based events of the mission level.
 public class MissionTests
 {
-	const string Hud = "_GUIHUD/GUICamera/Anchor/Panel HUD/";
-	const string Pad = "_GUIDatapad/Camera/AnchorCenterObj/";
-
-	// Scene_1_1, with what the test adds to it, past the mission text and the datapad.
-	static void StartLevel(Action extra = null)
-	{
-		World.Fresh();
-		Engine.RegisterScene("Scene_1_1", () => { Scenes.BuildLevel_1_1(); if (extra != null) extra(); });
-		World.Load("Scene_1_1", 3f);
-		World.CloseMissionText();
-	}
-
-	static CCharacter C(string name) { return CCharacterManager.GetAnyCharForName(name); }
-
-	static CMissionObjective Obj(string name) { return GameObject.Find("_Gameplay/Objectives/" + name).GetComponent<CMissionObjective>(); }
-
 	static CGameEvents.TGameEvent[] Ev(EGameEvent e, string par)
 	{
 		CGameEvents.TGameEvent ev = new CGameEvents.TGameEvent();
 		ev.m_Event = e;
 		ev.m_StringPar = par;
 		return new[] { ev };
-	}
-
-	static void Walk(string name, float x, float z)
-	{
-		CCharacter chr = C(name);
-		TCharAction act = new TCharAction();
-		act.Action = ECharActions.MOVE;
-		act.Destination = new Vector3(x, 0f, z);
-		act.APCost = chr.GetMovementComponent().GetWalkAPCost(act.Destination);
-		Assert.True(chr.GetActionManagerComponent().InitAction(act));
-		World.Run(4f);
 	}
 
 	// opens the datapad (a button takes one click in half a second), reads it and closes it
@@ -60,7 +34,7 @@ public class MissionTests
 	[Fact]
 	public void ObjectiveStateFollowsTheEvents()
 	{
-		StartLevel();
+		Play();
 		Obj("Obj_KillAll").m_IsActive = false;
 		Assert.Equal("[FFFFFF]- Reach the extraction point.[-]\n", PadText("Text"));
 		Assert.Equal("", PadText("OptText"));
@@ -83,7 +57,7 @@ public class MissionTests
 	[Fact]
 	public void ZoneEntryFiresItsEventsOnce()
 	{
-		StartLevel();
+		Play();
 		CMissionObjective reach = Obj("Obj_ReachExit");
 		C("Terrorist4").transform.position = new Vector3(34f, 0f, 48f);
 		C("Operator1").transform.position = new Vector3(32f, 0f, 46f);
@@ -109,7 +83,7 @@ public class MissionTests
 	[Fact]
 	public void PointOfInterestWaitsForItsConditions()
 	{
-		StartLevel();
+		Play();
 		CTriggerZone exit = GameObject.Find("_Gameplay/ExitZone").GetComponent<CTriggerZone>();
 		exit.m_ActiveOnConditions = new[] { "Cond_ExitOpen", "" };
 		Func<int> poiCount = () => Datapad(() =>
@@ -130,7 +104,7 @@ public class MissionTests
 	[Fact]
 	public void TurnBasedEventsFireAtTheirTurn()
 	{
-		StartLevel(() =>
+		Play(() =>
 		{
 			Action<int, ETurnProgressTime, string, string> add = (turn, time, cond, set) =>
 			{
@@ -150,8 +124,7 @@ public class MissionTests
 		Assert.False(CConditions.IsTrue("Cond_EnemyTurn1"));
 
 		Program.Click(Hud + "AnchorTR/ButtonEndTurn");
-		for (int f = 0; f < 600 && CTurnManager.GetCurrentTurn() < 2; f++)
-			Engine.RunFrames(1);
+		Assert.True(RunUntil(() => CTurnManager.GetCurrentTurn() == 2, 20f));
 		Assert.True(CConditions.IsTrue("Cond_EnemyTurn1"));
 		Assert.True(CConditions.IsTrue("Cond_Turn2"));
 		Assert.False(CConditions.IsTrue("Cond_Blocked"));

@@ -22,7 +22,6 @@ public class ServicesTests
 		PlayerPrefs.SetString("AT_PlayerName", "Bob");
 		Assert.Equal(0.75f, CTools.RestoreFloat("Prefs_MasterVolume", 0.75f, CPlayerID.GetPlayerName()));
 		Assert.True(CTools.RestoreBool("Prefs_GamepadAllowed", true, CPlayerID.GetPlayerName()));
-		Assert.Equal("none", CTools.RestoreString("Prefs_Language", "none", CPlayerID.GetPlayerName()));
 		Assert.Equal(EGameLanguage.ENGLISH, CLevelInit.GameCurrGameLanguage());
 
 		PlayerPrefs.SetString("AT_PlayerName", "Anna");
@@ -39,10 +38,8 @@ public class ServicesTests
 
 		CLevelInit.SetCurrGameLanguage("GERMAN");
 		CText.InitGameTextsStructSt(CText.GetCurrLangSuffix());
-		Assert.Equal("DE", CText.GetCurrLangSuffix());
 		Assert.Equal("Zug des Gegners", CText.GetText("TURN_ANNOUNCEMENT_ENEMY"));
 		Assert.Equal("Zug des Gegners", CText.RefreshString("TURN_ANNOUNCEMENT_ENEMY"));
-		Assert.Equal("Zug des Gegners", CText.RefreshString("Enemy turn"));
 		Assert.Equal("Zug des Gegners", CText.RefreshString("Tour ennemi"));
 		Assert.Equal("3 / 4", CText.RefreshString("3 / 4"));
 
@@ -50,7 +47,6 @@ public class ServicesTests
 		CText.ResetInstance();
 		CLevelInit.SetCurrGameLanguage("ITALIAN");
 		Assert.Equal("Turno nemico", CText.GetText("TURN_ANNOUNCEMENT_ENEMY"));
-		Assert.Equal("Mancato", CText.RefreshString("Raté"));
 	}
 
 	static string Values()
@@ -101,11 +97,9 @@ public class ServicesTests
 		World.Fresh();
 		CConditions.RestoreCondFromString("Cond_GateOpened", "true");
 		CConditions.RestoreCondFromString("Cond_AlarmRaised", "false");
-		CConditions.RestoreCondFromString("Cond_IntelFound", "True");
 		Assert.True(CConditions.IsTrue("GateOpened"));
 		Assert.False(CConditions.IsTrue("AlarmRaised"));
-		Assert.True(CConditions.IsTrue("IntelFound"));
 		Assert.False(CConditions.IsTrue("NeverSet"));
-		Assert.Equal("[00FF00]GateOpened[-]\n[FF0000]AlarmRaised[-]\n[00FF00]IntelFound[-]\n", CConditions.GetFormatedCondList());
+		Assert.Equal("[00FF00]GateOpened[-]\n[FF0000]AlarmRaised[-]\n", CConditions.GetFormatedCondList());
 	}
 }

@@ -10,6 +10,7 @@ using Xunit;
 public static class World
 {
 	public static string DataPath;
+	public const string Hud = "_GUIHUD/GUICamera/Anchor/Panel HUD/", Pad = "_GUIDatapad/Camera/AnchorCenterObj/";
 
 	public static void Fresh(string platform = null)
 	{
@@ -34,12 +35,94 @@ public static class World
 	// A level's start: the mission text's Continue, then the datapad's Exit, as the player clicks them.
 	public static void CloseMissionText()
 	{
-		Program.Click("_GUIHUD/GUICamera/Anchor/Panel HUD/Anchor Middle/MissionTextPanel/ButtonContinue");
-		Program.Click("_GUIDatapad/Camera/AnchorCenterObj/ButtonExit");
+		Program.Click(Hud + "Anchor Middle/MissionTextPanel/ButtonContinue");
+		Program.Click(Pad + "ButtonExit");
+	}
+
+	// The level loaded and past its mission text and datapad: the player's first turn.
+	public static void Start(string scene = "Scene_1_1")
+	{
+		Load(scene, 3f);
+		CloseMissionText();
+		Run(0.5f);
+	}
+
+	// A fresh world, then Scene_1_1 (with what extra adds to it) started.
+	public static void Play(Action extra = null)
+	{
+		Fresh();
+		if (extra != null)
+			Engine.RegisterScene("Scene_1_1", () => { Scenes.BuildLevel_1_1(); extra(); });
+		Start();
 	}
 
 	public static void Run(float seconds)
 	{
 		Engine.RunFrames(Mathf.CeilToInt(seconds * 30f) + 1);
+	}
+
+	// Runs frames until done, at most the given seconds; tells whether done.
+	public static bool RunUntil(Func<bool> done, float maxSeconds)
+	{
+		for (int i = 0; i < maxSeconds * 30f && !done(); i++)
+			Engine.RunFrames(1);
+		return done();
+	}
+
+	public static CCharacter C(string name) { return CCharacterManager.GetAnyCharForName(name); }
+
+	public static CCharacter Op(int idx) { return CCharacterManager.GetOperatorForIdx(idx); }
+
+	public static void Put(string name, float x, float z) { C(name).transform.position = new Vector3(x, 0f, z); }
+
+	public static CMissionObjective Obj(string name) { return GameObject.Find("_Gameplay/Objectives/" + name).GetComponent<CMissionObjective>(); }
+
+	public static bool Shown(string path) { return GameObject.Find(path) != null; }
+
+	// The active operator's panel opened and its item or ability button clicked.
+	public static void ItemButton(string button)
+	{
+		CGUIActCharPanel.ToggleActiveCharPanel(true, 0);
+		Engine.RunFrames(1);
+		Program.Click(Hud + "Anchor BR/ActCharPanel/" + button);
+	}
+
+	// The named character walks to a level point, as an order of the game would make him.
+	public static void Walk(string name, float x, float z)
+	{
+		TCharAction act = new TCharAction();
+		act.Action = ECharActions.MOVE;
+		act.Destination = new Vector3(x, 0f, z);
+		Assert.True(C(name).GetActionManagerComponent().InitAction(act));
+		Run(3f);
+	}
+
+	// A level point on the screen of the strategy camera.
+	public static Vector2 Scr(Vector3 pos)
+	{
+		Vector3 s = CCameraManager.GetStrategyCamera().GetCameraComponent().WorldToScreenPoint(pos);
+		return new Vector2(s.x, s.y);
+	}
+
+	public static void Finger(Vector2 pos, bool down, int frames = 1)
+	{
+		Engine.SetMouse(pos, down);
+		Engine.RunFrames(frames);
+	}
+
+	public static void Tap(Vector3 pos)
+	{
+		Vector2 s = Scr(pos);
+		Finger(s, true);
+		Finger(s, false);
+	}
+
+	// Two taps on a level point: the first shows the move ghost, the second orders the walk.
+	public static void TapTwice(Vector3 pos)
+	{
+		Tap(pos);
+		Run(0.3f);
+		Tap(pos);
+		Run(0.3f);
 	}
 }

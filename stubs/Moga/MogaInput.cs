@@ -3,10 +3,7 @@ using UnityEngine;
 
 public class MogaInput : MonoBehaviour
 {
-	bool m_Connected = false;
-	bool m_PocketVersion = false;
+	public bool IsControllerConnected() { return false; }
 
-	public bool IsControllerConnected() { return m_Connected; }
-
-	public bool IsPocketVersion() { return m_PocketVersion; }
+	public bool IsPocketVersion() { return false; }
 }

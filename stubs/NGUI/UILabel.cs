@@ -5,7 +5,6 @@ public class UILabel : UIWidget
 	{
 		None,
 		Shadow,
-		Outline,
 	}
 
 	string mText = "";

@@ -9,10 +9,8 @@ namespace UnityEngine
 	{
 		Default = 0,
 		Once = 1,
-		Clamp = 1,
 		Loop = 2,
-		PingPong = 4,
-		ClampForever = 8
+		PingPong = 4
 	}
 
 	public sealed class AnimationEvent
@@ -20,11 +18,6 @@ namespace UnityEngine
 		public float time;
 		public string functionName = string.Empty;
 		public int intParameter;
-		public float floatParameter;
-		public string stringParameter = string.Empty;
-		public Object objectReferenceParameter;
-		public SendMessageOptions messageOptions = SendMessageOptions.RequireReceiver;
-		public AnimationState animationState { get; internal set; }
 
 		internal AnimationEvent Copy() { return (AnimationEvent)MemberwiseClone(); }
 	}
@@ -36,12 +29,6 @@ namespace UnityEngine
 		// the engine reads the length from the clip's curves; here the host sets it
 		public float length { get; set; }
 		public WrapMode wrapMode { get; set; }
-
-		public AnimationEvent[] events
-		{
-			get { return m_Events.ConvertAll(e => e.Copy()).ToArray(); }
-			set { m_Events = new List<AnimationEvent>(); foreach (AnimationEvent e in value) AddEvent(e); }
-		}
 
 		// the clip keeps a copy, in time order
 		public void AddEvent(AnimationEvent evt)
@@ -57,8 +44,6 @@ namespace UnityEngine
 
 	public sealed class AnimationState
 	{
-		internal Animation m_Animation;
-
 		public string name { get; set; }
 		public AnimationClip clip { get; internal set; }
 		public bool enabled { get; set; }
@@ -66,12 +51,6 @@ namespace UnityEngine
 		public float speed { get; set; }
 		public WrapMode wrapMode { get; set; }
 		public float length { get { return clip.length; } }
-
-		public float normalizedTime
-		{
-			get { return length > 0f ? time / length : 0f; }
-			set { time = value * length; }
-		}
 	}
 
 	public sealed class Animation : Behaviour, IEnumerable
@@ -79,7 +58,6 @@ namespace UnityEngine
 		List<AnimationState> m_States = new List<AnimationState>();
 
 		public AnimationClip clip { get; set; }
-		public WrapMode wrapMode { get; set; }
 
 		public AnimationState this[string name]
 		{
@@ -94,24 +72,15 @@ namespace UnityEngine
 			if (state == null)
 			{
 				state = new AnimationState();
-				state.m_Animation = this;
 				state.name = newName;
 				state.speed = 1f;
 				m_States.Add(state);
 			}
 			state.clip = clip;
-			state.wrapMode = clip.wrapMode != WrapMode.Default ? clip.wrapMode : wrapMode;
+			state.wrapMode = clip.wrapMode;
 			if (this.clip == null)
 				this.clip = clip;
 		}
-
-		public AnimationClip GetClip(string name)
-		{
-			AnimationState state = this[name];
-			return state != null ? state.clip : null;
-		}
-
-		public bool Play() { return clip != null && Play(clip.name); }
 
 		// stops the others; a state already playing goes on without rewinding
 		public bool Play(string animation)
@@ -134,28 +103,6 @@ namespace UnityEngine
 				state.time = 0f;
 			}
 			return true;
-		}
-
-		public void CrossFade(string animation) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength) { Play(animation); }
-
-		public void Stop()
-		{
-			foreach (AnimationState s in m_States)
-			{
-				s.enabled = false;
-				s.time = 0f;
-			}
-		}
-
-		public void Stop(string name)
-		{
-			AnimationState state = this[name];
-			if (state != null)
-			{
-				state.enabled = false;
-				state.time = 0f;
-			}
 		}
 
 		public bool IsPlaying(string name)
@@ -199,13 +146,12 @@ namespace UnityEngine
 			{
 				if ((from == 0f ? e.time < 0f : e.time <= from) || e.time > to || e.time > state.length)
 					continue;
-				e.animationState = state;
-				if (!SendEvent(e) && e.messageOptions == SendMessageOptions.RequireReceiver)
+				if (!SendEvent(e))
 					Debug.LogError("AnimationEvent '" + e.functionName + "' has no receiver! Are you missing a component?");
 			}
 		}
 
-		// the receiver's one parameter picks the event's value: AnimationEvent, int, float, string or object
+		// the receiver's one parameter picks the event's value: AnimationEvent or int
 		bool SendEvent(AnimationEvent e)
 		{
 			bool received = false;
@@ -220,14 +166,7 @@ namespace UnityEngine
 					if (m == null)
 						continue;
 					ParameterInfo[] ps = m.GetParameters();
-					object arg = null;
-					if (ps.Length == 1)
-					{
-						System.Type pt = ps[0].ParameterType;
-						arg = pt == typeof(AnimationEvent) ? e : pt == typeof(int) ? e.intParameter : pt == typeof(float) ? e.floatParameter
-							: pt == typeof(string) ? e.stringParameter : (object)e.objectReferenceParameter;
-					}
-					Engine.Invoke((MonoBehaviour)c, m, ps.Length == 1 ? new object[] { arg } : null);
+					Engine.Invoke((MonoBehaviour)c, m, ps.Length == 1 ? new object[] { ps[0].ParameterType == typeof(int) ? e.intParameter : e } : null);
 					received = true;
 					break;
 				}

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Application: platform from UNITY_PLATFORM, data folders, level loading at frame end, OpenURL and Quit recorded.
+// Stand-in for the Unity engine's Application: platform from UNITY_PLATFORM, data folder, level loading at frame end, Quit recorded.
 using System;
 using System.IO;
 
@@ -14,16 +14,12 @@ namespace UnityEngine
 
 	public enum SystemLanguage
 	{
-		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
-		Faroese, Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean,
-		Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
-		Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, Unknown
+		Czech, English, French, German, Italian, Russian, Spanish
 	}
 
 	public static class Application
 	{
 		internal static string s_LoadedLevelName = string.Empty;
-		internal static int s_LoadedLevel = -1;
 
 		public static RuntimePlatform platform
 		{
@@ -48,25 +44,22 @@ namespace UnityEngine
 			}
 		}
 
-		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
-
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 
 		public static string loadedLevelName { get { return s_LoadedLevelName; } }
-		public static int loadedLevel { get { return s_LoadedLevel; } }
 
 		// the level is loaded at the end of the frame
 		public static void LoadLevel(string name) { Engine.s_PendingLevel = name; }
 
 		public static bool CanStreamedLevelBeLoaded(string levelName) { return Engine.IsSceneRegistered(levelName); }
 
-		public static void OpenURL(string url) { Engine.OpenedURLs.Add(url); }
+		public static void OpenURL(string url) { }
 
 		// at the end of the frame every script gets OnApplicationQuit, and may call CancelQuit
 		public static void Quit() { Engine.s_QuitPending = true; }
 
 		public static void CancelQuit() { Engine.s_QuitCancelled = true; }
 
-		public static int targetFrameRate { get; set; } = -1;
+		public static int targetFrameRate { get; set; }
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's script attributes: HideInInspector, ExecuteInEditMode, AddComponentMenu, RequireComponent.
+// Stand-in for the Unity engine's script attributes: HideInInspector, ExecuteInEditMode, AddComponentMenu.
 using System;
 
 namespace UnityEngine
@@ -13,16 +13,5 @@ namespace UnityEngine
 	public sealed class AddComponentMenu : Attribute
 	{
 		public AddComponentMenu(string menuName) { }
-	}
-
-	// AddComponent adds the required components first when the object lacks them
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute
-	{
-		internal Type m_Type0, m_Type1, m_Type2;
-
-		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2) { m_Type2 = requiredComponent3; }
 	}
 }

@@ -1,75 +1,20 @@
-// Stand-in for the Unity engine's Camera and CameraClearFlags: perspective or orthographic projection from the camera's transform onto the Screen.
-using System.Collections.Generic;
-
+// Stand-in for the Unity engine's Camera: perspective or orthographic projection from the camera's transform onto the Screen.
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;		//< vertical, degrees
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public bool orthographic;
 		public float orthographicSize = 5f;	//< half the viewport height in world units
-		public float depth;
-		public int cullingMask = -1;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public Color backgroundColor = new Color(0.192156866f, 0.3019608f, 0.4745098f, 0.0196078438f);
-		public RenderTexture targetTexture;
-		public Rect rect = new Rect(0f, 0f, 1f, 1f);	//< viewport rectangle, in screen fractions
 
-		float m_Aspect = -1f;
+		/// Width over height of the camera's pixel rectangle.
+		public float aspect { get { return pixelWidth / pixelHeight; } }
 
-		/// Width over height of the camera's pixel rectangle, unless set.
-		public float aspect
-		{
-			get { return m_Aspect > 0f ? m_Aspect : pixelWidth / pixelHeight; }
-			set { m_Aspect = value; }
-		}
-		public void ResetAspect() { m_Aspect = -1f; }
-
-		public Rect pixelRect
-		{
-			get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); }
-			set { rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
-		}
+		public Rect pixelRect { get { return new Rect(0f, 0f, Screen.width, Screen.height); } }
 		public float pixelWidth { get { return pixelRect.width; } }
 		public float pixelHeight { get { return pixelRect.height; } }
-
-		/// The enabled camera of an active object tagged "MainCamera", else the first enabled camera.
-		public static Camera main
-		{
-			get
-			{
-				Camera first = null;
-				foreach (Camera cam in allCameras)
-				{
-					if (cam.gameObject.tag == "MainCamera")
-						return cam;
-					if (first == null)
-						first = cam;
-				}
-				return first;
-			}
-		}
-
-		/// The enabled cameras of active objects.
-		public static Camera[] allCameras
-		{
-			get
-			{
-				List<Camera> list = new List<Camera>();
-				foreach (Component c in Engine.ActiveComponents())
-				{
-					Camera cam = c as Camera;
-					if ((object)cam != null && cam.enabled)
-						list.Add(cam);
-				}
-				return list.ToArray();
-			}
-		}
-		public static int allCamerasCount { get { return allCameras.Length; } }
 
 		Vector3 ToLocal(Vector3 world) { return Quaternion.Inverse(transform.rotation) * (world - transform.position); }
 

@@ -9,9 +9,6 @@ namespace UnityEngine
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 		public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
 
-		/// The world-space axis-aligned box around the collider.
-		public Bounds bounds { get { return GetShape().bounds; } }
-
 		/// The rigidbody on this object or the nearest parent.
 		public Rigidbody attachedRigidbody
 		{

@@ -19,7 +19,6 @@ namespace UnityEngine
 		static int s_BuildDepth;
 		static List<MonoBehaviour> s_Deferred = new List<MonoBehaviour>();
 
-		static List<string> s_SceneNames = new List<string>();
 		static Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
 		static Dictionary<string, Func<GameObject>> s_Prefabs = new Dictionary<string, Func<GameObject>>(StringComparer.OrdinalIgnoreCase);
 		static Dictionary<string, int[]> s_Textures = new Dictionary<string, int[]>(StringComparer.OrdinalIgnoreCase);
@@ -36,7 +35,6 @@ namespace UnityEngine
 		static List<KeyCode> s_KeysNext = new List<KeyCode>();
 		internal static List<string> s_Clicks = new List<string>();
 		static List<string> s_GUILabels = new List<string>();
-		static List<string> s_OpenedURLs = new List<string>();
 
 		// ---- host API ----
 
@@ -52,7 +50,6 @@ namespace UnityEngine
 			s_Deferred.Clear();
 			s_PrefabDepth = 0;
 			s_BuildDepth = 0;
-			s_SceneNames.Clear();
 			s_Scenes.Clear();
 			s_Prefabs.Clear();
 			s_Textures.Clear();
@@ -64,37 +61,22 @@ namespace UnityEngine
 			s_KeysNext.Clear();
 			s_Clicks.Clear();
 			s_GUILabels.Clear();
-			s_OpenedURLs.Clear();
 			Time.Reset();
 			Input.Reset();
 			PlayerPrefs.Forget();
 			Application.s_LoadedLevelName = string.Empty;
-			Application.s_LoadedLevel = -1;
 			Screen.Reset();
-			Application.targetFrameRate = -1;
-			GUI.color = Color.white;
-			GUI.skin = null;
-			GUI.depth = 0;
-			Gizmos.color = Color.white;
 			QualitySettings.SetQualityLevel(0);
-			QualitySettings.shadowDistance = 150f;
-			RenderSettings.fog = false;
 			RenderSettings.skybox = null;
 			AudioListener.volume = 1f;
-			AudioListener.pause = false;
 			Shader.s_Shaders.Clear();
 			Random.seed = 0;
 			Physics.gravity = new Vector3(0f, -9.81f, 0f);
 			Physics.ResetState();
-			for (int a = 0; a < 32; a++)
-				for (int b = 0; b < 32; b++)
-					Physics.IgnoreLayerCollision(a, b, false);
 		}
 
 		public static void RegisterScene(string name, Action builder)
 		{
-			if (!s_Scenes.ContainsKey(name))
-				s_SceneNames.Add(name);
 			s_Scenes[name] = builder;
 		}
 
@@ -136,9 +118,6 @@ namespace UnityEngine
 		public static List<string> GUILabels { get { return s_GUILabels; } }
 
 		public static bool QuitRequested { get { return s_QuitRequested; } }
-
-		// the URLs that Application.OpenURL was asked to open
-		public static List<string> OpenedURLs { get { return s_OpenedURLs; } }
 
 		// ---- the frame ----
 
@@ -244,8 +223,6 @@ namespace UnityEngine
 				if (!go.m_Destroyed && go.transform.parent == null && !go.m_DontDestroyOnLoad)
 					DestroyNow(go);
 			Application.s_LoadedLevelName = name;
-			Application.s_LoadedLevel = s_SceneNames.IndexOf(name);
-			Time.s_LevelLoadTime = Time.s_Time;
 			Action builder = s_Scenes[name];
 			Build(() => { builder(); return null; });
 		}

@@ -11,8 +11,6 @@ namespace UnityEngine
 		public static GUISkin skin { get; set; }
 		public static int depth { get; set; }
 
-		static GUI() { color = Color.white; }
-
 		public static void Label(Rect position, string text) { Engine.GUILabels.Add(text); }
 
 		// true when the host clicked a button with this text

@@ -3,15 +3,12 @@ namespace UnityEngine
 {
 	public static class Graphics
 	{
-		public static void Blit(Texture source, RenderTexture dest) { }
 		public static void Blit(Texture source, RenderTexture dest, Material mat, int pass = -1) { }
 	}
 
 	public static class Gizmos
 	{
 		public static Color color { get; set; }
-
-		static Gizmos() { color = Color.white; }
 
 		public static void DrawSphere(Vector3 center, float radius) { }
 	}

@@ -14,11 +14,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; internal set; }
 		public Vector2 position { get; internal set; }
-		public Vector2 deltaPosition { get; internal set; }
-		public float deltaTime { get; internal set; }
-		public int tapCount { get; internal set; }
 		public TouchPhase phase { get; internal set; }
 	}
 
@@ -45,9 +41,6 @@ namespace UnityEngine
 			{
 				Touch t = new Touch();
 				t.position = mousePos;
-				t.deltaPosition = s_WasDown ? mousePos - prevPos : Vector2.zero;
-				t.deltaTime = Time.deltaTime;
-				t.tapCount = 1;
 				t.phase = !s_Down ? TouchPhase.Ended : !s_WasDown ? TouchPhase.Began : mousePos != prevPos ? TouchPhase.Moved : TouchPhase.Stationary;
 				s_Touches = new Touch[] { t };
 			}
@@ -63,7 +56,6 @@ namespace UnityEngine
 
 		public static int touchCount { get { return s_Touches.Length; } }
 		public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
-		public static Touch GetTouch(int index) { return s_Touches[index]; }
 
 		public static bool GetKey(KeyCode key) { return s_Keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_Keys.Contains(key) && !s_PrevKeys.Contains(key); }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's LayerMask: a bit mask of layers, and the project's layer names.
+// Stand-in for the Unity engine's LayerMask: the project's layer names.
 namespace UnityEngine
 {
 	public struct LayerMask
@@ -7,15 +7,6 @@ namespace UnityEngine
 		static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null,
 			null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null,
 			null, null, null, null, null, null, null, null };
-
-		int m_Mask;
-
-		public int value { get { return m_Mask; } set { m_Mask = value; } }
-
-		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-		public static implicit operator LayerMask(int intVal) { LayerMask m = new LayerMask(); m.m_Mask = intVal; return m; }
-
-		public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? (s_Names[layer] ?? "") : ""; }
 
 		public static int NameToLayer(string layerName)
 		{

@@ -29,23 +29,12 @@ namespace UnityEngine
 
 		public Material(Shader shader) { this.shader = shader; }
 
-		public Material(Material source)
-		{
-			shader = source.shader;
-			name = source.name;
-			m_Properties = new Dictionary<string, object>(source.m_Properties);
-		}
-
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-
-		public bool HasProperty(string propertyName) { return m_Properties.ContainsKey(propertyName); }
 
 		public void SetColor(string propertyName, Color color) { m_Properties[propertyName] = color; }
 		// an unset colour is white, as the engine's shaders start
 		public Color GetColor(string propertyName) { object v; return m_Properties.TryGetValue(propertyName, out v) ? (Color)v : Color.white; }
-		public void SetFloat(string propertyName, float value) { m_Properties[propertyName] = value; }
-		public float GetFloat(string propertyName) { object v; return m_Properties.TryGetValue(propertyName, out v) ? (float)v : 0f; }
 		public void SetTexture(string propertyName, Texture texture) { m_Properties[propertyName] = texture; }
 		public Texture GetTexture(string propertyName) { object v; return m_Properties.TryGetValue(propertyName, out v) ? (Texture)v : null; }
 	}

@@ -1,12 +1,10 @@
-// Stand-in for the Unity engine's Mesh and MeshFilter: vertex positions and normals kept as given, nothing is drawn.
+// Stand-in for the Unity engine's Mesh and MeshFilter: normals kept as given, nothing is drawn.
 namespace UnityEngine
 {
 	public class Mesh : Object
 	{
-		Vector3[] m_Vertices = new Vector3[0];
 		Vector3[] m_Normals = new Vector3[0];
 
-		public Vector3[] vertices { get { return (Vector3[])m_Vertices.Clone(); } set { m_Vertices = (Vector3[])value.Clone(); } }
 		public Vector3[] normals { get { return (Vector3[])m_Normals.Clone(); } set { m_Normals = (Vector3[])value.Clone(); } }
 	}
 
@@ -14,6 +12,6 @@ namespace UnityEngine
 	{
 		Mesh m_Mesh;
 
-		public Mesh mesh { get { return m_Mesh ?? (m_Mesh = new Mesh()); } set { m_Mesh = value; } }
+		public Mesh mesh { get { return m_Mesh ?? (m_Mesh = new Mesh()); } }
 	}
 }

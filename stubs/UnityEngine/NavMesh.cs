@@ -1,15 +1,11 @@
 // Stand-in for the Unity engine's NavMesh, NavMeshHit, NavMeshPath and NavMeshPathStatus: the whole ground is walkable and a path is a straight line.
 namespace UnityEngine
 {
-	public enum NavMeshPathStatus { PathComplete = 0, PathPartial = 1, PathInvalid = 2 }
+	public enum NavMeshPathStatus { PathComplete = 0, PathInvalid = 2 }
 
 	public struct NavMeshHit
 	{
 		public Vector3 position { get; set; }
-		public Vector3 normal { get; set; }
-		public float distance { get; set; }
-		public int mask { get; set; }
-		public bool hit { get; set; }
 	}
 
 	public sealed class NavMeshPath
@@ -38,9 +34,6 @@ namespace UnityEngine
 		{
 			hit = new NavMeshHit();
 			hit.position = sourcePosition;
-			hit.normal = Vector3.up;
-			hit.mask = allowedMask;
-			hit.hit = true;
 			return true;
 		}
 

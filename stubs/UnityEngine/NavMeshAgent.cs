@@ -4,21 +4,13 @@ namespace UnityEngine
 	public class NavMeshAgent : Behaviour
 	{
 		public float speed = 3.5f;
-		public float angularSpeed = 120f;
-		public float acceleration = 8f;
 		public float stoppingDistance;
-		public bool updateRotation = true;
 
 		Vector3 m_Destination;
-		Vector3 m_Velocity;
 		bool m_HasPath;
 		bool m_Stopped;
 
-		public Vector3 destination { get { return m_Destination; } set { SetDestination(value); } }
 		public bool hasPath { get { return m_HasPath; } }
-		public bool pathPending { get { return false; } }
-		public bool isOnNavMesh { get { return true; } }
-		public Vector3 velocity { get { return m_Velocity; } }
 		public float remainingDistance { get { return m_HasPath ? Vector3.Distance(transform.position, m_Destination) : 0f; } }
 
 		public bool SetDestination(Vector3 target)
@@ -35,33 +27,21 @@ namespace UnityEngine
 			return true;
 		}
 
-		public void Stop() { m_Stopped = true; m_Velocity = Vector3.zero; }
-		public void Stop(bool stopUpdates) { Stop(); }
+		public void Stop() { m_Stopped = true; }
 		public void Resume() { m_Stopped = false; }
 
-		public void ResetPath() { m_HasPath = false; m_Velocity = Vector3.zero; }
-
-		public bool Warp(Vector3 newPosition)
-		{
-			transform.position = newPosition;
-			ResetPath();
-			return true;
-		}
+		public void ResetPath() { m_HasPath = false; }
 
 		/// One physics step: walk toward the destination, stopping at stoppingDistance; the path ends when the destination is reached.
 		internal void Step(float deltaTime)
 		{
 			if (!m_HasPath || m_Stopped)
-			{
-				m_Velocity = Vector3.zero;
 				return;
-			}
 			Transform t = transform;
 			Vector3 to = m_Destination - t.position;
 			float left = to.magnitude - stoppingDistance;
 			if (left <= 0f)
 			{
-				m_Velocity = Vector3.zero;
 				if (to.magnitude == 0f)
 					m_HasPath = false;
 				return;
@@ -71,18 +51,14 @@ namespace UnityEngine
 			if (walk >= left)
 			{
 				t.position = stoppingDistance > 0f ? t.position + dir * left : m_Destination;
-				m_Velocity = Vector3.zero;
 				if (stoppingDistance <= 0f)
 					m_HasPath = false;
 			}
 			else
-			{
 				t.position += dir * walk;
-				m_Velocity = dir * speed;
-			}
 			Vector3 flat = new Vector3(dir.x, 0f, dir.z);
-			if (updateRotation && flat.sqrMagnitude > 1e-8f)
-				t.rotation = Quaternion.RotateTowards(t.rotation, Quaternion.LookRotation(flat), angularSpeed * deltaTime);
+			if (flat.sqrMagnitude > 1e-8f)
+				t.rotation = Quaternion.RotateTowards(t.rotation, Quaternion.LookRotation(flat), 120f * deltaTime);	//< the engine's default angular speed
 		}
 	}
 }

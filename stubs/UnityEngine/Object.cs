@@ -39,12 +39,6 @@ namespace UnityEngine
 				Engine.s_PendingDestroys.Add(new KeyValuePair<Object, double>(obj, t > 0f ? Time.s_Time + t : double.MinValue));
 		}
 
-		public static void DestroyImmediate(Object obj)
-		{
-			if (obj)
-				Engine.DestroyNow(obj);
-		}
-
 		public static Object Instantiate(Object original)
 		{
 			return Instantiate(original, null);

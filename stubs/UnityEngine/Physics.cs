@@ -6,7 +6,6 @@ namespace UnityEngine
 {
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = -5;
 		public const int AllLayers = -1;
 
@@ -21,33 +20,14 @@ namespace UnityEngine
 		}
 
 		static Vector3 s_Gravity = new Vector3(0f, -9.81f, 0f);
-		static readonly bool[,] s_IgnoredLayers = new bool[32, 32];
-		static readonly HashSet<Pair> s_IgnoredPairs = new HashSet<Pair>();
 		static HashSet<Pair> s_Triggers = new HashSet<Pair>();		//< (trigger, other) pairs overlapping at the last step
 		static readonly HashSet<Pair> s_Contacts = new HashSet<Pair>();	//< (body collider, obstacle) pairs touching
 
 		public static Vector3 gravity { get { return s_Gravity; } set { s_Gravity = value; } }
 
-		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore)
-		{
-			if (ignore) { s_IgnoredPairs.Add(new Pair(collider1, collider2)); s_IgnoredPairs.Add(new Pair(collider2, collider1)); }
-			else { s_IgnoredPairs.Remove(new Pair(collider1, collider2)); s_IgnoredPairs.Remove(new Pair(collider2, collider1)); }
-		}
-		public static void IgnoreCollision(Collider collider1, Collider collider2) { IgnoreCollision(collider1, collider2, true); }
-
-		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore) { s_IgnoredLayers[layer1, layer2] = s_IgnoredLayers[layer2, layer1] = ignore; }
-		public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return s_IgnoredLayers[layer1, layer2]; }
-
-		static bool Ignored(Collider a, Collider b)
-		{
-			return s_IgnoredLayers[a.gameObject.layer, b.gameObject.layer] || s_IgnoredPairs.Contains(new Pair(a, b));
-		}
-
 		/// The enabled colliders of active objects, in creation order.
 		internal static void ResetState()
 		{
-			s_IgnoredPairs.Clear();
 			s_Triggers.Clear();
 			s_Contacts.Clear();
 		}
@@ -88,18 +68,6 @@ namespace UnityEngine
 			List<RaycastHit> hits = Cast(origin, direction, distance, layerMask);
 			hitInfo = hits.Count > 0 ? hits[0] : new RaycastHit();
 			return hits.Count > 0;
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			return Cast(origin, direction, distance, layerMask).Count > 0;
-		}
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			return Raycast(ray.origin, ray.direction, out hitInfo, distance, layerMask);
-		}
-		public static bool Raycast(Ray ray, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-		{
-			return Raycast(ray.origin, ray.direction, distance, layerMask);
 		}
 
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
@@ -162,11 +130,7 @@ namespace UnityEngine
 			foreach (Component c in comps)
 			{
 				Rigidbody rb = c as Rigidbody;
-				if ((object)rb == null || !rb.gameObject.activeInHierarchy)
-					continue;
-				if (rb.isKinematic)
-					rb.m_PendingAccel = rb.m_PendingVelocity = rb.m_PendingAngularAccel = rb.m_PendingAngular = Vector3.zero;
-				else
+				if ((object)rb != null && rb.gameObject.activeInHierarchy && !rb.isKinematic)
 					MoveBody(rb, deltaTime, live);
 			}
 
@@ -182,32 +146,19 @@ namespace UnityEngine
 
 		static void MoveBody(Rigidbody rb, float dt, List<Collider> live)
 		{
-			Vector3 v = rb.velocity + rb.m_PendingVelocity + rb.m_PendingAccel * dt;
-			Vector3 w = rb.angularVelocity + rb.m_PendingAngular + rb.m_PendingAngularAccel * dt;
-			rb.m_PendingAccel = rb.m_PendingVelocity = rb.m_PendingAngularAccel = rb.m_PendingAngular = Vector3.zero;
+			Vector3 v = rb.velocity;
 			if (rb.useGravity)
 				v += s_Gravity * dt;
 			v *= Mathf.Clamp01(1f - rb.drag * dt);
-			w *= Mathf.Clamp01(1f - rb.angularDrag * dt);
-			RigidbodyConstraints f = rb.constraints;
-			if ((f & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0f;
-			if ((f & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0f;
-			if ((f & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0f;
-			if ((f & RigidbodyConstraints.FreezeRotationX) != 0) w.x = 0f;
-			if ((f & RigidbodyConstraints.FreezeRotationY) != 0) w.y = 0f;
-			if ((f & RigidbodyConstraints.FreezeRotationZ) != 0) w.z = 0f;
 			rb.velocity = v;
-			rb.angularVelocity = w;
 
 			Transform tr = rb.transform;
-			if (w != Vector3.zero)
-				tr.rotation = Quaternion.AngleAxis(w.magnitude * dt * Mathf.Rad2Deg, w) * tr.rotation;
 			Vector3 move = v * dt;
 			if (move == Vector3.zero)
 				return;
 
 			List<Collider> own = live.Where(c => !c.isTrigger && c.attachedRigidbody == rb).ToList();
-			if (own.Count == 0 || !rb.detectCollisions)
+			if (own.Count == 0)
 			{
 				tr.position += move;
 				return;
@@ -241,7 +192,6 @@ namespace UnityEngine
 			}
 			tr.position += move * lo;
 			rb.velocity = Vector3.zero;
-			rb.angularVelocity = Vector3.zero;
 
 			List<Pair> hits = new List<Pair>();
 			Blocked(own, shapes, obstacles, obstacleShapes, move * hi, hits);
@@ -249,17 +199,8 @@ namespace UnityEngine
 			{
 				if (!s_Contacts.Add(p))
 					continue;
-				Vector3 bodyCenter = p.a.GetShape().center;
-				Vector3 point = p.b.GetShape().ClosestPoint(bodyCenter);
-				Vector3 normal = (bodyCenter - point).normalized;
-				if (normal == Vector3.zero)
-					normal = -move.normalized;
-				Rigidbody otherRb = p.b.attachedRigidbody;
-				Vector3 relVel = v - (otherRb != null ? otherRb.velocity : Vector3.zero);
-				Collision toBody = new Collision(p.b, relVel, new ContactPoint[] { new ContactPoint(point, normal, p.a, p.b) });
-				Collision toOther = new Collision(p.a, relVel, new ContactPoint[] { new ContactPoint(point, -normal, p.b, p.a) });
-				Send(p.a, "OnCollisionEnter", toBody);
-				Send(p.b, "OnCollisionEnter", toOther);
+				Send(p.a, "OnCollisionEnter", new Collision());
+				Send(p.b, "OnCollisionEnter", new Collision());
 			}
 		}
 
@@ -273,7 +214,7 @@ namespace UnityEngine
 				Bounds mb = moved.bounds;
 				for (int j = 0; j < obstacleShapes.Length; j++)
 				{
-					if (!mb.Intersects(obstacleShapes[j].bounds) || !moved.Overlaps(obstacleShapes[j]) || Ignored(own[i], obstacles[j]))
+					if (!mb.Intersects(obstacleShapes[j].bounds) || !moved.Overlaps(obstacleShapes[j]))
 						continue;
 					if (hits == null)
 						return true;
@@ -317,7 +258,7 @@ namespace UnityEngine
 				{
 					if (j == i || (live[j].isTrigger && j < i) || live[j].gameObject == live[i].gameObject
 						|| (bodies[i] != null && ReferenceEquals(bodies[i], bodies[j]))
-						|| !bounds[i].Intersects(bounds[j]) || !shapes[i].Overlaps(shapes[j]) || Ignored(live[i], live[j]))
+						|| !bounds[i].Intersects(bounds[j]) || !shapes[i].Overlaps(shapes[j]))
 						continue;
 					Pair p = new Pair(live[i], live[j]);
 					now.Add(p);

@@ -7,8 +7,6 @@ namespace UnityEngine
 
 		public static float shadowDistance { get; set; }
 
-		static QualitySettings() { shadowDistance = 150f; }
-
 		public static int GetQualityLevel() { return s_Level; }
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) { s_Level = index; }
 	}

@@ -15,7 +15,5 @@ namespace UnityEngine
 				return ((GameObject)asset).GetComponent(systemTypeInstance);
 			return systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
 		}
-
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 	}
 }

@@ -1,21 +1,15 @@
-// Stand-in for the Unity engine's Screen: a 1280x720 screen at 96 dpi unless SetResolution changes it; SleepTimeout constants.
+// Stand-in for the Unity engine's Screen: a 1280x720 screen at 96 dpi unless SetResolution changes it; the SleepTimeout constant.
 namespace UnityEngine
 {
 	public enum ScreenOrientation
 	{
-		Unknown = 0,
-		Portrait = 1,
-		PortraitUpsideDown = 2,
 		LandscapeLeft = 3,
-		Landscape = 3,
-		LandscapeRight = 4,
-		AutoRotation = 5
+		LandscapeRight = 4
 	}
 
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class Screen
@@ -23,7 +17,6 @@ namespace UnityEngine
 		public static int width { get; private set; }
 		public static int height { get; private set; }
 		public static float dpi { get { return 96f; } }
-		public static bool fullScreen { get; set; }
 		public static bool showCursor { get; set; }
 		public static int sleepTimeout { get; set; }
 		public static ScreenOrientation orientation { get; set; }
@@ -34,17 +27,12 @@ namespace UnityEngine
 		{
 			Screen.width = width;
 			Screen.height = height;
-			fullScreen = fullscreen;
 		}
 
 		internal static void Reset()
 		{
 			width = 1280;
 			height = 720;
-			fullScreen = false;
-			showCursor = true;
-			sleepTimeout = SleepTimeout.SystemSetting;
-			orientation = ScreenOrientation.LandscapeLeft;
 		}
 	}
 }

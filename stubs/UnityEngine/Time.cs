@@ -5,24 +5,20 @@ namespace UnityEngine
 	{
 		internal static double s_Time;
 		internal static double s_Realtime;
-		internal static double s_LevelLoadTime;
 		internal static float s_DeltaTime;
 
 		public static float time { get { return (float)s_Time; } }
 		public static float deltaTime { get { return s_DeltaTime; } }
-		public static float fixedDeltaTime { get; set; }
 		public static float timeScale { get; set; }
 		public static float realtimeSinceStartup { get { return (float)s_Realtime; } }
-		public static float timeSinceLevelLoad { get { return (float)(s_Time - s_LevelLoadTime); } }
 		public static int frameCount { get; internal set; }
 
 		static Time() { Reset(); }
 
 		internal static void Reset()
 		{
-			s_Time = s_Realtime = s_LevelLoadTime = 0.0;
+			s_Time = s_Realtime = 0.0;
 			s_DeltaTime = 0f;
-			fixedDeltaTime = Engine.FrameTime;
 			timeScale = 1f;
 			frameCount = 0;
 		}
