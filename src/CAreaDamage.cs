@@ -24,27 +24,24 @@ public class CAreaDamage
 	{
 		float radius = c_Radius[(int)type] + radiusExtension;
 
-		foreach (ECharType side in new ECharType[] { ECharType.OPERATOR, ECharType.TERRORIST })
+		foreach (CCharacter chr in CCharacterManager.AllChars())
 		{
-			foreach (CCharacter chr in CCharacterManager.GetCharsOfType(side))
+			if (!chr.gameObject.activeInHierarchy || chr.GetCharState() == ECharStates.DEAD)
 			{
-				if (!chr.gameObject.activeInHierarchy || chr.GetCharState() == ECharStates.DEAD)
-				{
-					continue;
-				}
+				continue;
+			}
 
-				Vector3 toChar = chr.transform.position - pos;
-				float dist = toChar.magnitude;
-				if (dist >= radius)
-				{
-					continue;
-				}
+			Vector3 toChar = chr.transform.position - pos;
+			float dist = toChar.magnitude;
+			if (dist >= radius)
+			{
+				continue;
+			}
 
-				int damage = (int)(c_MaxDamage[(int)type] * (1.0f - dist / radius));
-				if (damage > 0)
-				{
-					chr.Hit(damage, null, toChar.normalized, false, EHitDamageType.EXPLOSION);
-				}
+			int damage = (int)(c_MaxDamage[(int)type] * (1.0f - dist / radius));
+			if (damage > 0)
+			{
+				chr.Hit(damage, null, toChar.normalized, false, EHitDamageType.EXPLOSION);
 			}
 		}
 	}

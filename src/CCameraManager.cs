@@ -40,6 +40,12 @@ public class CCameraManager
 		return s_StrategyCamera;
 	}
 
+	public static void EnableStrategyCamera(bool enable)
+	{
+		if (GetStrategyCamera() && s_StrategyCamera.GetCameraComponent())
+			s_StrategyCamera.GetCameraComponent().enabled = enable;
+	}
+
 	public static void MoveStrategyCamera(Vector2 drag_delta)
 	{
 		if (GetStrategyCamera())

@@ -21,19 +21,12 @@ public class CCameraSpectate : MonoBehaviour
 	void OnEnable()
 	{
 		s_Active = true;
-		EnableStrategyCamera(false);
+		CCameraManager.EnableStrategyCamera(false);
 	}
 
 	void OnDisable()
 	{
 		s_Active = false;
-		EnableStrategyCamera(true);
-	}
-
-	static void EnableStrategyCamera(bool enable)
-	{
-		CCameraStrategy strategy = CCameraManager.GetStrategyCamera();
-		if (strategy && strategy.GetCameraComponent())
-			strategy.GetCameraComponent().enabled = enable;
+		CCameraManager.EnableStrategyCamera(true);
 	}
 }

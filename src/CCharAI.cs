@@ -60,17 +60,12 @@ public class CCharAI : MonoBehaviour
 		return m_IsAwareOfEnemy && (enemy == m_LastTarget || enemy == m_LastAttacker || enemy == m_LastKnifeAttacker || enemy == m_LastHeardShooter);
 	}
 
-	public void OnAttacked(CCharacter attacker, bool byKnife)
+	public void OnAttacked(CCharacter attacker)
 	{
 		m_IsAwareOfEnemy = true;
 		m_LastAttacker = attacker;
 		m_LastTurnUnderFire = CTurnManager.GetCurrentTurn();
 		m_UnderFireCounter++;
-		if (byKnife)
-		{
-			m_LastKnifeAttacker = attacker;
-			m_AttackedByKnifeInTurn = CTurnManager.GetCurrentTurn();
-		}
 	}
 
 	public void HearShot(CCharacter shooter)

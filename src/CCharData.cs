@@ -29,12 +29,7 @@ public class CCharData : MonoBehaviour
 	/// </summary>
 	public static bool HasAnyOperatorSpareAP()
 	{
-		foreach (CCharacter ch in CCharacterManager.GetCharsOfType(ECharType.OPERATOR))
-		{
-			if (ch.GetCurrState() == ECharStates.NORMAL && ch.GetCharDataComponent().GetCurrAP() > 0)
-				return true;
-		}
-		return false;
+		return CCharacterManager.GetNextActiveOperatorIdx(true, true) != -1;
 	}
 
 	#region AP

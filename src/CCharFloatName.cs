@@ -32,10 +32,8 @@ public class CCharFloatName : MonoBehaviour, IOnDemandUpdate
 		if (!anchor)
 			return;
 
-		List<CCharacter> chars = CCharacterManager.GetCharsOfType(ECharType.OPERATOR);
-		chars.AddRange(CCharacterManager.GetCharsOfType(ECharType.TERRORIST));
 		s_Names.RemoveAll(n => !n);
-		foreach (CCharacter ch in chars)
+		foreach (CCharacter ch in CCharacterManager.AllChars())
 		{
 			if (s_Names.Exists(n => n.m_Char == ch))
 				continue;
@@ -91,14 +89,12 @@ public class CCharFloatName : MonoBehaviour, IOnDemandUpdate
 		if (!s_Cam)
 			return;
 
-		Vector3 screenPos = s_Cam.WorldToScreenPoint(m_Char.transform.position + Vector3.up * c_HeightAboveChar);
-		transform.localPosition = new Vector3(screenPos.x, screenPos.y - Screen.height, 0.0f);
+		transform.localPosition = CTools.WorldToAnchorPos(s_Cam, m_Char.transform.position + Vector3.up * c_HeightAboveChar);
 	}
 
 	public void AddjustScaleAndPos(float scale)
 	{
-		scale *= m_InitScale * CTools.GetPopButtonSizeFactor();
-		transform.localScale = new Vector3(scale, scale, scale);
+		CTools.SetPopScale(transform, m_InitScale, scale);
 	}
 
 	void OnDestroy()

@@ -26,7 +26,7 @@ public class CCharInteractionIcons : MonoBehaviour
 	/// <summary>
 	/// Heals the incapacitated character to half its HP, or opens the loot box.
 	/// </summary>
-	public void Interact(CCharacter actor)
+	public void Interact()
 	{
 		CCharacter ch = GetComponent<CCharacter>();
 		if (ch)

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class CCharMovement : MonoBehaviour
 {
-	public const int c_TooFarAPCost = 3;
+	private const int c_TooFarAPCost = 3;
 	private const float c_ArriveTolerance = 0.05f;
 
 	private bool m_Moving = false;
@@ -23,7 +23,7 @@ public class CCharMovement : MonoBehaviour
 	public int GetWalkAPCost(float pathDist)
 	{
 		CCharData charData = GetComponent<CCharData>();
-		float factor = m_Impaired ? 0.5f : 1.0f;
+		float factor = GetWalkDistFactor();
 		if (pathDist <= charData.GetNearMaxWalkDist() * factor)
 			return 1;
 		if (pathDist <= charData.GetFarMaxWalkDist() * factor)
@@ -95,6 +95,11 @@ public class CCharMovement : MonoBehaviour
 	public bool IsCharImpaired()
 	{
 		return m_Impaired;
+	}
+
+	public float GetWalkDistFactor()
+	{
+		return m_Impaired ? 0.5f : 1.0f;
 	}
 	#endregion
 

@@ -7,8 +7,8 @@ using System.Collections.Generic;
 /// </summary>
 public class CCharToCharInteraction
 {
-	public const float c_InteractionDist = 2.0f;
-	public const int c_InteractionAPCost = 1;
+	private const float c_InteractionDist = 2.0f;
+	private const int c_InteractionAPCost = 1;
 
 	private static List<CCharInteractionIcons> s_ShownIcons = new List<CCharInteractionIcons>();
 
@@ -75,7 +75,7 @@ public class CCharToCharInteraction
 			return false;
 
 		actor.GetCharDataComponent().UseAP(c_InteractionAPCost);
-		target.Interact(actor);
+		target.Interact();
 		RefreshInteractIconsOnCharsNearActChar();
 		CCharacterManager.RefreshActCharGUI();
 		CTurnManager.CheckForTurnAutoEnd();

@@ -29,7 +29,7 @@ public class CCharWalkRange
 		}
 
 		CCharData charData = ch.GetCharDataComponent();
-		float factor = ch.GetMovementComponent().IsCharImpaired() ? 0.5f : 1.0f;
+		float factor = ch.GetMovementComponent().GetWalkDistFactor();
 		int ap = charData.GetCurrAP();
 
 		PlaceRing(s_NearRing, ch, charData.GetNearMaxWalkDist() * factor, ap >= 1);

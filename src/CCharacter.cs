@@ -238,7 +238,7 @@ public class CCharacter : MonoBehaviour
 		CCharacter attackerChar = attacker ? attacker.GetComponent<CCharacter>() : null;
 		CCharAI ai = GetAIComponent();
 		if (ai && attackerChar)
-			ai.OnAttacked(attackerChar, false);
+			ai.OnAttacked(attackerChar);
 
 		if (m_State == ECharStates.SLEEPING && !IsWaitingToSpawn())
 			m_State = ECharStates.NORMAL;
@@ -399,9 +399,7 @@ public class CCharacter : MonoBehaviour
 	/// </summary>
 	public static void ToggleCharsCapsuleIsTrigger(bool isTrigger)
 	{
-		foreach (CCharacter ch in CCharacterManager.GetCharsOfType(ECharType.OPERATOR))
-			ch.ToggleCapsuleIsTrigger(isTrigger);
-		foreach (CCharacter ch in CCharacterManager.GetCharsOfType(ECharType.TERRORIST))
+		foreach (CCharacter ch in CCharacterManager.AllChars())
 			ch.ToggleCapsuleIsTrigger(isTrigger);
 	}
 

@@ -91,6 +91,21 @@ public class CCharacterManager
 		return s_Chars.Find(ch => ch && ch.name == name);
 	}
 
+	/// <summary>
+	/// The characters of those names; a name no character has is skipped.
+	/// </summary>
+	public static List<CCharacter> GetCharsForNames(List<string> names)
+	{
+		List<CCharacter> chars = new List<CCharacter>();
+		foreach (string name in names)
+		{
+			CCharacter ch = GetAnyCharForName(name);
+			if (ch)
+				chars.Add(ch);
+		}
+		return chars;
+	}
+
 	public static string GetNameForIdx(int idx)
 	{
 		CCharacter ch = GetCharForIdx(idx);
@@ -415,7 +430,10 @@ public class CCharacterManager
 		}
 	}
 
-	private static List<CCharacter> AllChars()
+	/// <summary>
+	/// Every character in the scene, operators first, in index order.
+	/// </summary>
+	public static List<CCharacter> AllChars()
 	{
 		List<CCharacter> all = GetCharsOfType(ECharType.OPERATOR);
 		all.AddRange(GetCharsOfType(ECharType.TERRORIST));

@@ -23,9 +23,7 @@ public class CCharacterSpawner
 			return;
 		s_OrderedGroups.Add(groupName);
 
-		List<CCharacter> chars = CCharacterManager.GetCharsOfType(ECharType.TERRORIST);
-		chars.AddRange(CCharacterManager.GetCharsOfType(ECharType.OPERATOR));
-		foreach (CCharacter ch in chars)
+		foreach (CCharacter ch in CCharacterManager.AllChars())
 		{
 			if (ch.m_SpawnGroupName == groupName && ch.IsWaitingToSpawn())
 				ch.SetTurnsToSpawn(turns);

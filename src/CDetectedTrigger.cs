@@ -13,12 +13,9 @@ public class CDetectedTrigger : MonoBehaviour
 
 	public static void ForceSetTrigg(string name, bool isActive)
 	{
-		foreach (CDetectedTrigger trigger in FindObjectsOfType(typeof(CDetectedTrigger)) as CDetectedTrigger[])
+		foreach (CDetectedTrigger trigger in CTools.FindObjectsNamed<CDetectedTrigger>(name))
 		{
-			if (trigger.name == name)
-			{
-				trigger.m_IsActive = isActive;
-			}
+			trigger.m_IsActive = isActive;
 		}
 	}
 

@@ -15,10 +15,6 @@ public class CDifficultySettings
 
     public static void SetCurrentDiffMode(EDiffMode mode)
     {
-        // A change while a mission runs is remembered for that mission.
-        if (s_ModeSet && mode != s_CurrentDiffMode && CLevelInit.IsPlayableLvl() && CLevelInit.IsLevelReadyToRun())
-            s_DiffChangedDuringMission = true;
-
         s_CurrentDiffMode = mode;
         s_ModeSet = true;
     }

@@ -52,7 +52,6 @@ public class CGUIDatapadCharDot : MonoBehaviour
 
 	private void LateUpdate()
 	{
-		Vector3 screenPos = CCameraMap.GetCamera().WorldToScreenPoint(m_Char.transform.position);
-		transform.localPosition = new Vector3(screenPos.x, screenPos.y - Screen.height, 0.0f);
+		transform.localPosition = CTools.WorldToAnchorPos(CCameraMap.GetCamera(), m_Char.transform.position);
 	}
 }

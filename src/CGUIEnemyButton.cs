@@ -98,9 +98,8 @@ public class CGUIEnemyButton : MonoBehaviour
 	{
 		for (int i = 0; i < m_Targets.Count; ++i)
 		{
-			Vector3 screenPos = CCameraManager.GetStrategyCamera().GetCameraComponent().WorldToScreenPoint(
+			m_Buttons[i].transform.localPosition = CTools.WorldToAnchorPos(CCameraManager.GetStrategyCamera().GetCameraComponent(),
 				m_Targets[i].transform.position + Vector3.up * c_HeightAboveChar);
-			m_Buttons[i].transform.localPosition = new Vector3(screenPos.x, screenPos.y - Screen.height, 0.0f);
 		}
 	}
 

@@ -73,8 +73,7 @@ public class CGUIFlyOutText : MonoBehaviour
 		col.a = Mathf.Clamp01(2.0f * (1.0f - t));
 		m_Label.color = col;
 
-		Vector3 screenPos = CCameraManager.GetStrategyCamera().GetCameraComponent().WorldToScreenPoint(
-			m_Char.transform.position + Vector3.up * c_HeightAboveChar);
-		transform.localPosition = new Vector3(screenPos.x, screenPos.y - Screen.height + m_StackOffset + t * c_RiseDist, 0.0f);
+		transform.localPosition = CTools.WorldToAnchorPos(CCameraManager.GetStrategyCamera().GetCameraComponent(),
+			m_Char.transform.position + Vector3.up * c_HeightAboveChar) + Vector3.up * (m_StackOffset + t * c_RiseDist);
 	}
 }

@@ -52,8 +52,7 @@ public class CGUIIntelPOI : MonoBehaviour, IOnDemandUpdate
 	public void UpdateOnDemand()
 	{
 		// The parent anchor is the map GUI's top-left corner, so screen y is taken below it.
-		Vector3 screenPos = CCameraMap.GetCamera().WorldToScreenPoint(m_WorldPos);
-		transform.localPosition = new Vector3(screenPos.x, screenPos.y - Screen.height, 0.0f);
+		transform.localPosition = CTools.WorldToAnchorPos(CCameraMap.GetCamera(), m_WorldPos);
 	}
 
 	/// <summary>

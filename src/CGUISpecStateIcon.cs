@@ -29,14 +29,12 @@ public class CGUISpecStateIcon : MonoBehaviour
 
 		m_Icon.spriteName = "SpecState_" + state;
 
-		Vector3 screenPos = CCameraManager.GetStrategyCamera().GetCameraComponent().WorldToScreenPoint(
+		transform.localPosition = CTools.WorldToAnchorPos(CCameraManager.GetStrategyCamera().GetCameraComponent(),
 			m_Char.transform.position + Vector3.up * c_HeightAboveChar);
-		transform.localPosition = new Vector3(screenPos.x, screenPos.y - Screen.height, 0.0f);
 	}
 
 	public void AddjustScaleAndPos(float scale)
 	{
-		scale *= m_InitScale * CTools.GetPopButtonSizeFactor();
-		transform.localScale = new Vector3(scale, scale, scale);
+		CTools.SetPopScale(transform, m_InitScale, scale);
 	}
 }

@@ -9,7 +9,7 @@ using System.Collections.Generic;
 /// </summary>
 public class CGeneratedMissionDef : MonoBehaviour
 {
-	public const string c_ObjectiveName = "Obj_Generated";
+	private const string c_ObjectiveName = "Obj_Generated";
 	private const string c_TargetsKilledCond = "GenMissionTargetsKilled";
 
 	public EGeneratedMissionType m_MissionType;

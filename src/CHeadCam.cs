@@ -33,7 +33,7 @@ public class CHeadCam : MonoBehaviour
 		s_ActiveHeadCam.m_Yaw = chr.transform.eulerAngles.y;
 		s_ActiveHeadCam.LateUpdate();
 
-		EnableStrategyCamera(false);
+		CCameraManager.EnableStrategyCamera(false);
 		CGUIHUD.ShowExitHeadCamModeButton(true);
 	}
 
@@ -55,14 +55,8 @@ public class CHeadCam : MonoBehaviour
 		Destroy(s_ActiveHeadCam.gameObject);
 		s_ActiveHeadCam = null;
 
-		EnableStrategyCamera(true);
+		CCameraManager.EnableStrategyCamera(true);
 		CGUIHUD.ShowExitHeadCamModeButton(false);
-	}
-
-	static void EnableStrategyCamera(bool enable)
-	{
-		if (CCameraManager.GetStrategyCamera())
-			CCameraManager.GetStrategyCamera().GetCameraComponent().enabled = enable;
 	}
 
 	public void StartRotation(Vector2 touch_pos)

@@ -43,15 +43,7 @@ public class CKillTrigger : MonoBehaviour
 			{
 				continue;
 			}
-			trigger.m_CharsList.Clear();
-			foreach (string charName in charNames)
-			{
-				CCharacter chr = CCharacterManager.GetAnyCharForName(charName);
-				if (chr)
-				{
-					trigger.m_CharsList.Add(chr);
-				}
-			}
+			trigger.m_CharsList = CCharacterManager.GetCharsForNames(charNames);
 			trigger.m_SpawnGroup = spawnGroup;
 		}
 	}

@@ -75,13 +75,7 @@ public class CMissionObjective : MonoBehaviour
 
 	static CMissionObjective Find(string name)
 	{
-		foreach (CMissionObjective obj in FindObjectsOfType(typeof(CMissionObjective)) as CMissionObjective[])
-		{
-			if (obj.name == name)
-			{
-				return obj;
-			}
-		}
-		return null;
+		CMissionObjective[] objs = CTools.FindObjectsNamed<CMissionObjective>(name);
+		return objs.Length > 0 ? objs[0] : null;
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -67,38 +66,31 @@ public class CText : MonoBehaviour
         if (s_Tables.TryGetValue(langSuffix, out table))
             return table;
 
-        table = new Dictionary<string, string>();
         string path = AppContext.BaseDirectory + "Resources/Texts_" + langSuffix + ".txt";
-        if (File.Exists(path))
-        {
-            foreach (string line in File.ReadAllLines(path))
-            {
-                int sep = line.IndexOf('=');
-                if (sep <= 0)
-                    continue;
-
-                table[line.Substring(0, sep).Trim()] = line.Substring(sep + 1).Replace("\\n", "\n");
-            }
-        }
-        else
+        table = CTools.ReadKeyValueFile(path);
+        if (table == null)
         {
             Debug.LogError("CText: missing text table " + path);
+            table = new Dictionary<string, string>();
         }
 
         s_Tables[langSuffix] = table;
         return table;
     }
 
+    // The current language's table, read on first use.
+    static Dictionary<string, string> Texts()
+    {
+        return s_Texts ?? (s_Texts = GetTable(GetCurrLangSuffix()));
+    }
+
     public static string GetText(string key)
     {
-        if (s_Texts == null)
-            InitGameTextsStructSt(GetCurrLangSuffix());
-
         if (string.IsNullOrEmpty(key))
             return string.Empty;
 
         string text;
-        if (s_Texts.TryGetValue(key, out text))
+        if (Texts().TryGetValue(key, out text))
             return text;
 
         return key;
@@ -109,10 +101,7 @@ public class CText : MonoBehaviour
     /// </summary>
     static string FindKey(string str)
     {
-        if (s_Texts == null)
-            InitGameTextsStructSt(GetCurrLangSuffix());
-
-        if (s_Texts.ContainsKey(str))
+        if (Texts().ContainsKey(str))
             return str;
 
         if (s_KeyOfText == null)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
@@ -156,16 +157,27 @@ public class CTools
     // Resources/BuildInfo.txt holds KEY=value lines written with the build.
     static string ReadBuildInfo(string key, string defaultVal)
     {
-        string path = AppContext.BaseDirectory + "Resources/BuildInfo.txt";
-        if (!File.Exists(path))
-            return defaultVal;
+        Dictionary<string, string> info = ReadKeyValueFile(AppContext.BaseDirectory + "Resources/BuildInfo.txt");
+        string val;
+        return (info != null && info.TryGetValue(key, out val)) ? val.Trim() : defaultVal;
+    }
 
+    /// <summary>
+    /// The "KEY=value" lines of a text file ("\n" in a value is a line break); null when the file is missing.
+    /// </summary>
+    public static Dictionary<string, string> ReadKeyValueFile(string path)
+    {
+        if (!File.Exists(path))
+            return null;
+
+        Dictionary<string, string> table = new Dictionary<string, string>();
         foreach (string line in File.ReadAllLines(path))
         {
-            if (line.StartsWith(key + "="))
-                return line.Substring(key.Length + 1).Trim();
+            int sep = line.IndexOf('=');
+            if (sep > 0)
+                table[line.Substring(0, sep).Trim()] = line.Substring(sep + 1).Replace("\\n", "\n");
         }
-        return defaultVal;
+        return table;
     }
 
     // ---------------------------------------------------------------------------------------------
@@ -238,6 +250,29 @@ public class CTools
             factor *= 1.5f;
 
         return factor;
+    }
+
+    public static void SetPopScale(Transform t, float initScale, float scale)
+    {
+        scale *= initScale * GetPopButtonSizeFactor();
+        t.localScale = new Vector3(scale, scale, scale);
+    }
+
+    /// <summary>
+    /// Screen position of a world point under a GUI anchor at the screen's top-left corner.
+    /// </summary>
+    public static Vector3 WorldToAnchorPos(Camera cam, Vector3 world)
+    {
+        Vector3 screenPos = cam.WorldToScreenPoint(world);
+        return new Vector3(screenPos.x, screenPos.y - Screen.height, 0f);
+    }
+
+    /// <summary>
+    /// The active objects of type T with that name.
+    /// </summary>
+    public static T[] FindObjectsNamed<T>(string name) where T : Component
+    {
+        return Array.FindAll(UnityEngine.Object.FindObjectsOfType(typeof(T)) as T[], obj => obj.name == name);
     }
 
     // ---------------------------------------------------------------------------------------------

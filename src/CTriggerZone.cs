@@ -42,22 +42,10 @@ public class CTriggerZone : MonoBehaviour
 
 	public static void ForceSetZone(string name, bool isActive, int numCharsInside, List<string> charsInside)
 	{
-		foreach (CTriggerZone zone in FindObjectsOfType(typeof(CTriggerZone)) as CTriggerZone[])
+		foreach (CTriggerZone zone in CTools.FindObjectsNamed<CTriggerZone>(name))
 		{
-			if (zone.name != name)
-			{
-				continue;
-			}
 			zone.SetActiveState(isActive);
-			zone.m_CharsInside.Clear();
-			foreach (string charName in charsInside)
-			{
-				CCharacter chr = CCharacterManager.GetAnyCharForName(charName);
-				if (chr)
-				{
-					zone.m_CharsInside.Add(chr);
-				}
-			}
+			zone.m_CharsInside = CCharacterManager.GetCharsForNames(charsInside);
 		}
 	}
 

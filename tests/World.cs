@@ -14,6 +14,7 @@ public static class World
 
 	public static void Fresh(string platform = null)
 	{
+		string previous = DataPath;
 		DataPath = Path.Combine(Path.GetTempPath(), "tactics-test-" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", DataPath);
 		Environment.SetEnvironmentVariable("UNITY_PLATFORM", platform);
@@ -22,6 +23,8 @@ public static class World
 		// Destroying a level resets the game's statics; with no level left, the reset's last step
 		// (destroying the level's object) has nothing to destroy.
 		try { CLevelInit.ResetAllStaticVars(); } catch (NullReferenceException) { }
+		if (previous != null && Directory.Exists(previous))
+			Directory.Delete(previous, true);
 		Scenes.Register();
 	}
 
