@@ -193,6 +193,9 @@ public static partial class Scenes
 		GameObject chars = new GameObject("_Characters");
 		Operator(chars, 1, "Alpha", "WEAP_M4A1_CARBINE", 10f, 10f);
 		Operator(chars, 2, "Bravo", "WEAP_COLT1911_PISTOL", 12f, 10f);
+		// the squad's other two stay asleep here: a sleeping operator gets no HUD button
+		Operator(chars, 3, "Charlie", "WEAP_M4A1_CARBINE", -30f, -30f).m_InitState = ECharStates.SLEEPING;
+		Operator(chars, 4, "Delta", "WEAP_M4A1_CARBINE", -32f, -30f).m_InitState = ECharStates.SLEEPING;
 		Enemy(chars, 1, "WEAP_AK74", EAIBehaviourType.NORMAL, 10f, 22f);
 		Enemy(chars, 2, "WEAP_AKS74U", EAIBehaviourType.NORMAL, 14f, 23f);
 		Enemy(chars, 3, "WEAP_AK74", EAIBehaviourType.NORMAL, 22f, 30f).m_InitState = ECharStates.SLEEPING;

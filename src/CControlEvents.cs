@@ -258,7 +258,7 @@ public class CControlEvents
 			return;
 
 		CCharacter op = CCharacterManager.GetCharForIdx(idx);
-		if (!op || op.GetCharType() != ECharType.OPERATOR || op.GetCurrState() != ECharStates.NORMAL)
+		if (!op || op.GetCurrState() != ECharStates.NORMAL)
 			return;
 
 		CancelTargeting();

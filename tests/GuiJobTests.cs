@@ -49,8 +49,7 @@ public class GuiJobTests
 		Assert.False(Shown("LootBox"));
 		Assert.Equal("110000", Arrows());
 		Assert.Equal(new[] { "BootCampShot", "BootCampReloadOut" }, Sounds(5.2f));
-		Program.Click(Hud + "Anchor BL/ActiveCharHUD/Char3 New");
-		Assert.Equal(0, CCharacterManager.GetActiveCharIdx());
+		Assert.False(Shown(Hud + "Anchor BL/ActiveCharHUD/Char3 New"));	// a sleeping operator has no button
 
 		// stage 2: Alpha walks into the zone; the reload at 7 s is not heard
 		CCharacter alpha = C("Operator1"), bravo = C("Operator2");
