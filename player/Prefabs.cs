@@ -168,8 +168,8 @@ public static partial class Scenes
 		hud.m_NextCharButton = Button(p, "AnchorTR/ButtonNextChar", "NextOperator");
 		CGUIEndTurn endTurn = go.AddComponent<CGUIEndTurn>();
 		endTurn.m_EndTurnButton = Button(p, "AnchorTR/ButtonEndTurn", "EndTurn").GetComponent<CGUIButton>();
-		hud.m_ExitHeadCamModeButton = Off(MsgButton(p, "AnchorTR/ButtonExitHeadCam"));
-		hud.m_DemoBuyButton = Off(MsgButton(p, "AnchorTR/ButtonBuy"));
+		hud.m_ExitHeadCamModeButton = Off(MsgButton(p, "AnchorTR/ButtonExitHeadCam", go, "QuitHeadCamMode"));
+		hud.m_DemoBuyButton = Off(MsgButton(p, "AnchorTR/ButtonBuy", go, "BuyGame"));
 
 		endTurn.m_TurnAnnouncement = Label(p, "Anchor Top/TurnAnnouncement");
 		hud.m_ObjectiveUpdateText = Label(p, "Anchor Top/ObjectiveUpdate");
@@ -187,8 +187,9 @@ public static partial class Scenes
 		hud.m_MissionEndNoteText = Label(end, "NoteText");
 		hud.m_MissionEndDebriefTick = Sprite(end, "ButtonDebfrief/Tick");
 		hud.m_MissionEndStatsTick = Sprite(end, "ButtonStats/Tick");
-		foreach (string b in new string[] { "ButtonDebfrief", "ButtonStats", "ButtonContinue" })
-			MsgButton(end, b);
+		MsgButton(end, "ButtonDebfrief", go, "EndMissionTextShowDebrief");
+		MsgButton(end, "ButtonStats", go, "EndMissionTextShowStats");
+		MsgButton(end, "ButtonContinue", go, "ContinueToNextLevel");
 		Button(end, "ButtonRestart", "RestartLevel");
 		Off(end);
 
@@ -295,8 +296,8 @@ public static partial class Scenes
 
 		GameObject basics = pad.m_ControlsBasicPanel = Obj("Panel Basics", c);
 		Button(basics, "ButtonExit", "HideBasicControls");
-		pad.m_ControlsBasicNextPageButt = MsgButton(basics, "ButtonNext");
-		pad.m_ControlsBasicPrevPageButt = MsgButton(basics, "ButtonPrev");
+		pad.m_ControlsBasicNextPageButt = MsgButton(basics, "ButtonNext", go, "ShowBasicControlsNextPage");
+		pad.m_ControlsBasicPrevPageButt = MsgButton(basics, "ButtonPrev", go, "ShowBasicControlsPrevPage");
 		pad.m_BasicControlsLabel = Label(basics, "Text");
 		pad.m_BasicControlsLargeLabel = Label(basics, "TextLarge");
 		pad.m_BasicControlsHeaderLabel = Label(basics, "Header");
@@ -358,14 +359,20 @@ public static partial class Scenes
 		Label(basic, "DiffText");
 		Button(basic, "ButtonLanguage", "ChangeLanguage");
 		Button(basic, "ButtonActionCam", "ToggleActionCam");
-		Checkbox(basic, "ButtonGamepad", null, "Prefs_GamepadAllowed");
+		UIButtonMessage gamepad = Checkbox(basic, "ButtonGamepad", null, "Prefs_GamepadAllowed").AddComponent<UIButtonMessage>();
+		gamepad.target = go;
+		gamepad.functionName = "ToggleGamepad";
 		Checkbox(basic, "ButtonDifficulty", "ToggleVeteranMode", "Prefs_VeteranDiffEnabled", false);
 		Checkbox(basic, "ButtonGfx", "ToggleEnhGFX", "Prefs_EnhGFXEnabled");
-		MsgButton(basic, "ButtonAudio");
+		MsgButton(basic, "ButtonAudio", go, "OpenAudioControls");
+		MsgButton(basic, "ButtonFacebook", go, "OpenFB");
+		MsgButton(basic, "ButtonForums", go, "OpenBIS");
 		GameObject audio = content.m_AudioPanel = Obj("AudioOptions", go);
-		MsgButton(audio, "ButtonBack");
-		Checkbox(audio, "ButtonSound", null, "Prefs_SoundsEnabled");
-		Checkbox(audio, "ButtonMusic", null, "Prefs_MusicEnabled");
+		MsgButton(audio, "ButtonBack", go, "CloseAudioOptions");
+		Checkbox(audio, "ButtonSound", "ToggleSounds", "Prefs_SoundsEnabled");
+		Checkbox(audio, "ButtonMusic", "ToggleMusic", "Prefs_MusicEnabled");
+		foreach (string step in new string[] { "MasterPlus", "MasterMinus", "MusicPlus", "MusicMinus", "SFXPlus", "SFXMinus" })
+			MsgButton(audio, "Button" + step, go, step);
 		string[] sliders = { "SliderMaster", "OnMasterSliderChange", "SliderMusic", "OnSliderMusicChange", "SliderSFX", "OnSliderSFXChange" };
 		for (int i = 0; i < sliders.Length; i += 2)
 		{
@@ -379,11 +386,12 @@ public static partial class Scenes
 
 	// a checkbox shown from the registry; one with an event fires it when toggled, the others are
 	// messages to the options content (ToggleGamepad) or show state only
-	static void Checkbox(GameObject parent, string path, string click, string prefsKey, bool byDefault = true)
+	static GameObject Checkbox(GameObject parent, string path, string click, string prefsKey, bool byDefault = true)
 	{
 		GameObject go = Button(parent, path, click ?? string.Empty);
 		go.GetComponent<CGUIButton>().m_InitBasedOnRegistry = prefsKey;
 		go.GetComponent<CGUIButton>().m_InitBasedOnRegistryDefault = byDefault;
 		go.AddComponent<UICheckbox>().functionName = click != null ? "CheckBoxClicked" : null;
+		return go;
 	}
 }

@@ -43,6 +43,7 @@ public static class Program
 			case "release": Finger(w, false); return "";
 			case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Engine.RunFrames(1); return "";
 			case "click": Click(string.Join(" ", w.Skip(1))); return "";
+			case "guiclick": Engine.ClickGUIButton(string.Join(" ", w.Skip(1))); Engine.RunFrames(1); return "";
 			case "send": Send(w); return "";
 			case "call": return Call(w);
 			case "show": return Show();

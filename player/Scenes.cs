@@ -101,14 +101,20 @@ public static partial class Scenes
 		return go;
 	}
 
-	// a button whose click NGUI sends as a message to a script (UIButtonMessage)
-	static GameObject MsgButton(GameObject parent, string path)
+	// a button whose click NGUI sends as a message to a script (UIButtonMessage); none without a function
+	static GameObject MsgButton(GameObject parent, string path, GameObject target = null, string function = null)
 	{
 		GameObject go = Obj(path, parent);
 		go.AddComponent<BoxCollider>();
 		go.AddComponent<UISprite>();
 		go.AddComponent<UIButtonKeys>();
 		Label(go, "Label");
+		if (function != null)
+		{
+			UIButtonMessage msg = go.AddComponent<UIButtonMessage>();
+			msg.target = target;
+			msg.functionName = function;
+		}
 		return go;
 	}
 

@@ -198,6 +198,16 @@ public class CControlEvents
 				CLevelInit.EnableVeteranMode(state);
 				CGUIOptions.RefreshLabels();
 				break;
+			case "ToggleSounds":
+				CGameSounds.EnableSounds(state);
+				if (!CLevelInit.IsPlayableLvl())
+					CGUIMainMenu.AdjustSFXVolume();
+				break;
+			case "ToggleMusic":
+				CMusic.EnableMusic(state);
+				if (!CLevelInit.IsPlayableLvl())
+					CGUIMainMenu.AdjustMusicVolume();
+				break;
 
 			default:
 				Debug.LogError("CControlEvents: unknown event " + name);

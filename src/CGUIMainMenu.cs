@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// The main menu of the starter scene: its music and sounds follow the volumes set in the options.
+/// The main menu of the starter scene: its music and sounds follow the volumes and switches set in the options.
 /// </summary>
 public class CGUIMainMenu : MonoBehaviour
 {
@@ -41,10 +41,12 @@ public class CGUIMainMenu : MonoBehaviour
 	public static void AdjustMusicVolume()
 	{
 		s_Instance.m_MenuMusic.volume = CMusic.volume;
+		s_Instance.m_MenuMusic.enabled = CMusic.IsMusicEnabled();
 	}
 
 	public static void AdjustSFXVolume()
 	{
 		s_Instance.m_MenuSFX.volume = CGameSounds.volume;
+		s_Instance.m_MenuSFX.enabled = CGameSounds.AreSoundsEnabled();
 	}
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The jukebox (on the Jukebox prefab, with its tracks): plays the tracks one after another in
-/// random order at the music volume, while the "Prefs_MusicEnabled" setting allows it.
+/// random order at the music volume, while the player's "Prefs_MusicEnabled" setting allows it.
 /// </summary>
 public class CMusic : MonoBehaviour
 {
@@ -24,11 +24,34 @@ public class CMusic : MonoBehaviour
 
     public static void StartJukebox()
     {
-        if (!s_Instance || !CTools.RestoreBool("Prefs_MusicEnabled", true))
+        if (!s_Instance || !IsMusicEnabled())
             return;
 
         s_Instance.m_Playing = true;
         s_Instance.PlayNextTrack();
+    }
+
+    public static bool IsMusicEnabled()
+    {
+        return CTools.RestoreBool("Prefs_MusicEnabled", true, CPlayerID.GetPlayerName());
+    }
+
+    /// <summary>
+    /// The options' music switch: stored for the player; off stops the jukebox at once, on starts it
+    /// in a mission.
+    /// </summary>
+    public static void EnableMusic(bool enable)
+    {
+        CTools.StoreBool(enable, "Prefs_MusicEnabled", CPlayerID.GetPlayerName());
+        CGUIOptions.SetMusicEnabledCheckBox(enable);
+
+        if (enable && CLevelInit.IsPlayableLvl())
+            StartJukebox();
+        else if (!enable && s_Instance)
+        {
+            s_Instance.m_Playing = false;
+            s_Instance.m_Source.Stop();
+        }
     }
 
     void PlayNextTrack()

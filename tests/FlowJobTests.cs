@@ -50,7 +50,7 @@ public class FlowJobTests
 		Assert.Equal("Scene_Downloader", Scene);
 		Assert.Contains("The game needs to download 200MB of game content.\nIt's recommended to use WIFI connection.", Engine.GUILabels);
 		Assert.Contains("Start Download", Engine.GUILabels);
-		Engine.ClickGUIButton("Start Download");
+		Program.Run("guiclick Start Download");
 		Assert.True(FramesUntil(() => Scene == "Scene_Starter", 30) < 30);
 		Assert.True(File.Exists(Path.Combine(World.DataPath, "obb", "main.1.obb")));
 
@@ -117,6 +117,7 @@ public class FlowJobTests
 		string player = CPlayerID.GetPlayerName();
 		CTools.StoreFloat(0.3f, "Prefs_MasterVolume", player);
 		CTools.StoreBool(true, "Prefs_VeteranDiffEnabled", player);
+		System.Environment.SetEnvironmentVariable("LANG", "fr_FR.UTF-8");
 		GameObject[] boxes = new GameObject[3];
 		Engine.RegisterScene("Scene_2_3", () =>
 		{
@@ -128,6 +129,7 @@ public class FlowJobTests
 		Assert.Equal(0.3f, AudioListener.volume);
 		Assert.True(CLevelInit.IsVeteranModeEnabled());
 		Assert.Equal("true", PlayerPrefs.GetString("AT_AlreadyStarted"));
+		Assert.Equal("FRENCH", CTools.RestoreString("Prefs_Language", "", player));
 		Assert.Equal(CGameplayInitValues.s_InitalCredits, CCredits.Get());
 		Assert.Equal(2, CLevelInit.GetCurrCampaignIdx());
 		Assert.Equal(3, CLevelInit.GetCurrLevelIdx());
@@ -308,7 +310,7 @@ public class FlowJobTests
 		Assert.Equal(1, CLevelInit.GetNextSceneCampIdx());
 		Assert.Equal(2, CLevelInit.GetNextSceneIdx());
 		Assert.NotNull(GameObject.Find(Hud + "Anchor Middle/MissionEndPanel/ButtonContinue"));
-		Program.Run("send _GUIHUD ContinueToNextLevel");
+		Program.Click(Hud + "Anchor Middle/MissionEndPanel/ButtonContinue");
 		LevelLoaded("Scene_1_2");
 		Assert.Equal(2, CLevelInit.GetCurrLevelIdx());
 

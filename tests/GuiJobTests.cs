@@ -187,7 +187,7 @@ public class GuiJobTests
 		Assert.False(Shown(b2));
 		Assert.True(Shown(end + "ButtonContinue"));
 		Assert.Equal(2, CLevelInit.GetNextSceneIdx());
-		Program.Run("send _GUIHUD EndMissionTextShowStats");
+		Program.Click(end + "ButtonStats");
 		Assert.True(Get<UISprite>(end + "ButtonStats/Tick").enabled && !Get<UISprite>(end + "ButtonDebfrief/Tick").enabled);
 		Assert.StartsWith("[000000]Statistics[-]\n\nExperience gained\nCredits gained\n\nTurns played\n", Text(end + "Label"));
 		Assert.StartsWith("\n\n0\n0\n\n1\n", Text(end + "Label2"));
@@ -226,7 +226,7 @@ public class GuiJobTests
 		{
 			Assert.Equal(i < 5, picture.enabled && picture.mainTexture);
 			Assert.Equal(i >= 5, Get<UILabel>(basics + "TextLarge").enabled);
-			Program.Run("send _GUIDatapad ShowBasicControlsNextPage");
+			Program.Click(basics + "ButtonNext");
 		}
 		Assert.Equal(CText.GetText("GAME_BASIC_TEXT_1"), Text(basics + "Text"));
 		Program.Click(basics + "ButtonExit");
@@ -291,19 +291,25 @@ public class GuiJobTests
 		Program.Click(opt + "ButtonGfx");
 		Assert.False(CTools.RestoreBool("Prefs_EnhGFXEnabled", true, player));
 		Assert.True(simple.activeSelf && !enhanced.activeSelf);
-		Program.Run("send " + o + " ToggleGamepad");
+		Program.Click(opt + "ButtonGamepad");
 		Assert.False(CTools.RestoreBool("Prefs_GamepadAllowed", true, player));
 
 		// audio panel: each step moves a slider by 0.15 within 0..1
-		Program.Run("send " + o + " OpenAudioControls");
+		Program.Click(opt + "ButtonAudio");
 		Assert.True(CGUIOptions.audioControlsShown && !Shown(o + "/BasicOptions"));
 		Assert.Equal(0.75f, Get<UISlider>(o + "/AudioOptions/SliderMaster").sliderValue);
 		foreach (string step in new[] { "MasterPlus", "MasterPlus", "SFXMinus" })
-			Program.Run("send " + o + " " + step);
+			Program.Click(o + "/AudioOptions/Button" + step);
 		Assert.Equal(1f, AudioListener.volume);
 		Assert.Equal(1f, CTools.RestoreFloat("Prefs_MasterVolume", 0f, player));
 		Assert.Equal(0.85f, CTools.RestoreFloat("Prefs_SFXVolume", 0f, player), 4);
-		Program.Run("send " + o + " CloseAudioOptions");
+		// the sound and music switches act at once, are kept for the player and hold after a restart
+		AudioSource music = Get<AudioSource>("_Jukebox");
+		Assert.True(music.isPlaying);
+		Program.Click(o + "/AudioOptions/ButtonSound");
+		Program.Click(o + "/AudioOptions/ButtonMusic");
+		Assert.False(CGameSounds.AreSoundsEnabled() || music.isPlaying || CTools.RestoreBool("Prefs_SoundsEnabled", true, player));
+		Program.Click(o + "/AudioOptions/ButtonBack");
 		World.Run(0.3f);
 		Program.Click(opt + "ButtonDifficulty");
 		Assert.Equal(1f, CDifficultySettings.GetOperatorHitMultiplyFactor());
@@ -311,6 +317,14 @@ public class GuiJobTests
 		Program.Click(opt + "ButtonBack");
 		Assert.False(CGUIDatapad.IsOptionsPanelVisible());
 		Assert.True(Shown(Pad + "ButtonExit"));
+
+		Engine.Reset();
+		Scenes.Register();
+		World.Start();
+		Program.Click(Hud + "AnchorTL/ButtonDatapad");
+		Program.Click(Pad + "ButtonOptions");
+		Program.Click(opt + "ButtonAudio");
+		Assert.False(Get<UICheckbox>(o + "/AudioOptions/ButtonSound").isChecked || Get<AudioSource>("_Jukebox").isPlaying);
 	}
 
 	static CIngameDialog Dialog(string name, string[] speakers, string[] keys)

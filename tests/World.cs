@@ -19,6 +19,7 @@ public static class World
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", DataPath);
 		Environment.SetEnvironmentVariable("UNITY_PLATFORM", platform);
 		Environment.SetEnvironmentVariable("UNITY_DEBUG_BUILD", null);
+		Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
 		Engine.Reset();
 		// Destroying a level resets the game's statics; with no level left, the reset's last step
 		// (destroying the level's object) has nothing to destroy.

@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine's Application: platform from UNITY_PLATFORM, data folder, level loading at frame end, Quit recorded.
+// Stand-in for the Unity engine's Application: platform from UNITY_PLATFORM, language from LANG, data folder, level loading at frame end, Quit recorded.
 using System;
+using System.Globalization;
 using System.IO;
 
 namespace UnityEngine
@@ -14,7 +15,7 @@ namespace UnityEngine
 
 	public enum SystemLanguage
 	{
-		Czech, English, French, German, Italian, Russian, Spanish
+		Czech, English, French, German, Italian, Russian, Spanish, Unknown
 	}
 
 	public static class Application
@@ -44,7 +45,27 @@ namespace UnityEngine
 			}
 		}
 
-		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
+		// the machine's language: LANG (e.g. fr_FR.UTF-8), else the process culture; Unknown for one not listed
+		public static SystemLanguage systemLanguage
+		{
+			get
+			{
+				string lang = Environment.GetEnvironmentVariable("LANG");
+				if (string.IsNullOrEmpty(lang) || lang == "C" || lang.StartsWith("C.") || lang == "POSIX")
+					lang = CultureInfo.CurrentUICulture.Name;
+				switch (lang.Length < 2 ? lang : lang.Substring(0, 2).ToLowerInvariant())
+				{
+					case "cs": return SystemLanguage.Czech;
+					case "en": return SystemLanguage.English;
+					case "fr": return SystemLanguage.French;
+					case "de": return SystemLanguage.German;
+					case "it": return SystemLanguage.Italian;
+					case "ru": return SystemLanguage.Russian;
+					case "es": return SystemLanguage.Spanish;
+				}
+				return SystemLanguage.Unknown;
+			}
+		}
 
 		public static string loadedLevelName { get { return s_LoadedLevelName; } }
 
