@@ -196,9 +196,11 @@ public static partial class Scenes
 		// the squad's other two stay asleep here: a sleeping operator gets no HUD button
 		Operator(chars, 3, "Charlie", "WEAP_M4A1_CARBINE", -30f, -30f).m_InitState = ECharStates.SLEEPING;
 		Operator(chars, 4, "Delta", "WEAP_M4A1_CARBINE", -32f, -30f).m_InitState = ECharStates.SLEEPING;
-		Enemy(chars, 1, "WEAP_AK74", EAIBehaviourType.NORMAL, 10f, 22f);
-		Enemy(chars, 2, "WEAP_AKS74U", EAIBehaviourType.NORMAL, 14f, 23f);
-		Enemy(chars, 3, "WEAP_AK74", EAIBehaviourType.NORMAL, 22f, 30f).m_InitState = ECharStates.SLEEPING;
+		CCharacter[] enemies = {
+			Enemy(chars, 1, "WEAP_AK74", EAIBehaviourType.NORMAL, 10f, 22f),
+			Enemy(chars, 2, "WEAP_AKS74U", EAIBehaviourType.NORMAL, 14f, 23f),
+			Enemy(chars, 3, "WEAP_AK74", EAIBehaviourType.NORMAL, 22f, 30f) };
+		enemies[2].m_InitState = ECharStates.SLEEPING;
 		Enemy(chars, 4, "TERRORIST_REGULAR", EAIBehaviourType.SMART, 26f, 34f).m_SpawnGroupName = "GatherXPSpawnGrp";
 
 		GameObject gameplay = new GameObject("_Gameplay");
@@ -208,9 +210,20 @@ public static partial class Scenes
 		Objective(gameplay, "Obj_HealMarco", "OBJ_0_0_HEAL", CMissionObjective.EMissionObjectiveType.PRIMARY, false);
 		Objective(gameplay, "Obj_ThirdTerr", "OBJ_0_0_THIRD", CMissionObjective.EMissionObjectiveType.PRIMARY, false);
 		Objective(gameplay, "Obj_OpenBox", "OBJ_0_0_OPEN_BOX", CMissionObjective.EMissionObjectiveType.PRIMARY, false);
+		// the tutorial's stages end: 1 in the zone, 2 and 3 as the first and the second enemy go down, 4 with
+		// both down, 5 on healing (CCharInteractionIcons), 6 as the third goes down, 7 on opening the box
 		CTriggerZone zone = Zone(gameplay, "TutorialZone", 10f, 14f, 4f);
+		zone.m_ActiveOnConditions = new string[] { "Tutorial" };
 		zone.m_GameEvents = new CGameEvents.TGameEvent[] {
-			Ev(EGameEvent.OBJECTIVE_COMPLETED, "Obj_ReachZone"), Ev(EGameEvent.TUTORIAL_NEXT_STEP, string.Empty) };
+			Ev(EGameEvent.OBJECTIVE_COMPLETED, "Obj_ReachZone"), Ev(EGameEvent.OBJECTIVE_ACTIVATE, "Obj_TerminateEnemies"),
+			Ev(EGameEvent.TUTORIAL_NEXT_STEP, string.Empty) };
+		CCharacter[][] kills = { new[] { enemies[0] }, new[] { enemies[1] }, new[] { enemies[0], enemies[1] }, new[] { enemies[2] } };
+		for (int i = 0; i < kills.Length; i++)
+		{
+			CKillTrigger kill = Obj("TutorialKills/Kill" + (i + 1), gameplay).AddComponent<CKillTrigger>();
+			kill.m_CharsToKill = kills[i];
+			kill.m_GameEvents = new CGameEvents.TGameEvent[] { Ev(EGameEvent.TUTORIAL_NEXT_STEP, string.Empty) };
+		}
 
 		CIngameDialog dlg = Obj("Dialogs/Dlg_Tut7", gameplay).AddComponent<CIngameDialog>();
 		dlg.m_InternalName = "Dlg_Tut7";

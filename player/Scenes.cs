@@ -182,6 +182,12 @@ public static partial class Scenes
 		CGUIMainMenu menu = main.AddComponent<CGUIMainMenu>();
 		menu.m_MenuMusic = Obj("Music", main).AddComponent<AudioSource>();
 		menu.m_MenuSFX = Obj("SFX", main).AddComponent<AudioSource>();
+		Button(main, "ButtonCampaign", "StartCampaign");
+		Button(main, "ButtonTraining", "StartTraining");
+		Button(main, "ButtonExpZones", "StartExpZones");
+		Button(main, "ButtonGeneratedMission", "StartGeneratedMission");
+		menu.m_ContinueButton = Button(main, "ButtonContinue", "ContinueSavedGame");
+		Button(main, "ButtonOptions", "OpenOptions");
 		Options(Obj("Anchor/PanelOptions", root));
 	}
 

@@ -30,7 +30,15 @@ public class CCharInteractionIcons : MonoBehaviour
 	{
 		CCharacter ch = GetComponent<CCharacter>();
 		if (ch)
+		{
 			ch.Revive(ch.GetCharDataComponent().GetMaxHP() * c_HealedHPFactor);
+			// As opening the box does (CLootBox), healing moves the running tutorial on.
+			if (Application.loadedLevelName.Contains("Scene_0_0") && CTutorial.IsActive())
+			{
+				CGameEvents.ProcessGameEvents(EGameEvent.OBJECTIVE_COMPLETED, "Obj_HealMarco");
+				CTutorial.NextTutorialStep();
+			}
+		}
 		else
 			GetComponent<CLootBox>().LootBox();
 	}

@@ -127,6 +127,22 @@ public class CControlEvents
 			case "CloseIngameMenu":
 				CGUIIngameMenu.ShowInGameMenu(false);
 				break;
+			// main menu entries
+			case "StartCampaign":
+				CGUIMainMenu.StartCampaign();
+				break;
+			case "StartTraining":
+				CGUIMainMenu.StartTraining();
+				break;
+			case "StartExpZones":
+				CGUIMainMenu.StartExpZones();
+				break;
+			case "StartGeneratedMission":
+				CGUIMainMenu.StartGeneratedMission();
+				break;
+			case "ContinueSavedGame":
+				CGUIMainMenu.ContinueSavedGame();
+				break;
 			case "OpenOptions":
 				if (CLevelInit.IsPlayableLvl())
 				{

@@ -8,6 +8,7 @@ public class CGUIMainMenu : MonoBehaviour
 {
 	public AudioSource m_MenuMusic;
 	public AudioSource m_MenuSFX;
+	public GameObject m_ContinueButton;
 
 	private static CGUIMainMenu s_Instance;
 
@@ -21,6 +22,7 @@ public class CGUIMainMenu : MonoBehaviour
 		// In Start, after CLevelInit's Awake restored the volumes.
 		AdjustMusicVolume();
 		AdjustSFXVolume();
+		m_ContinueButton.SetActive(CLoadGame.SavedGameExists());
 
 		// CLevelInit turns the buttons off at every scene start and back on in missions only.
 		while (!CLevelInit.IsLevelReadyToRun())
@@ -36,6 +38,44 @@ public class CGUIMainMenu : MonoBehaviour
 	public static EMainMenuState GetMenuState()
 	{
 		return CGUIOptions.IsActive() ? EMainMenuState.OPTIONS : EMainMenuState.MAIN;
+	}
+
+	// The menu's entries. Each sets what the next level reads and loads it through the loader; the
+	// mode and the generated flag outlive a level, so each entry sets both.
+	static void LoadLevel(CTransLevelData.ELevelMode mode, bool generated, int campIdx, int lvlIdx)
+	{
+		CTransLevelData.SetLevelMode(mode);
+		CTransLevelData.SetGeneratedMission(generated, EGeneratedMissionType.RANDOM);
+		CLevelInit.LoadScene(campIdx, lvlIdx);
+	}
+
+	// The campaign starts where the training's mission end continues (CGUIHUD).
+	public static void StartCampaign()
+	{
+		LoadLevel(CTransLevelData.ELevelMode.NOT_DEF, false, 101, 1);
+	}
+
+	public static void StartTraining()
+	{
+		LoadLevel(CTransLevelData.ELevelMode.BASIC_TUTORIAL, false, 0, 0);
+	}
+
+	public static void StartExpZones()
+	{
+		LoadLevel(CTransLevelData.ELevelMode.EXP_ZONES, false, 0, 0);
+	}
+
+	public static void StartGeneratedMission()
+	{
+		LoadLevel(CTransLevelData.ELevelMode.NOT_DEF, true, 1, 1);
+	}
+
+	public static void ContinueSavedGame()
+	{
+		int campIdx, lvlIdx;
+		CLoadGame.GetSavedGameLvlInfo(out campIdx, out lvlIdx);
+		CTransLevelData.SetLoadSavedGameOnInit(true);
+		LoadLevel(CTransLevelData.ELevelMode.NOT_DEF, false, campIdx, lvlIdx);
 	}
 
 	public static void AdjustMusicVolume()

@@ -78,7 +78,8 @@ public class CGameEvents : MonoBehaviour
 			break;
 
 		case EGameEvent.TUTORIAL_NEXT_STEP:
-			CTutorial.NextTutorialStep();
+			if (CTutorial.IsActive())
+				CTutorial.NextTutorialStep();
 			break;
 
 		case EGameEvent.SPAWN_CHAR_GROUP:

@@ -368,7 +368,7 @@ public class CLevelInit : MonoBehaviour
                 else
                 {
                     m_CurrGeneratedMissionDef = CGeneratedMissionDef.GetRandomAvailableGenMission(CTransLevelData.GetGeneratedMissionType());
-                    m_GeneratedMissionType = CTransLevelData.GetGeneratedMissionType();
+                    m_GeneratedMissionType = m_CurrGeneratedMissionDef.GetMissionType();
                 }
 
                 // Clear the gameplay folder before InitGameplayObjects fills it from the chosen
@@ -500,6 +500,12 @@ public class CLevelInit : MonoBehaviour
             CTriggerZone.SetIgnoreEntriesEvents(false);
 
             bool instantInit = Application.loadedLevelName.Contains("Scene_0_0") && CTransLevelData.GetLevelMode() == CTransLevelData.ELevelMode.BASIC_TUTORIAL;
+            // The training level in its tutorial mode runs the tutorial; its zone waits for the condition.
+            if (instantInit)
+            {
+                CTutorial.EnableTutorial(true);
+                CConditions.Set("Tutorial", true);
+            }
             // Loaded games and the instant tutorial skip the paused mission-text screen and fade
             // straight in.
             if (gameLoaded || instantInit)

@@ -278,10 +278,7 @@ public class CombatJobTests
 		Assert.Equal(credits + 200, CCredits.Get());
 		Assert.Equal(2, AP("Operator2"));
 
-		CTransLevelData.SetLevelMode(CTransLevelData.ELevelMode.BASIC_TUTORIAL);
-		World.Load("Scene_0_0", 3f);
-		if (!CTutorial.IsActive())
-			CTutorial.EnableTutorial(true);
+		World.FromMenu("ButtonTraining");
 		CTutorial.SetCurrTutorialStage(6);
 		CTutorial.NextTutorialStep();	// stage 7: the box and its objective
 		box = GameObject.Find("LootBox");
@@ -309,8 +306,9 @@ public class CombatJobTests
 			GameObject.Find("_Gameplay/ExpZones/ExpZone1/Countdown").GetComponent<CValueStorage>().m_InitialValue = 1;
 			GameObject.Find("_Gameplay/ExpZones/ExpZone2/Countdown").GetComponent<CValueStorage>().m_InitialValue = 2;
 		});
-		CTransLevelData.SetLevelMode(CTransLevelData.ELevelMode.EXP_ZONES);
-		World.Start("Scene_0_0");
+		World.FromMenu("ButtonExpZones");
+		World.CloseMissionText();
+		World.Run(0.5f);
 		foreach (CCharacter enemy in CCharacterManager.GetCharsOfType(ECharType.TERRORIST))
 			enemy.transform.position += new Vector3(100f, 0f, 0f);
 		Assert.Equal(new[] { "Turns left: 1", "Turns left: 2" }, LabelTexts());

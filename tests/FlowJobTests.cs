@@ -61,6 +61,43 @@ public class FlowJobTests
 		Assert.Equal("Scene_Starter", Scene);
 	}
 
+	// Each menu entry loads its level with the mode it names, clearing what an earlier entry set; outside the tutorial mode the training's zone and kills move no tutorial.
+	[Fact]
+	public void MainMenuEntriesStartTheirModes()
+	{
+		World.Fresh();
+		World.FromMenu("ButtonTraining");
+		Assert.Equal("Scene_0_0", Scene);
+		Assert.Equal(CTransLevelData.ELevelMode.BASIC_TUTORIAL, CTransLevelData.GetLevelMode());
+		Assert.True(CTutorial.IsActive());
+
+		World.FromMenu("ButtonExpZones");
+		Assert.Equal(CTransLevelData.ELevelMode.EXP_ZONES, CTransLevelData.GetLevelMode());
+		Assert.False(CTutorial.IsActive());
+		World.CloseMissionText();
+		World.Run(1.5f);
+		TapTwice(new Vector3(10f, 0f, 13f));
+		C("Terrorist1").Hit(200, null, Vector3.zero, false, EHitDamageType.SHOT);
+		World.Run(1f);
+		Assert.Equal(0, CTutorial.GetCurrTutorialStage());
+		Assert.Equal(CMissionObjective.EMissionObjectiveState.IN_PROGRESS, World.Obj("Obj_ReachZone").m_State);
+		Assert.Equal(1, Op(0).GetCharDataComponent().GetCurrAP());
+
+		World.FromMenu("ButtonGeneratedMission");
+		Assert.Equal("Scene_1_1", Scene);
+		Assert.Equal(CTransLevelData.ELevelMode.NOT_DEF, CTransLevelData.GetLevelMode());
+		Assert.True(CLevelInit.IsGeneratedMission());
+		Assert.NotEqual(EGeneratedMissionType.RANDOM, CLevelInit.GetGeneratedMissionType());
+		string text = GameObject.Find(Hud + "Anchor Middle/MissionTextPanel/Text").GetComponent<UILabel>().text;
+		Assert.Equal(CGUIDatapad.GetGeneratedMissionObjText(), text);
+		Assert.NotEmpty(text);
+
+		World.FromMenu("ButtonCampaign", 0f);
+		Assert.Equal("Scene_Intro", Scene);
+		Assert.Equal(101, CTransLevelData.GetCampToLoadIdx());
+		Assert.False(CTransLevelData.IsGeneratedMission());
+	}
+
 	// The loader shows the loading text, a hint and the target's background, loads what the transition data names and goes once the scene is up.
 	[Fact]
 	public void LoaderLoadsTheSceneTheTransitionDataNames()
@@ -161,12 +198,11 @@ public class FlowJobTests
 		Tap(new Vector3(17f, 0f, 10f));
 		Assert.True(CCharDestGhost.FirstSceneTapActive());
 
-		// the game saved on losing focus; loaded on level start, the saved mission type wins over the transition data
+		// the game saved on losing focus; continued from the menu, the saved mission type wins over the transition data
 		Program.Run("send _GeneralManager OnApplicationPause true");
 		Assert.Equal(0f, Time.timeScale);
-		CTransLevelData.SetGeneratedMission(false, EGeneratedMissionType.RANDOM);
-		CTransLevelData.SetLoadSavedGameOnInit(true);
-		World.Load("Scene_1_1", 2f);
+		Time.timeScale = 1f;
+		World.FromMenu("ButtonContinue", 2f);
 		Assert.True(CLevelInit.IsGeneratedMission());
 		Assert.Equal(EGeneratedMissionType.HOLD_POSITION, CLevelInit.GetGeneratedMissionType());
 		Assert.True(CLevelInit.GetMoveOnlyInsideArea());
@@ -192,12 +228,10 @@ public class FlowJobTests
 		Assert.Equal(2, Op(2).GetCharDataComponent().GetTurnsBeforeDies());
 		Assert.Equal(ECharStates.INCAPACITATED, Op(2).GetCurrState());
 
-		// main menu's continue: the level through the loader, restored, with no mission text
+		// main menu's continue, shown with a save: the level through the loader, restored, with no mission text
 		Op(1).transform.position = new Vector3(5f, 0f, 5f);
-		CTransLevelData.SetLoadSavedGameOnInit(true);
-		CLevelInit.LoadScene(1, 1);
-		Engine.RunFrames(1);
-		Assert.True(FramesUntil(() => Scene == "Scene_1_1", 30) < 30);
+		World.FromMenu("ButtonContinue", 0f);
+		Assert.Equal("Scene_1_1", Scene);
 		Assert.True(FramesUntil(() => CLoaderScene.s_Instance == null, 120) < 120);
 		Engine.RunFrames(1);
 		Assert.True(CLevelInit.WasGameRestored());
@@ -282,7 +316,8 @@ public class FlowJobTests
 	{
 		World.Fresh();
 		World.Load("Scene_Starter", 0.6f);
-		Program.Run("call CGUIOptions.OpenOptions");
+		Assert.Null(GameObject.Find("UI Root (2D)/Camera/Anchor/PanelMain/ButtonContinue"));
+		Program.Click("UI Root (2D)/Camera/Anchor/PanelMain/ButtonOptions");
 		Back(0);
 		Assert.True(CGUIOptions.IsActive());
 		Program.Click("UI Root (2D)/Camera/Anchor/PanelOptions/ButtonBack");

@@ -36,19 +36,18 @@ public class GuiJobTests
 			playing += arrow.isPlaying ? "1" : "0";
 		return playing;
 	}
-	static void NextStep() { CGameEvents.ProcessGameEvents(EGameEvent.TUTORIAL_NEXT_STEP, string.Empty); }
+	static void Down(string name) { C(name).Hit(200, null, Vector3.zero, false, EHitDamageType.SHOT); Engine.RunFrames(2); }
 
-	// Tutorial stages 1 to 8 make their scene changes up to the mission won; the range shooter is heard in stage 1 only.
+	// Started from the menu, the tutorial's stages 1 to 8 are played through the level's zone, kills, heal and box up to the mission won; the range shooter is heard in stage 1 only.
 	[Fact]
 	public void TutorialStagesLeadToMissionDone()
 	{
 		World.Fresh();
-		CTransLevelData.SetLevelMode(CTransLevelData.ELevelMode.BASIC_TUTORIAL);
-		World.Load("Scene_0_0");
-		Program.Run("call CTutorial.EnableTutorial true");
+		World.FromMenu("ButtonTraining", 2f);
+		Assert.Equal(1, CTutorial.GetCurrTutorialStage());
 		Assert.False(Shown("LootBox"));
 		Assert.Equal("110000", Arrows());
-		Assert.Equal(new[] { "BootCampShot", "BootCampReloadOut" }, Sounds(5.2f));
+		Assert.Equal(new[] { "BootCampShot", "BootCampReloadOut" }, Sounds(3.2f));
 		Assert.False(Shown(Hud + "Anchor BL/ActiveCharHUD/Char3 New"));	// a sleeping operator has no button
 
 		// stage 2: Alpha walks into the zone; the reload at 7 s is not heard
@@ -58,37 +57,45 @@ public class GuiJobTests
 		Assert.Empty(Sounds(2.5f));
 		Assert.Equal(2, CTutorial.GetCurrTutorialStage());
 		Assert.Equal(Obj.COMPLETED, State("Obj_ReachZone"));
+		Assert.Equal(Obj.IN_PROGRESS, State("Obj_TerminateEnemies"));
 		Assert.Equal("000000", Arrows());
 		Assert.Equal(2, ap.GetCurrAP());
 
-		// stage 3 fills the magazine; before stage 4 the enemies get no turn
+		// stage 3, the first enemy down, fills the magazine; before stage 4 the enemies get no turn
 		alpha.GetWeaponManagerComponent().SetAmmoCount(1);
-		NextStep();
+		Down("Terrorist2");
+		Assert.Equal(3, CTutorial.GetCurrTutorialStage());
 		Assert.Equal(5, alpha.GetWeaponManagerComponent().GetAmmoCount());
 		CTurnManager.EndTurn();
 		World.Run(1f);
 		Assert.Equal(2, CTurnManager.GetCurrentTurn());
 		Assert.Equal(ETurnState.WAITING_FOR_PLR_ACTION, CTurnManager.GetCurrState());
-		NextStep();
 
-		// stage 5: Bravo shot down with his weapon's sound, Alpha active, objectives move on
+		// stages 4 and 5 with the second down: Bravo shot down with his weapon's sound, Alpha active, objectives move on
 		CCharacterManager.SetActiveChar(1);
-		NextStep();
+		Down("Terrorist1");
+		Assert.Equal(5, CTutorial.GetCurrTutorialStage());
 		Assert.Contains("Colt1911a1_Shot", Sounds(0f));
 		Assert.Equal(ECharStates.INCAPACITATED, bravo.GetCurrState());
 		Assert.Same(alpha, CCharacterManager.GetActiveChar());
 		Assert.Equal(Obj.COMPLETED, State("Obj_TerminateEnemies"));
 		Assert.Equal(Obj.IN_PROGRESS, State("Obj_HealMarco"));
 
+		// Alpha heals Bravo
+		TapTwice(new Vector3(11f, 0f, 11.5f));
+		World.Run(2f);
+		Tap(bravo.transform.position + Vector3.up * 0.5f);
+		Assert.Equal(ECharStates.NORMAL, bravo.GetCurrState());
+		Assert.Equal(Obj.COMPLETED, State("Obj_HealMarco"));
+
 		// stage 6: the third enemy wakes and the arrows point him out
-		NextStep();
 		World.Run(0.2f);
 		Assert.Equal(ECharStates.NORMAL, C("Terrorist3").GetCurrState());
 		Assert.Equal(Obj.IN_PROGRESS, State("Obj_ThirdTerr"));
 		Assert.Equal("001100", Arrows());
 
-		// stage 7: level 1-1 unlocked, the box shown, a tutorial text kept until skipped
-		NextStep();
+		// stage 7 with the third down: level 1-1 unlocked, the box shown, a tutorial text kept until skipped
+		Down("Terrorist3");
 		Assert.True(CTools.RestoreBool("Unlock_Lvl_1_1", false, CPlayerID.GetPlayerName()));
 		Assert.True(Shown("LootBox"));
 		Assert.Equal(Obj.COMPLETED, State("Obj_ThirdTerr"));
@@ -104,8 +111,11 @@ public class GuiJobTests
 		Assert.False(CGUICharIngameTalk.IsActive());
 		Assert.Equal(2, ap.GetCurrAP());
 
-		// stage 8: mission won, then on to campaign 101
-		NextStep();
+		// stage 8, the box opened: mission won, then on to campaign 101
+		TapTwice(new Vector3(15f, 0f, 12.8f));
+		World.Run(2f);
+		Tap(GameObject.Find("LootBox").transform.position + Vector3.up * 0.3f);
+		Assert.Equal(8, CTutorial.GetCurrTutorialStage());
 		Assert.False(CTutorial.IsActive());
 		Assert.True(CGUIHUD.IsMissionEndTextVisible());
 		Assert.Equal(101, CLevelInit.GetNextSceneCampIdx());

@@ -35,6 +35,15 @@ public static class World
 		Run(seconds);
 	}
 
+	// The main menu's entry (its button's name) clicked; runs the given seconds once the level is up.
+	public static void FromMenu(string button, float seconds = 3f)
+	{
+		Load("Scene_Starter", 0.5f);
+		Program.Click("UI Root (2D)/Camera/Anchor/PanelMain/" + button);
+		Assert.True(RunUntil(() => !Application.loadedLevelName.StartsWith("Scene_Loader"), 2f));
+		Run(seconds);
+	}
+
 	// A level's start: the mission text's Continue, then the datapad's Exit, as the player clicks them.
 	public static void CloseMissionText()
 	{
