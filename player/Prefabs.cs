@@ -159,9 +159,10 @@ public static partial class Scenes
 		game.m_InfoText = Label(p, "AnchorTL/InfoText");
 		game.m_LocationText = Label(p, "AnchorTL/LocationText");
 		hud.m_DbgConditionsLbl = Label(p, "AnchorTL/DbgConditions");
-		hud.m_MenuButton = Button(p, "AnchorTL/ButtonDatapad", "OpenDatapad");
+		// the menu icon opens the in-game menu; the datapad button beside it shows and hides with it
 		CGUIIngameMenu menu = go.AddComponent<CGUIIngameMenu>();
-		menu.m_OpenMenuButton = Button(p, "AnchorTL/ButtonMenu", "OpenIngameMenu");
+		hud.m_MenuButton = menu.m_OpenMenuButton = Button(p, "AnchorTL/ButtonMenu", "OpenIngameMenu");
+		Button(hud.m_MenuButton, "ButtonDatapad", "OpenDatapad");
 
 		hud.m_RotateCamButtL = Button(p, "AnchorTR/ButtonRotateLeft", "RotateCameraLeft");
 		hud.m_RotateCamButtR = Button(p, "AnchorTR/ButtonRotateRight", "RotateCameraRight");
@@ -217,6 +218,9 @@ public static partial class Scenes
 			items.m_ItemCounts[i] = Label(items.gameObject, "Item" + (i + 1) + "/Count");
 		}
 		go.AddComponent<CGUICharPortrait>().m_ActCharPortrait = Sprite(p, "Anchor BL/Portrait");
+		// the active operator's colour behind his portrait and his items
+		Sprite(p, "Anchor BL/PortraitBcg").gameObject.AddComponent<CGUIColoredBcg>();
+		Sprite(items.gameObject, "Bcg").gameObject.AddComponent<CGUIColoredBcg>();
 
 		GameObject act = Obj("Anchor BR/ActCharPanel", p);
 		foreach (string item in new string[] { "FragGrenade", "Flashbang", "SmokeGrenade", "Mine", "RemoteMine" })

@@ -39,6 +39,10 @@ public class CCoverEnvSilhouette
 		}
 	}
 
+	/// <summary>
+	/// The lit cover also gets the HUD's cover marker, with its quality (1 full, 0.5 half); no
+	/// cover hides it. The marker shows no threat count.
+	/// </summary>
 	public static void RefreshEnvHilite(CCoverEnvelope env)
 	{
 		if (s_HilitedEnv == env)
@@ -46,6 +50,11 @@ public class CCoverEnvSilhouette
 		ShowSilhouette(s_HilitedEnv, false);
 		s_HilitedEnv = env;
 		ShowSilhouette(env, true);
+
+		if (env)
+			CGUICoverInfo.ShowCoverInfo(env.m_FullCover ? 1f : 0.5f, 0, env.transform.position);
+		else
+			CGUICoverInfo.HideCoverInfo();
 	}
 
 	public static void HideAllSilhouettes()
@@ -53,6 +62,7 @@ public class CCoverEnvSilhouette
 		foreach (CCoverEnvelope env in Object.FindObjectsOfType(typeof(CCoverEnvelope)) as CCoverEnvelope[])
 			ShowSilhouette(env, false);
 		s_HilitedEnv = null;
+		CGUICoverInfo.HideCoverInfo();
 	}
 
 	private static void ShowSilhouette(CCoverEnvelope env, bool show)

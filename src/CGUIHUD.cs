@@ -471,7 +471,8 @@ public class CGUIHUD : MonoBehaviour
 
     public static void DisplayObjectiveLabel(string text)
     {
-        s_Instance.StartCoroutine(s_Instance.DisplayObjectiveLabelLoop(text));
+        s_Instance.StopCoroutine("DisplayObjectiveLabelLoop");
+        s_Instance.StartCoroutine("DisplayObjectiveLabelLoop", text);
     }
 
     // --------------------------------

@@ -26,6 +26,9 @@ public class CMissionObjective : MonoBehaviour
 	public EMissionObjectiveState m_State = EMissionObjectiveState.IN_PROGRESS;
 	public bool m_IsActive = false;
 
+	private static string s_Banner;
+	private static int s_BannerFrame = -1;
+
 	/// <summary>
 	/// One line per active objective of the type (and of the state, unless NOTDEF), colored by its
 	/// state.
@@ -40,20 +43,23 @@ public class CMissionObjective : MonoBehaviour
 				continue;
 			}
 
-			string color = "[FFFFFF]";
-			if (obj.m_State == EMissionObjectiveState.COMPLETED)
-				color = "[2BFF00]";
-			else if (obj.m_State == EMissionObjectiveState.FAILED)
-				color = "[FF3030]";
-
-			list += color + "- " + CText.GetText(obj.m_TextKey) + "[-]\n";
+			list += obj.StateColor() + "- " + CText.GetText(obj.m_TextKey) + "[-]\n";
 		}
 		return list;
 	}
 
+	string StateColor()
+	{
+		if (m_State == EMissionObjectiveState.COMPLETED)
+			return "[2BFF00]";
+		if (m_State == EMissionObjectiveState.FAILED)
+			return "[FF3030]";
+		return "[FFFFFF]";
+	}
+
 	/// <summary>
-	/// Any state change also makes the objective active (shown). Like a dialog, an objective the
-	/// level does not hold is ignored.
+	/// Any state change also makes the objective active (shown), and the HUD's banner shows its
+	/// text in its state's colour. Like a dialog, an objective the level does not hold is ignored.
 	/// </summary>
 	public static void SetObjectiveState(string name, EMissionObjectiveState state)
 	{
@@ -62,6 +68,12 @@ public class CMissionObjective : MonoBehaviour
 			return;
 		obj.m_State = state;
 		obj.m_IsActive = true;
+
+		// objectives changed in the same frame share the banner, one line each
+		string line = obj.StateColor() + CText.GetText(obj.m_TextKey) + "[-]";
+		s_Banner = Time.frameCount == s_BannerFrame ? s_Banner + "\n" + line : line;
+		s_BannerFrame = Time.frameCount;
+		CGUIHUD.DisplayObjectiveLabel(s_Banner);
 	}
 
 	public static void RestoreObjFromString(string name, string state, string isActive)

@@ -115,9 +115,10 @@ public class CTurnManager : MonoBehaviour
 	IEnumerator EndTurnCor(bool force_plr_turn, float delay)
 	{
 		// An early exit here leaves s_TurnEndInProgress set, so later EndTurn calls return until
-		// ResetStatVars runs.
+		// ResetStatVars runs. With no operator left able to act, the mission is lost.
 		if (CCharacterManager.GetActiveOperatorsCount() == 0)
 		{
+			MissionFailed();
 			yield break;
 		}
 		
@@ -196,7 +197,8 @@ public class CTurnManager : MonoBehaviour
 				CCharacter dyingChar = CCharacterManager.CheckDeathCountdowns();
 				
 				// A character whose countdown expired is shown and killed, and the rest of the
-				// turn setup is skipped. The in-progress guard stays set on that path.
+				// turn setup is skipped: an operator's death loses the mission. The in-progress
+				// guard stays set on that path.
 				if (dyingChar)
 				{
 					CCameraManager.GetStrategyCamera().Move(dyingChar.gameObject.transform.position);
@@ -208,6 +210,12 @@ public class CTurnManager : MonoBehaviour
 					yield return new WaitForSeconds(1.5F);
 				
 					dyingChar.GetActionManagerComponent().CreateAndInitAction(ECharActions.DEAD, ECharActions.NOTDEF);
+
+					if (dyingChar.GetCharType() == ECharType.OPERATOR)
+					{
+						yield return new WaitForSeconds(1.5F);
+						MissionFailed();
+					}
 					yield break;
 				}
 				
@@ -328,6 +336,18 @@ public class CTurnManager : MonoBehaviour
 		}
 		
 		s_TurnEndInProgress = false;
+	}
+	
+	/// <summary>
+	/// Ends a running mission as lost and shows its end screen.
+	/// </summary>
+	static void MissionFailed()
+	{
+		if (CLevelInit.GetMissionDoneState() != EMissionDoneResult.NOT_DONE)
+			return;
+
+		CMissionState.MissionDone(EMissionDoneResult.FAILED_OPERATOR_LOST);
+		CGUIHUD.ShowEndMissionText(true);
 	}
 	
 	public static void ResetAPs()

@@ -173,7 +173,7 @@ public class FlowJobTests
 		Assert.True(Vector3.Distance(new Vector3(24f, 0f, 10f), C(op.name).transform.position) < 0.01f);
 	}
 
-	// The next player turn counts the turn in the stats, counts the dying down and autosaves; the save, asked for on level start, brings that turn back.
+	// The next player turn counts the turn in the stats, counts the dying down and autosaves; the save, asked for on level start, brings that turn back; the bleed-out loses the mission.
 	[Fact]
 	public void TurnStartAutosavesAndTheSaveLoadsOnLevelStart()
 	{
@@ -207,6 +207,23 @@ public class FlowJobTests
 		Assert.True(Vector3.Distance(new Vector3(14f, 0f, 12f), Op(1).transform.position) < 0.01f);
 		Assert.Equal(ECharStates.INCAPACITATED, Op(2).GetCurrState());
 		Assert.StartsWith("2\n", CStats.GetFormatedStatValColumn(EGameStatType.LEVEL));
+
+		// his countdown (restored as saved before the turn start counted it) runs out three turn starts on: he dies and the mission is lost; Restart restarts the level
+		const string end = Hud + "Anchor Middle/MissionEndPanel/";
+		for (int turn = 2; turn <= 4; turn++)
+		{
+			Assert.True(RunUntil(() => PlayerTurn(turn) && Shown(Hud + "AnchorTR/ButtonEndTurn"), 12f));
+			Program.Click(Hud + "AnchorTR/ButtonEndTurn");
+		}
+		Assert.True(RunUntil(CGUIHUD.IsMissionEndTextVisible, 15f));
+		Assert.Equal(ECharStates.DEAD, Op(2).GetCurrState());
+		Assert.Equal(EMissionDoneResult.FAILED_OPERATOR_LOST, CLevelInit.GetMissionDoneState());
+		Assert.Equal(CText.GetText("MISSION_RESULT_FAILED"), GameObject.Find(end + "Label").GetComponent<UILabel>().text);
+		Assert.False(Shown(end + "ButtonContinue"));
+		Program.Click(end + "ButtonRestart");
+		LevelLoaded("Scene_1_1");
+		Assert.Equal(EMissionDoneResult.NOT_DONE, CLevelInit.GetMissionDoneState());
+		Assert.Equal(ECharStates.NORMAL, Op(2).GetCurrState());
 	}
 
 	// Back closes the topmost thing first: mission text, datapad panels, the datapad, talk, panels, spot selection, ghost; else it opens the datapad.
@@ -248,8 +265,8 @@ public class FlowJobTests
 		CGUICharIngameTalk.PlayDialog("Dlg_GenericKillEnmsFirst");
 		World.Run(0.5f);
 		Assert.True(CGUICharIngameTalk.IsActive());
-		Program.Click(Hud + "AnchorTL/ButtonDatapad");
-		Assert.False(CGUIDatapad.IsDatapadActive());
+		Program.Click(Hud + "Anchor BL/ActiveCharHUD/Char2 New");
+		Assert.Equal(0, CCharacterManager.GetActiveCharIdx());
 		Back();
 		Assert.True(CGUICharIngameTalk.IsActive());
 		World.Run(1f);
@@ -321,7 +338,7 @@ public class FlowJobTests
 		World.Run(0.5f);
 
 		// the datapad's main menu button during a talk
-		Program.Click(Hud + "AnchorTL/ButtonDatapad");
+		Program.Click(Hud + "AnchorTL/ButtonMenu/ButtonDatapad");
 		CGUICharIngameTalk.PlayDialog("Dlg_GenericKillEnmsFirst");
 		Program.Click(Pad + "ButtonMainMenu");
 		Assert.True(FramesUntil(() => !CGUICharIngameTalk.IsActive(), 150) > 90);

@@ -137,7 +137,7 @@ public class GuiJobTests
 		Assert.Equal(-66f, Get<Transform>(b2).localPosition.y);
 		Assert.Equal("Portrait_BRAVO", Get<UISprite>(Hud + "Anchor BL/Portrait").spriteName);
 		UISprite[] items = GameObject.Find(b2 + "/InvItems").GetComponentsInChildren<UISprite>();
-		Assert.Equal(new[] { "Action_FRAG_GRENADE", "Action_SMOKE_GRENADE", "Action_FLASHBANG", null }, Array.ConvertAll(items, x => x.spriteName));
+		Assert.Equal(new[] { "Action_FRAG_GRENADE", "Action_SMOKE_GRENADE", "Action_FLASHBANG", null, "GUIButtonBasicBlue" }, Array.ConvertAll(items, x => x.spriteName));
 		Assert.True(Shown(b2 + "/APBox1") && Shown(b2 + "/APBox2"));
 
 		// a grenade spot's hint shows until cancelled; overwatch takes all AP
@@ -206,7 +206,7 @@ public class GuiJobTests
 		World.Run(0.5f);
 		Renderer zoneRend = GameObject.Find("MapZone").renderer;
 		Assert.False(zoneRend.enabled);
-		Program.Click(Hud + "AnchorTL/ButtonDatapad");
+		Program.Click(Hud + "AnchorTL/ButtonMenu/ButtonDatapad");
 		Assert.True(CGUIDatapad.IsDatapadActive());
 		Assert.Equal(0f, Time.timeScale);
 		Assert.False(Shown(Hud + "Anchor BL/ActiveCharHUD/Char1 New"));
@@ -265,7 +265,7 @@ public class GuiJobTests
 		});
 		Assert.True(enhanced.activeSelf && !simple.activeSelf);
 		World.Run(0.5f);
-		Program.Click(Hud + "AnchorTL/ButtonDatapad");
+		Program.Click(Hud + "AnchorTL/ButtonMenu/ButtonDatapad");
 		Program.Click(Pad + "ButtonOptions");
 		Assert.True(CGUIDatapad.IsOptionsPanelVisible() && CGUIOptions.IsActive());
 		Assert.False(Shown(Pad + "ButtonExit"));

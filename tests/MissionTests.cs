@@ -18,7 +18,7 @@ public class MissionTests
 	static T Datapad<T>(Func<T> read)
 	{
 		World.Run(0.5f);
-		Program.Click(Hud + "AnchorTL/ButtonDatapad");
+		Program.Click(Hud + "AnchorTL/ButtonMenu/ButtonDatapad");
 		World.Run(0.5f);
 		T value = read();
 		Program.Click(Pad + "ButtonExit");
