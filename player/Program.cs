@@ -150,6 +150,8 @@ public static class Program
 		foreach (UILabel l in Object.FindObjectsOfType(typeof(UILabel)))
 			if (l.enabled && !string.IsNullOrEmpty(l.text))
 				o.AppendLine("label " + l.name + ": " + l.text.Replace("\n", " | "));
+		foreach (CGUICoverInfo c in Object.FindObjectsOfType(typeof(CGUICoverInfo)))
+			o.AppendLine("cover marker: " + c.m_Bcg.color + " at " + c.transform.localPosition);
 		foreach (string g in Engine.GUILabels)
 			o.AppendLine("gui: " + g.Replace("\n", " | "));
 		return o.ToString();

@@ -53,7 +53,7 @@ public class CombatJobTests
 		Assert.Equal(2, smart.GetAIComponent().Get_UnderFireCounter());
 	}
 
-	// The dragged ghost labels its path with the AP it costs (green 1, yellow 2, too far beyond) and shows the valid or invalid sign.
+	// The dragged ghost labels its path with the AP it costs (green 1, yellow 2, too far beyond), shows the valid or invalid sign and, by a wall, the cover marker.
 	[Fact]
 	public void DraggedGhostShowsAPCostAndValidity()
 	{
@@ -77,6 +77,11 @@ public class CombatJobTests
 			Assert.Equal(!valid, Shown("Char_position_R(Clone)"));
 			Assert.Equal(i == 0, Shown("AP1_green(Clone)"));	// the AP left after the walk
 		}
+		// by a wall the cover marker shows, and goes as the ghost leaves
+		Finger(Scr(new Vector3(10.2f, 0f, 15.3f)) - new Vector2(0f, 30f), true);
+		Assert.True(Shown(Hud + "CoverInfo"));
+		Finger(from, true);
+		Assert.False(Shown(Hud + "CoverInfo"));
 		Finger(from, false, 30);	// released on Operator2: no walk
 		Assert.Equal(new Vector3(10f, 0f, 10f), C("Operator1").transform.position);
 		Assert.Equal(2, AP("Operator1"));

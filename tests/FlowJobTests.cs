@@ -291,6 +291,9 @@ public class FlowJobTests
 		Assert.False(CCharDestGhost.GhostActive());
 		Back();
 		Assert.True(CGUIDatapad.IsDatapadActive());
+		Back();
+		Program.Click(Hud + "AnchorTL/ButtonMenu");	// the menu icon is back
+		Assert.True(CGUIIngameMenu.IsInGameMenuActive());
 	}
 
 	// In the main menu back quits, but not from the options, nor within half a second of the last press.

@@ -71,7 +71,7 @@ public class GuiJobTests
 		Assert.Equal(ETurnState.WAITING_FOR_PLR_ACTION, CTurnManager.GetCurrState());
 		NextStep();
 
-		// stage 5: Bravo shot down with his weapon's sound, Alpha active, objectives move on
+		// stage 5: Bravo shot down with his weapon's sound, Alpha active, objectives move on in one banner
 		CCharacterManager.SetActiveChar(1);
 		NextStep();
 		Assert.Contains("Colt1911a1_Shot", Sounds(0f));
@@ -79,6 +79,7 @@ public class GuiJobTests
 		Assert.Same(alpha, CCharacterManager.GetActiveChar());
 		Assert.Equal(Obj.COMPLETED, State("Obj_TerminateEnemies"));
 		Assert.Equal(Obj.IN_PROGRESS, State("Obj_HealMarco"));
+		Assert.Equal("[2BFF00]" + CText.GetText("OBJ_0_0_TERMINATE") + "[-]\n[FFFFFF]" + CText.GetText("OBJ_0_0_HEAL") + "[-]", Text(Hud + "Anchor Top/ObjectiveUpdate"));
 
 		// stage 6: the third enemy wakes and the arrows point him out
 		NextStep();
