@@ -71,7 +71,7 @@ public class GuiJobTests
 		Assert.Equal(2, CTurnManager.GetCurrentTurn());
 		Assert.Equal(ETurnState.WAITING_FOR_PLR_ACTION, CTurnManager.GetCurrState());
 
-		// stages 4 and 5 with the second down: Bravo shot down with his weapon's sound, Alpha active, objectives move on
+		// stages 4 and 5 with the second down: Bravo shot down with his weapon's sound, Alpha active, objectives move on in one banner
 		CCharacterManager.SetActiveChar(1);
 		Down("Terrorist1");
 		Assert.Equal(5, CTutorial.GetCurrTutorialStage());
@@ -80,6 +80,7 @@ public class GuiJobTests
 		Assert.Same(alpha, CCharacterManager.GetActiveChar());
 		Assert.Equal(Obj.COMPLETED, State("Obj_TerminateEnemies"));
 		Assert.Equal(Obj.IN_PROGRESS, State("Obj_HealMarco"));
+		Assert.Equal("[2BFF00]" + CText.GetText("OBJ_0_0_TERMINATE") + "[-]\n[FFFFFF]" + CText.GetText("OBJ_0_0_HEAL") + "[-]", Text(Hud + "Anchor Top/ObjectiveUpdate"));
 
 		// Alpha heals Bravo
 		TapTwice(new Vector3(11f, 0f, 11.5f));
@@ -147,7 +148,7 @@ public class GuiJobTests
 		Assert.Equal(-66f, Get<Transform>(b2).localPosition.y);
 		Assert.Equal("Portrait_BRAVO", Get<UISprite>(Hud + "Anchor BL/Portrait").spriteName);
 		UISprite[] items = GameObject.Find(b2 + "/InvItems").GetComponentsInChildren<UISprite>();
-		Assert.Equal(new[] { "Action_FRAG_GRENADE", "Action_SMOKE_GRENADE", "Action_FLASHBANG", null }, Array.ConvertAll(items, x => x.spriteName));
+		Assert.Equal(new[] { "Action_FRAG_GRENADE", "Action_SMOKE_GRENADE", "Action_FLASHBANG", null, "GUIButtonBasicBlue" }, Array.ConvertAll(items, x => x.spriteName));
 		Assert.True(Shown(b2 + "/APBox1") && Shown(b2 + "/APBox2"));
 
 		// a grenade spot's hint shows until cancelled; overwatch takes all AP
@@ -216,7 +217,7 @@ public class GuiJobTests
 		World.Run(0.5f);
 		Renderer zoneRend = GameObject.Find("MapZone").renderer;
 		Assert.False(zoneRend.enabled);
-		Program.Click(Hud + "AnchorTL/ButtonDatapad");
+		Program.Click(Hud + "AnchorTL/ButtonMenu/ButtonDatapad");
 		Assert.True(CGUIDatapad.IsDatapadActive());
 		Assert.Equal(0f, Time.timeScale);
 		Assert.False(Shown(Hud + "Anchor BL/ActiveCharHUD/Char1 New"));
@@ -275,7 +276,7 @@ public class GuiJobTests
 		});
 		Assert.True(enhanced.activeSelf && !simple.activeSelf);
 		World.Run(0.5f);
-		Program.Click(Hud + "AnchorTL/ButtonDatapad");
+		Program.Click(Hud + "AnchorTL/ButtonMenu/ButtonDatapad");
 		Program.Click(Pad + "ButtonOptions");
 		Assert.True(CGUIDatapad.IsOptionsPanelVisible() && CGUIOptions.IsActive());
 		Assert.False(Shown(Pad + "ButtonExit"));
@@ -331,7 +332,7 @@ public class GuiJobTests
 		Engine.Reset();
 		Scenes.Register();
 		World.Start();
-		Program.Click(Hud + "AnchorTL/ButtonDatapad");
+		Program.Click(Hud + "AnchorTL/ButtonMenu/ButtonDatapad");
 		Program.Click(Pad + "ButtonOptions");
 		Program.Click(opt + "ButtonAudio");
 		Assert.False(Get<UICheckbox>(o + "/AudioOptions/ButtonSound").isChecked || Get<AudioSource>("_Jukebox").isPlaying);
