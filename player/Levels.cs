@@ -179,7 +179,35 @@ public static partial class Scenes
 		MissionDef(gameplay, "TestMissionHoldPos1", EGeneratedMissionType.HOLD_POSITION, null);
 		MissionDef(gameplay, "TestMissionMoveThru1", EGeneratedMissionType.MOVE_THROUGH, null);
 		MissionDef(gameplay, "TestMissionKillTerrorist1", EGeneratedMissionType.SEARCH_AND_DESTROY, new CCharacter[] { enemies[3] });
-		LootBox(6f, 14f);
+
+		// the opening talk of the operators: before its second node the shed objective is given
+		CIngameDialog intro = Obj("Dialogs/Dlg_1_1_Intro", gameplay).AddComponent<CIngameDialog>();
+		intro.m_InternalName = "Dlg_1_1_Intro";
+		intro.m_PlayOnLevelInit = true;
+		intro.m_NodeSpeakerNames = new string[] { "ALPHA", "BRAVO", "CHARLIE" };
+		intro.m_NodeTextKeys = new string[] { "DLG_1_1_INTRO_1", "DLG_1_1_INTRO_2", "DLG_1_1_INTRO_3" };
+		intro.m_GameEventToRun = EGameEvent.OBJECTIVE_ACTIVATE;
+		intro.m_RunEventBeforeNodeIdx = 1;
+		intro.m_GameEventStringPar = "Obj_SecureShed";
+		Objective(gameplay, "Obj_SecureShed", "OBJ_1_1_SECURE_SHED", CMissionObjective.EMissionObjectiveType.SECONDARY, false);
+		// the shed: entered while its two guards live, the squad is told to kill them first
+		CTriggerZone shed = Zone(gameplay, "ShedZone", 5f, 18f, 4f);
+		shed.m_KillEnemiesFirst = true;
+		shed.m_CharsToKill = new CCharacter[] { enemies[0], enemies[1] };
+		shed.m_GameEvents = new CGameEvents.TGameEvent[] { Ev(EGameEvent.OBJECTIVE_COMPLETED, "Obj_SecureShed") };
+		// the datapad's map blinks the exit zone
+		exit.gameObject.AddComponent<MeshRenderer>();
+		exit.gameObject.AddComponent<CGUIDatapadBlinkingZone>();
+		// palms only with enhanced graphics, a flat backdrop only without
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject scenery = At(Obj(i == 0 ? "Scenery/Palms" : "Scenery/Backdrop", gameplay), 20f, 50f + 2f * i);
+			scenery.AddComponent<MeshRenderer>();
+			scenery.AddComponent<CEnhancedGFXFeature>().m_IsSimpleGFXFeature = i == 1;
+		}
+		// two crates in one alternative group: the level start keeps one
+		LootBox(6f, 14f).GetComponent<CLootBox>().m_BelongsToAltGroup = 0;
+		LootBox(24f, 30f).GetComponent<CLootBox>().m_BelongsToAltGroup = 0;
 	}
 
 	// ---- training ground: the tutorial and, in the experience-zone mode, zones held for turns ----

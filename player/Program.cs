@@ -150,6 +150,11 @@ public static class Program
 		foreach (UILabel l in Object.FindObjectsOfType(typeof(UILabel)))
 			if (l.enabled && !string.IsNullOrEmpty(l.text))
 				o.AppendLine("label " + l.name + ": " + l.text.Replace("\n", " | "));
+		// the level's objects that come and go: loot boxes, graphics variants, blinking zones, camera effects
+		foreach (Behaviour b in Object.FindObjectsOfType(typeof(Behaviour)))
+			if (b is CLootBox || b is CEnhancedGFXFeature || (b is CGUIDatapadBlinkingZone || b is PostColorsExt) && b.enabled)
+				o.AppendLine(string.Format(CultureInfo.InvariantCulture, "shown {0} {1} ({2:F0},{3:F0}){4}", b.GetType().Name, b.name,
+					b.transform.position.x, b.transform.position.z, b is CGUIDatapadBlinkingZone ? " alpha " + b.renderer.material.color.a.ToString("F2", CultureInfo.InvariantCulture) : ""));
 		foreach (string g in Engine.GUILabels)
 			o.AppendLine("gui: " + g.Replace("\n", " | "));
 		return o.ToString();

@@ -138,6 +138,7 @@ public static partial class Scenes
 		CLevelInit init = gm.AddComponent<CLevelInit>();
 		gm.AddComponent<CControls>();
 		gm.AddComponent<CInput>();
+		gm.AddComponent<CDebugKeyboard>();
 		if (playable)
 			gm.AddComponent<CCharDestGhost>();
 		return init;
@@ -160,6 +161,8 @@ public static partial class Scenes
 		GameObject cam = Obj("Camera", pivot);
 		Cam(cam, false);
 		cam.AddComponent<AudioListener>();
+		// the colour ramp of enhanced graphics: the strategy camera switches it with the option
+		cam.AddComponent<PostColorsExt>().enabled = false;
 		Obj("GhostCam", cam).AddComponent<Camera>().enabled = false;
 	}
 

@@ -9,7 +9,7 @@ public class CGUIDatapadBlinkingZone : MonoBehaviour
 {
 	private bool m_IsVisible;
 	
-	void Start()
+	void Awake()
 	{
 		enabled = false;
 		renderer.enabled = false;

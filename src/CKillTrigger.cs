@@ -86,7 +86,7 @@ public class CKillTrigger : MonoBehaviour
 		CGameEvents.RunEvents(m_GameEvents);
 	}
 
-	static bool IsOut(CCharacter chr)
+	public static bool IsOut(CCharacter chr)
 	{
 		return !chr || chr.GetCharState() == ECharStates.DEAD || chr.GetCharState() == ECharStates.INCAPACITATED;
 	}

@@ -6,7 +6,8 @@ using System.Collections.Generic;
 /// inside; when one enters (or the last operator needed), while the zone is active and its
 /// conditions hold, it fires its game events once and goes inactive. It may show a point of
 /// interest on the map, a map object, a highlight while the move ghost is inside, and may redirect
-/// a move ending in it to its own position object.
+/// a move ending in it to its own position object. A zone marked m_KillEnemiesFirst, entered while
+/// any of its m_CharsToKill lives, plays the generic kill-enemies-first dialog and stays active.
 /// </summary>
 public class CTriggerZone : MonoBehaviour
 {
@@ -15,6 +16,8 @@ public class CTriggerZone : MonoBehaviour
 	public bool m_AllOperatorsNeeded = false;	//< fires only with every active operator inside
 	public string[] m_ActiveOnConditions = new string[0];
 	public CGameEvents.TGameEvent[] m_GameEvents = new CGameEvents.TGameEvent[0];
+	public bool m_KillEnemiesFirst = false;
+	public CCharacter[] m_CharsToKill = new CCharacter[0];
 
 	public bool m_CreatePOI = false;
 	public string m_POIText = string.Empty;
@@ -64,6 +67,11 @@ public class CTriggerZone : MonoBehaviour
 		}
 		if (m_AllOperatorsNeeded && GetCharsInside().Count < CCharacterManager.GetActiveOperatorsCount())
 		{
+			return;
+		}
+		if (m_KillEnemiesFirst && !System.Array.TrueForAll(m_CharsToKill, CKillTrigger.IsOut))
+		{
+			CGUICharIngameTalk.PlayDialog("Dlg_GenericKillEnmsFirst", chr.gameObject, true);
 			return;
 		}
 		SetActiveState(false);

@@ -227,6 +227,7 @@ public class CombatJobTests
 	public void MortarSpotsCountDownAndExplode()
 	{
 		Play();
+		UnityEngine.Random.seed = 0;
 		CMortarExplosion.EnableMortarFire(true, true);
 		CMortarExplosion[] spots = new CMortarExplosion[3];
 		for (int i = 0; i < 3; i++)

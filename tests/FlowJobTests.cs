@@ -152,6 +152,7 @@ public class FlowJobTests
 		Assert.NotNull(GameObject.Find("_Gameplay/_GeneratedMissions/Gameplay/TestMissionHoldPos1/HoldZone"));
 		Assert.Null(GameObject.Find("_Gameplay/_GeneratedMissions/Gameplay/TestMissionEscape1"));
 		World.CloseMissionText();
+		World.SkipTalk();
 		World.Run(0.5f);
 		CCharacter op = CCharacterManager.GetActiveChar();
 		op.transform.position = new Vector3(24f, 0f, 10f);
@@ -234,6 +235,7 @@ public class FlowJobTests
 		Assert.True(CGUIDatapad.IsDatapadActive());
 		Back();
 		Assert.False(CGUIDatapad.IsDatapadActive());
+		World.SkipTalk();
 		World.Run(1f);
 
 		// the in-game menu takes the taps
@@ -318,6 +320,7 @@ public class FlowJobTests
 		LevelLoaded("Scene_1_3");
 		Assert.Equal(CTransLevelData.ELevelMode.NOT_DEF, CTransLevelData.GetLevelMode());
 		World.CloseMissionText();
+		World.SkipTalk();
 		World.Run(0.5f);
 
 		// the datapad's main menu button during a talk

@@ -122,6 +122,19 @@ public class GuiJobTests
 		const string b = Hud + "Anchor BL/ActiveCharHUD/Char", b1 = b + "1 New", b2 = b + "2 New";
 		Assert.False(Shown(b1));
 		World.CloseMissionText();
+
+		// the opening talk: Alpha, then at a tap Bravo, whose node gives the shed objective
+		const string t = Hud + "Anchor Middle/CharTalk/";
+		Func<string> talk = () => Text(t + "Text") + " " + Text(t + "CharName");
+		Assert.True(RunUntil(CGUICharIngameTalk.IsActive, 3f));
+		World.Run(0.5f);
+		Assert.Equal(CText.GetText("DLG_1_1_INTRO_1") + " Alpha", talk());
+		Assert.False(World.Obj("Obj_SecureShed").m_IsActive);
+		Tap(new Vector3(10f, 0f, 14f));
+		World.Run(0.5f);
+		Assert.Equal(CText.GetText("DLG_1_1_INTRO_2") + " Bravo", talk());
+		Assert.True(World.Obj("Obj_SecureShed").m_IsActive);
+		World.SkipTalk();
 		CGUIInAppText.ShowInappText("Purchase restored");
 		World.Run(1.1f);
 		UILabel inapp = Get<UILabel>(Hud + "Anchor Top/InAppText/InappText");
@@ -193,18 +206,18 @@ public class GuiJobTests
 		Assert.StartsWith("\n\n0\n0\n\n1\n", Text(end + "Label2"));
 	}
 
-	// The datapad pauses the game; its map zones blink in real time; its control panels page through help and close back.
+	// The datapad (the level start's too) pauses the game; its map zones blink in real time; its control panels page through help and close back.
 	[Fact]
 	public void DatapadShowsMapZonesAndControlPanels()
 	{
-		Play(() =>
-		{
-			GameObject zone = new GameObject("MapZone");
-			zone.AddComponent<MeshRenderer>();
-			zone.AddComponent<CGUIDatapadBlinkingZone>();
-		});
+		World.Fresh();
+		World.Load("Scene_1_1", 3f);
+		Program.Click(Hud + "Anchor Middle/MissionTextPanel/ButtonContinue");
+		Renderer zoneRend = GameObject.Find("_Gameplay/ExitZone").renderer;
+		Assert.True(zoneRend.enabled);
+		Program.Click(Pad + "ButtonExit");
+		SkipTalk();
 		World.Run(0.5f);
-		Renderer zoneRend = GameObject.Find("MapZone").renderer;
 		Assert.False(zoneRend.enabled);
 		Program.Click(Hud + "AnchorTL/ButtonDatapad");
 		Assert.True(CGUIDatapad.IsDatapadActive());
@@ -253,17 +266,14 @@ public class GuiJobTests
 		Assert.False(CGUIDatapad.IsDatapadActive());
 	}
 
-	// Options: language ring, veteran mode, enhanced graphics objects, gamepad switch, volume steps, stored per player.
+	// Options: language ring, veteran mode, enhanced graphics objects and camera effect, gamepad switch, volume steps, stored per player.
 	[Fact]
 	public void OptionsChangeAndStoreThePlayersSettings()
 	{
-		GameObject simple = null, enhanced = null;
-		Play(() =>
-		{
-			(simple = new GameObject("LowPolyTrees")).AddComponent<CEnhancedGFXFeature>().m_IsSimpleGFXFeature = true;
-			(enhanced = new GameObject("GrassDetail")).AddComponent<CEnhancedGFXFeature>();
-		});
-		Assert.True(enhanced.activeSelf && !simple.activeSelf);
+		Play();
+		GameObject enhanced = GameObject.Find("_Gameplay/Scenery/Palms"), simple = enhanced.transform.parent.Find("Backdrop").gameObject;
+		PostColorsExt fx = CCameraManager.GetStrategyCamera().GetCameraComponent().GetComponent<PostColorsExt>();
+		Assert.True(enhanced.activeSelf && !simple.activeSelf && fx.enabled);
 		World.Run(0.5f);
 		Program.Click(Hud + "AnchorTL/ButtonDatapad");
 		Program.Click(Pad + "ButtonOptions");
@@ -290,7 +300,7 @@ public class GuiJobTests
 		World.Run(0.3f);
 		Program.Click(opt + "ButtonGfx");
 		Assert.False(CTools.RestoreBool("Prefs_EnhGFXEnabled", true, player));
-		Assert.True(simple.activeSelf && !enhanced.activeSelf);
+		Assert.True(simple.activeSelf && !enhanced.activeSelf && !fx.enabled);
 		Program.Run("send " + o + " ToggleGamepad");
 		Assert.False(CTools.RestoreBool("Prefs_GamepadAllowed", true, player));
 
@@ -507,17 +517,18 @@ public class GuiJobTests
 		Assert.Same(pivot.transform, flame.transform.parent);
 	}
 
-	// Never-hit works in a debug build only (shots miss, the muzzle flashes); the perf inspector hides each shader's renderers after 3 s.
+	// The never-hit key works in a debug build only (shots miss, the muzzle flashes); the perf inspector hides each shader's renderers after 3 s.
 	[Fact]
 	public void DebugToolsInADebugBuild()
 	{
 		Play();
-		CShooting.SetDbgNeverHit(true);
+		Program.Run("key F9");
+		Engine.RunFrames(1);
 		Assert.False(CShooting.GetDbgNeverHit());
 		Environment.SetEnvironmentVariable("UNITY_DEBUG_BUILD", "1");
 		try
 		{
-			Program.Run("call CShooting.SetDbgNeverHit true");
+			Program.Run("key F9");
 			Assert.True(CShooting.GetDbgNeverHit());
 			ParticleSystem[] flashes = GameObject.Find("_WeaponFlashes").GetComponentsInChildren<ParticleSystem>();
 			Program.Click(Hud + "EnemyButtons/EnemyButton0");

@@ -36,6 +36,7 @@ public class MissionTests
 	{
 		Play();
 		Obj("Obj_KillAll").m_IsActive = false;
+		Obj("Obj_SecureShed").m_IsActive = false;
 		Assert.Equal("[FFFFFF]- Reach the extraction point.[-]\n", PadText("Text"));
 		Assert.Equal("", PadText("OptText"));
 
@@ -77,6 +78,31 @@ public class MissionTests
 		C("Operator1").transform.position = new Vector3(33f, 0f, 47f);
 		World.Run(0.5f);
 		Assert.Equal(CMissionObjective.EMissionObjectiveState.IN_PROGRESS, reach.m_State);
+	}
+
+	// A kill-first zone entered while one of its enemies lives plays the kill-first talk and holds its events.
+	[Fact]
+	public void KillFirstZoneHoldsItsEventsWhileItsEnemiesLive()
+	{
+		Play();
+		CMissionObjective shed = Obj("Obj_SecureShed");
+		CTriggerZone zone = GameObject.Find("_Gameplay/ShedZone").GetComponent<CTriggerZone>();
+		C("Terrorist1").Hit(500, C("Operator1").gameObject, Vector3.forward, false, EHitDamageType.SHOT);
+		World.Run(2f);
+		Walk("Operator1", 5f, 17f);
+		Assert.True(CGUICharIngameTalk.IsActive());
+		Assert.Equal(CText.GetText("DLG_GENERIC_KILL_ENMS_FIRST"), GameObject.Find(Hud + "Anchor Middle/CharTalk/Text").GetComponent<UILabel>().text);
+		Assert.Equal(CMissionObjective.EMissionObjectiveState.IN_PROGRESS, shed.m_State);
+		Assert.True(zone.IsActive());
+		SkipTalk();
+
+		C("Terrorist2").Hit(500, C("Operator1").gameObject, Vector3.forward, false, EHitDamageType.SHOT);
+		World.Run(2f);
+		Put("Operator2", 5f, 18f);
+		World.Run(0.5f);
+		Assert.False(CGUICharIngameTalk.IsActive());
+		Assert.Equal(CMissionObjective.EMissionObjectiveState.COMPLETED, shed.m_State);
+		Assert.False(zone.IsActive());
 	}
 
 	// A zone's point of interest shows on the map only while the zone is active and its conditions hold.

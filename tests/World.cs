@@ -42,12 +42,25 @@ public static class World
 		Program.Click(Pad + "ButtonExit");
 	}
 
-	// The level loaded and past its mission text and datapad: the player's first turn.
+	// The level loaded and past its mission text, datapad and opening talk: the player's first turn.
 	public static void Start(string scene = "Scene_1_1")
 	{
 		Load(scene, 3f);
 		CloseMissionText();
+		if (CIngameDialog.GetLevelInitDialog())
+			SkipTalk();
 		Run(0.5f);
+	}
+
+	// A talk (the level's opening one comes a second after the datapad) skipped node by node, as taps do.
+	public static void SkipTalk()
+	{
+		RunUntil(CGUICharIngameTalk.IsActive, 3f);
+		while (CGUICharIngameTalk.IsActive())
+		{
+			CGUICharIngameTalk.ForceNextDialogNode();
+			Run(0.3f);
+		}
 	}
 
 	// A fresh world, then Scene_1_1 (with what extra adds to it) started.
