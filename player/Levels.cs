@@ -50,6 +50,8 @@ public static partial class Scenes
 		inv.ForceStoreItem(1, "FRAG_GRENADE", 2);
 		inv.ForceStoreItem(2, "SMOKE_GRENADE", 1);
 		inv.ForceStoreItem(3, idx == 1 ? "PROXIMIY_MINE" : "FLASHBANG", 1);
+		if (idx == 3)
+			inv.ForceStoreItem(4, "REMOTELY_CONTROLED_MINE", 1);
 		return ch;
 	}
 
@@ -58,6 +60,8 @@ public static partial class Scenes
 		GameObject go = At(BuildCharacter("Terrorist" + idx, ECharType.TERRORIST, weapon, ai), x, z);
 		go.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 		go.transform.parent = chars.transform;
+		if (ai == EAIBehaviourType.SMART)
+			go.GetComponent<CCharInventory>().ForceStoreItem(1, "FRAG_GRENADE", 1);	// the smart ones carry a grenade
 		return go.GetComponent<CCharacter>();
 	}
 
@@ -175,6 +179,8 @@ public static partial class Scenes
 			GameObject spot = At(Obj("Mortar/MortarSpot" + (i + 1), gameplay), 8f + 6f * i, 20f + 3f * i);
 			spot.AddComponent<CMortarExplosion>().m_ParticleSystem = Particles(spot, "Particle");
 		}
+		// mortar fire starts once an operator comes near the spots
+		Zone(gameplay, "Mortar/MortarZone", 14f, 19f, 6f).m_GameEvents = new CGameEvents.TGameEvent[] { Ev(EGameEvent.START_MORTAR_FIRE, string.Empty) };
 		MissionDef(gameplay, "TestMissionEscape1", EGeneratedMissionType.ESCAPE_AND_EVASION, null);
 		MissionDef(gameplay, "TestMissionHoldPos1", EGeneratedMissionType.HOLD_POSITION, null);
 		MissionDef(gameplay, "TestMissionMoveThru1", EGeneratedMissionType.MOVE_THROUGH, null);

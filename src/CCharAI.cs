@@ -12,6 +12,7 @@ public class CCharAI : MonoBehaviour
 	private const float c_GrenadeFriendlyRadius = 5.0f;	//< no grenade lands this close to a friend
 	private const float c_GrenadeGroupRadius = 3.0f;	//< operators this close to the target share the blast
 	private const CGrenade.EGrenadeTypes c_Grenade = CGrenade.EGrenadeTypes.FRAG_GRENADE;	//< the inventory item thrown
+	private const float c_LesserDangerPenalty = 0.5f;	//< off a shot at an operator far less dangerous than another in sight
 
 	public EAIBehaviourType m_AIBehaviourType = EAIBehaviourType.NORMAL;
 	public string m_AIBehaviourSpecialType = string.Empty;
@@ -30,6 +31,8 @@ public class CCharAI : MonoBehaviour
 	private bool m_ExplosionHeard = false;
 	private Vector3 m_LastExplosionPosition = Vector3.zero;
 	private int m_PatrolWaitTurnCount = 0;
+	private int m_LastTurnOverwatched = 0;
+	private bool m_CoverAfterOverwatch = false;
 
 	private CAIPossibleAssignment m_Assignment = null;
 
@@ -68,6 +71,28 @@ public class CCharAI : MonoBehaviour
 		m_UnderFireCounter++;
 	}
 
+	/// <summary>
+	/// The first overwatch fire on it in a turn sends it, by the profile's chance, into cover for
+	/// the rest of that turn.
+	/// </summary>
+	public void OnOverwatchFire()
+	{
+		if (m_LastTurnOverwatched == CTurnManager.GetCurrentTurn())
+		{
+			return;
+		}
+		m_LastTurnOverwatched = CTurnManager.GetCurrentTurn();
+		m_CoverAfterOverwatch = Random.value < GetBehaviour().GetCoverProbabilityOnFirstOverwatch();
+	}
+
+	/// <summary>
+	/// A knife it sees coming (it is aware of the enemy) misses by the profile's dodge chance.
+	/// </summary>
+	public bool DodgesKnife()
+	{
+		return m_IsAwareOfEnemy && Random.value < GetBehaviour().GetKnifeAttackDodgeProbability();
+	}
+
 	public void HearShot(CCharacter shooter)
 	{
 		if (Vector3.Distance(transform.position, shooter.transform.position) <= GetBehaviour().GetMaxShootingAwareDistance())
@@ -101,22 +126,26 @@ public class CCharAI : MonoBehaviour
 		{
 			m_PatrolWaitTurnCount--;
 		}
+		m_CoverAfterOverwatch = false;
 	}
 
 	/// <summary>
-	/// Shot at more often than the profile tolerates, outside cover, with a free cover in reach.
+	/// Shot at more often than the profile tolerates (or sent by overwatch fire), outside cover, with a
+	/// free cover in reach.
 	/// </summary>
 	public bool WantsCover()
 	{
-		return m_UnderFireCounter >= GetBehaviour().GetMaxShootsOnMeForCoverChange() && !m_Character.GetMovementComponent().GetCurrCoverEnv()
+		return (m_UnderFireCounter >= GetBehaviour().GetMaxShootsOnMeForCoverChange() || m_CoverAfterOverwatch) && !m_Character.GetMovementComponent().GetCurrCoverEnv()
 			&& FindNearestFreeCover(null, 0, float.MaxValue);
 	}
 	#endregion
 
 	#region task priorities
 	/// <summary>
-	/// Worth of a shot: the hit chance, raised by the profile's target preferences; impossible out
-	/// of sight, beyond the profile's distance or below its minimal hit chance.
+	/// Worth of a shot: the hit chance, raised by the profile's target preferences and lowered when
+	/// another operator in sight is more dangerous (his hit chance on this one higher by more than
+	/// the profile's danger difference); impossible out of sight, beyond the profile's distance or
+	/// below its minimal hit chance.
 	/// </summary>
 	public float ComputeAttackPriorityModifier(CCharacter target)
 	{
@@ -154,6 +183,16 @@ public class CCharAI : MonoBehaviour
 					modifier += 0.1f;
 					break;
 				}
+			}
+		}
+		float danger = CCombatMath.GetAbilityProb(EAbilities.BASIC_SHOT, target, m_Character);
+		foreach (CCharacter op in CCharacterManager.GetCharsOfType(ECharType.OPERATOR))
+		{
+			if (op != target && op.GetCharState() == ECharStates.NORMAL && m_Character.GetSensesComponent().CanSee(op)
+				&& CCombatMath.GetAbilityProb(EAbilities.BASIC_SHOT, op, m_Character) - danger > profile.GetMaxEnemyAttackDangerDifference())
+			{
+				modifier -= c_LesserDangerPenalty;
+				break;
 			}
 		}
 		return modifier;
@@ -334,6 +373,7 @@ public class CCharAI : MonoBehaviour
 			return false;
 		}
 		m_UnderFireCounter = 0;
+		m_CoverAfterOverwatch = false;
 		return Move(cover.GetPositionByOccupyIndex(0), cover);
 	}
 

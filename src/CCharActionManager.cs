@@ -167,7 +167,8 @@ public class CCharActionManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Operators on overwatch that see the enemy who just moved fire one basic shot at it.
+	/// Operators on overwatch that see the enemy who just moved fire one basic shot at it; its AI
+	/// hears of each.
 	/// </summary>
 	IEnumerator OverwatchFireCor()
 	{
@@ -185,6 +186,8 @@ public class CCharActionManager : MonoBehaviour
 			opActions.CreateAndInitAction(EAbilities.BASIC_SHOT, m_Char, 0);
 			while (opActions.IsActionUnderway())
 				yield return null;
+			if (m_Char.GetAIComponent())
+				m_Char.GetAIComponent().OnOverwatchFire();
 		}
 	}
 
@@ -204,7 +207,7 @@ public class CCharActionManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A knife stab, or a round of shots (one ammo, heard by the enemies unless silenced) whose
+	/// A knife stab (an AI may dodge it), or a round of shots (one ammo, heard by the enemies unless silenced) whose
 	/// bullets each roll hit and damage. An enemy shows itself while it attacks.
 	/// </summary>
 	IEnumerator AttackCor(EAbilities ability, CCharacter target, int apCost)
@@ -218,7 +221,7 @@ public class CCharActionManager : MonoBehaviour
 		if (ability == EAbilities.KNIFE_ATTACK)
 		{
 			bool isCrit = false;
-			if (CCombatMath.DoestHit(ability, m_Char, target))
+			if (CCombatMath.DoestHit(ability, m_Char, target) && !(target.GetAIComponent() && target.GetAIComponent().DodgesKnife()))
 			{
 				int damage = CCombatMath.GetHitDamage(ability, m_Char, target, out isCrit);
 				CCharAI targetAI = target.GetAIComponent();

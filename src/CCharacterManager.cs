@@ -289,8 +289,8 @@ public class CCharacterManager
 	}
 
 	/// <summary>
-	/// Operator buttons, portrait, inventory, target buttons and coloured backgrounds, where the
-	/// level has them.
+	/// Operator buttons, portrait, inventory, target buttons, coloured backgrounds and an open action
+	/// panel, where the level has them.
 	/// </summary>
 	public static void RefreshActCharGUI()
 	{
@@ -301,6 +301,8 @@ public class CCharacterManager
 		if (Object.FindObjectsOfType(typeof(CGUIEnemyButton)).Length > 0)
 			CGUIEnemyButton.RefreshVisibleEnemiesInfo();
 		CGUIHUDInvItems.RefreshOperatorInv();
+		if (Object.FindObjectsOfType(typeof(CGUIActCharPanel)).Length > 0 && CGUIActCharPanel.IsPanelVisible())
+			CGUIActCharPanel.ToggleActiveCharPanel(true, 0);
 		CGUIColoredBcg.Refresh();
 		CCharFloatName.RefreshLabels();
 	}

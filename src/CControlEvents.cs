@@ -264,6 +264,8 @@ public class CControlEvents
 		CancelTargeting();
 		if (idx != CCharacterManager.GetActiveCharIdx())
 			CCharacterManager.SetActiveChar(idx, true);
+		else
+			CGUIActCharPanel.ToggleActiveCharPanel(true, 0);	// a click on the active one's button opens his panel
 		CCameraManager.GetStrategyCamera().CenterTo(op.transform.position);
 	}
 

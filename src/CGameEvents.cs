@@ -84,6 +84,10 @@ public class CGameEvents : MonoBehaviour
 		case EGameEvent.SPAWN_CHAR_GROUP:
 			CCharacterSpawner.SpawnCharGroup(stringPar, 0);
 			break;
+
+		case EGameEvent.START_MORTAR_FIRE:
+			CMortarExplosion.EnableMortarFire(true, true);
+			break;
 		}
 	}
 

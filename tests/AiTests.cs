@@ -60,6 +60,25 @@ public class AiTests
 		Assert.Null(new CAIPossibleAssignment(attack, C("Terrorist2")).Assign());
 	}
 
+	// A normal enemy shoots the easier of two operators in sight; a smart one (danger difference 0.25, not 0.5) the one likelier to hit it.
+	[Fact]
+	public void SmartEnemyShootsTheMoreDangerousOperatorSooner()
+	{
+		Play();
+		foreach (string name in new[] { "Operator2", "Operator4", "Terrorist2", "Terrorist3", "Terrorist4" })
+			C(name).transform.position += new Vector3(100f, 0f, 0f);
+		CTools.StoreFloat(0f, CCharSkills.GetSkillPrefKey("Operator1", CCharSkills.ECharSkills.RIFLES), CPlayerID.GetPlayerName());
+		CTools.StoreFloat(0f, CCharSkills.GetSkillPrefKey("Operator3", CCharSkills.ECharSkills.SNIPER_RIFLES), CPlayerID.GetPlayerName());
+		Put("Terrorist1", 20f, 20f);
+		Put("Operator3", 20f, 18.5f);	// 1.5 m: hit at 85 %, his sniper's quick shot 30 %
+		Put("Operator1", 21f, 17.2f);	// 3 m: hit at 75 %, his rifle 75 %
+		World.Run(0.5f);
+		CCharAI ai = C("Terrorist1").GetAIComponent();
+		Assert.True(ai.ComputeAttackPriorityModifier(C("Operator3")) > ai.ComputeAttackPriorityModifier(C("Operator1")));
+		ai.m_AIBehaviourType = EAIBehaviourType.SMART;
+		Assert.True(ai.ComputeAttackPriorityModifier(C("Operator3")) < ai.ComputeAttackPriorityModifier(C("Operator1")));
+	}
+
 	// The profile named by m_AIBehaviourType sets how far a shot is heard and how close the enemy comes.
 	[Fact]
 	public void BehaviourTypePicksTheProfile()

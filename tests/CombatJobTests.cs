@@ -149,7 +149,7 @@ public class CombatJobTests
 		World.Run(0.2f);
 	}
 
-	// Smoke harms and alerts nobody but cuts shots through it by 50; a flashbang stuns lightly and is heard; a frag kills; the last AP ends the turn.
+	// A tap on the active operator opens his panel, its counts follow the throws: smoke harms and alerts nobody but cuts shots through it by 50; a flashbang stuns lightly and is heard; a frag kills; the last AP ends the turn.
 	[Fact]
 	public void GrenadesHaveTheirEffectsAndTheLastEndsTheTurn()
 	{
@@ -165,6 +165,7 @@ public class CombatJobTests
 
 		Throw("ButtonSmokeGrenade", new Vector3(13f, 0f, 16f));
 		Assert.True(Shown("SmokeGrenade(Clone)"));
+		Assert.False(GameObject.Find(Hud + "Anchor BR/ActCharPanel/ButtonSmokeGrenade/InfoText").GetComponent<UILabel>().enabled);	// the open panel shows it used
 		Assert.Equal(100f, HP("Terrorist1"));
 		Assert.False(C("Terrorist4").GetAIComponent().Get_IsAwareOfEnemy());
 		Target("Terrorist1");

@@ -82,11 +82,11 @@ public static class World
 
 	public static bool Shown(string path) { return GameObject.Find(path) != null; }
 
-	// The active operator's panel opened and its item or ability button clicked.
+	// The active operator's panel opened by a tap on him and its item or ability button clicked.
 	public static void ItemButton(string button)
 	{
-		CGUIActCharPanel.ToggleActiveCharPanel(true, 0);
-		Engine.RunFrames(1);
+		Tap(CCharacterManager.GetActiveChar().transform.position + Vector3.up);
+		Assert.True(CGUIActCharPanel.IsPanelVisible());
 		Program.Click(Hud + "Anchor BR/ActCharPanel/" + button);
 	}
 
