@@ -185,6 +185,7 @@ public class CCharAI : MonoBehaviour
 				}
 			}
 		}
+		// the danger of an operator: his hit chance on this character
 		float danger = CCombatMath.GetAbilityProb(EAbilities.BASIC_SHOT, target, m_Character);
 		foreach (CCharacter op in CCharacterManager.GetCharsOfType(ECharType.OPERATOR))
 		{

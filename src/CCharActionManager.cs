@@ -167,8 +167,8 @@ public class CCharActionManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Operators on overwatch that see the enemy who just moved fire one basic shot at it; its AI
-	/// hears of each.
+	/// Operators on overwatch that see the enemy who just moved fire one basic shot at it; each shot
+	/// fired tells its AI, which may then seek cover.
 	/// </summary>
 	IEnumerator OverwatchFireCor()
 	{
@@ -184,9 +184,10 @@ public class CCharActionManager : MonoBehaviour
 			op.GetStateManagerComponent().SetCurrentSpecialState(ESpecialStates.NONE);
 			CCharActionManager opActions = op.GetActionManagerComponent();
 			opActions.CreateAndInitAction(EAbilities.BASIC_SHOT, m_Char, 0);
+			bool fired = opActions.IsActionUnderway();
 			while (opActions.IsActionUnderway())
 				yield return null;
-			if (m_Char.GetAIComponent())
+			if (fired && m_Char.GetAIComponent())
 				m_Char.GetAIComponent().OnOverwatchFire();
 		}
 	}
@@ -207,8 +208,8 @@ public class CCharActionManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A knife stab (an AI may dodge it), or a round of shots (one ammo, heard by the enemies unless silenced) whose
-	/// bullets each roll hit and damage. An enemy shows itself while it attacks.
+	/// A knife stab (which an AI may dodge), or a round of shots (one ammo, heard by the enemies
+	/// unless silenced) whose bullets each roll hit and damage. An enemy shows itself while it attacks.
 	/// </summary>
 	IEnumerator AttackCor(EAbilities ability, CCharacter target, int apCost)
 	{

@@ -40,8 +40,8 @@ public class CLevelTapSolver
 
 	/// <summary>
 	/// In spot mode the tap picks the spot (a grenade is thrown at a valid one). Otherwise a tap on
-	/// something showing its interaction icon uses it, on an operator makes him active (while waiting for a player action) or,
-	/// on the active one, opens his action panel, on an enemy the operators
+	/// something showing its interaction icon uses it, on an operator makes him active (while waiting for a player action), on the
+	/// active one opens his action panel, on an enemy the operators
 	/// see selects it and shows its panel, and anywhere else goes to the destination ghost.
 	/// </summary>
 	public static void ProcessLevelTap(Vector2 screen_pos)
