@@ -285,7 +285,7 @@ public class GuiJobTests
 		GameObject enhanced = GameObject.Find("_Gameplay/Scenery/Palms"), simple = enhanced.transform.parent.Find("Backdrop").gameObject;
 		PostColorsExt fx = CCameraManager.GetStrategyCamera().GetCameraComponent().GetComponent<PostColorsExt>();
 		Assert.True(enhanced.activeSelf && !simple.activeSelf && fx.enabled);
-		World.Run(0.5f);
+		World.Run(2f);	// the jukebox starts a second or two after the opening talk
 		Program.Click(Hud + "AnchorTL/ButtonMenu/ButtonDatapad");
 		Program.Click(Pad + "ButtonOptions");
 		Assert.True(CGUIDatapad.IsOptionsPanelVisible() && CGUIOptions.IsActive());
