@@ -68,7 +68,7 @@ public class CCharActionManager : MonoBehaviour
 		case ECharActions.DEAD:
 			BeginAction(act.Action);
 			m_Char.Die();
-			StartCoroutine(WaitAndEndCor(c_DyingTime));
+			StartCoroutine(DieCor());
 			return true;
 		}
 		return false;
@@ -201,6 +201,17 @@ public class CCharActionManager : MonoBehaviour
 		EndAction();
 	}
 
+	/// <summary>
+	/// An operator's death, whatever killed him, loses the mission.
+	/// </summary>
+	IEnumerator DieCor()
+	{
+		yield return new WaitForSeconds(c_DyingTime);
+		if (m_Char.GetCharType() == ECharType.OPERATOR)
+			CTurnManager.MissionFailed();
+		EndAction();
+	}
+
 	IEnumerator WaitAndEndCor(float time)
 	{
 		yield return new WaitForSeconds(time);
@@ -318,7 +329,8 @@ public class CCharActionManager : MonoBehaviour
 
 	/// <summary>
 	/// When the last acting operator is done: an active operator out of AP hands over to the next
-	/// one with AP, the HUD refreshes and the turn ends if no operator has AP left.
+	/// one with AP, the HUD refreshes, the turn ends if no operator has AP left and a dialog asked
+	/// meanwhile plays.
 	/// </summary>
 	private void EndAction()
 	{
@@ -340,6 +352,11 @@ public class CCharActionManager : MonoBehaviour
 			CCharToCharInteraction.RefreshInteractIconsOnCharsNearActChar();
 			CCharacterManager.RefreshActCharGUI();
 			CTurnManager.CheckForTurnAutoEnd();
+
+			// a dialog asked during the action plays now, as at a turn start
+			string dialog = CGUICharIngameTalk.GetDialogWaitingToBePlayed();
+			if (!string.IsNullOrEmpty(dialog))
+				CGUICharIngameTalk.PlayDialog(dialog, CGUICharIngameTalk.GetDialogToBePlayedInstigGO(), false);
 		}
 
 		if (m_NextAction != ECharActions.NOTDEF)

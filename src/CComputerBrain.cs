@@ -18,7 +18,8 @@ public class CComputerBrain
 
 	/// <summary>
 	/// Run by CTurnManager as a coroutine. The tasks are assigned anew before each action, so every
-	/// doer decides on what the last one did; the turn ends when no enemy does anything more.
+	/// doer decides on what the last one did; the turn ends when no enemy does anything more or the
+	/// mission is over.
 	/// </summary>
 	public static IEnumerator ProcessTurn()
 	{
@@ -35,7 +36,7 @@ public class CComputerBrain
 			doers.RemoveAll(chr => !CanAct(chr));
 			List<CCharacter> operators = CCharacterManager.GetCharsOfType(ECharType.OPERATOR).FindAll(op => op.gameObject.activeInHierarchy
 				&& op.GetCharState() != ECharStates.DEAD && op.GetCharState() != ECharStates.INCAPACITATED);
-			if (doers.Count == 0 || operators.Count == 0)
+			if (doers.Count == 0 || operators.Count == 0 || CLevelInit.GetMissionDoneState() != EMissionDoneResult.NOT_DONE)
 			{
 				yield break;
 			}
@@ -44,8 +45,10 @@ public class CComputerBrain
 
 			// the first in the order that starts something acts; one that cannot is done for the turn
 			CCharacter actor = null;
+			int apBefore = 0;
 			foreach (CCharacter doer in AssignTasks(doers, operators))
 			{
+				apBefore = doer.GetCharDataComponent().GetCurrAP();	// before the action takes its AP
 				if (doer.GetAIComponent().StartAction())
 				{
 					actor = doer;
@@ -59,7 +62,6 @@ public class CComputerBrain
 			}
 			s_LastProcessedCharacter = actor;
 
-			int apBefore = actor.GetCharDataComponent().GetCurrAP();
 			yield return null;
 			while (actor.GetActionManagerComponent().IsActionUnderway() || CTurnManager.IsTurnInterrupted())
 			{

@@ -609,6 +609,11 @@ public class CGUIHUD : MonoBehaviour
 
             s_Instance.m_MissionEndNoteText.text = string.Empty;
 
+            // the end screen shows only its own buttons
+            if (CGUIActCharPanel.IsPanelVisible()) CGUIActCharPanel.ToggleActiveCharPanel(false, 0);
+            if (CGUIEnemyPanel.IsPanelVisible()) CGUIEnemyPanel.ToggleEnemyCharPanel(false);
+            CGUIEnemyButton.ShowTargetButtons(false);
+
             s_Instance.EnableEndMissionContinueButton();
         }
     }

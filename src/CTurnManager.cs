@@ -197,8 +197,7 @@ public class CTurnManager : MonoBehaviour
 				CCharacter dyingChar = CCharacterManager.CheckDeathCountdowns();
 				
 				// A character whose countdown expired is shown and killed, and the rest of the
-				// turn setup is skipped: an operator's death loses the mission. The in-progress
-				// guard stays set on that path.
+				// turn setup is skipped. The in-progress guard stays set on that path.
 				if (dyingChar)
 				{
 					CCameraManager.GetStrategyCamera().Move(dyingChar.gameObject.transform.position);
@@ -210,12 +209,6 @@ public class CTurnManager : MonoBehaviour
 					yield return new WaitForSeconds(1.5F);
 				
 					dyingChar.GetActionManagerComponent().CreateAndInitAction(ECharActions.DEAD, ECharActions.NOTDEF);
-
-					if (dyingChar.GetCharType() == ECharType.OPERATOR)
-					{
-						yield return new WaitForSeconds(1.5F);
-						MissionFailed();
-					}
 					yield break;
 				}
 				
@@ -321,7 +314,7 @@ public class CTurnManager : MonoBehaviour
 				CTurnBasedEvent.ActivateTurnBasedInit(s_CurrentTurn, ETurnProgressTime.TERRORIST_TURN_END);
 				
 				CGUIEnmTurnIndicator.HideIndicator();
-				CGUIHUD.ShowMenuIcon(true);
+				CGUIHUD.ShowMenuIcon(CLevelInit.GetMissionDoneState() == EMissionDoneResult.NOT_DONE);	// not over the end screen
 				// Recursion starts the player turn. It calls StopAllCoroutines, which stops this
 				// coroutine too, so the line clearing the guard at the end of this method does not
 				// run on this path.
@@ -341,7 +334,7 @@ public class CTurnManager : MonoBehaviour
 	/// <summary>
 	/// Ends a running mission as lost and shows its end screen.
 	/// </summary>
-	static void MissionFailed()
+	public static void MissionFailed()
 	{
 		if (CLevelInit.GetMissionDoneState() != EMissionDoneResult.NOT_DONE)
 			return;

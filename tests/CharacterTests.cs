@@ -32,7 +32,7 @@ public class CharacterTests
 		Assert.Equal(2, op.GetCharDataComponent().GetCurrAP());
 	}
 
-	// At 0 HP an operator falls incapacitated (no AP, 3 turns, next operator active) and the next hit kills; an enemy dies at once.
+	// At 0 HP an operator falls incapacitated (no AP, 3 turns, next operator active) and the next hit, a frag's, kills him and loses the mission, closing the thrower's panel; an enemy dies at once.
 	[Fact]
 	public void HitTakesOperatorThroughIncapacitatedToDead()
 	{
@@ -52,10 +52,15 @@ public class CharacterTests
 		Assert.Equal(1, CCharacterManager.GetActiveCharIdx());
 		Assert.Equal("< 3 >", GameObject.Find(Hud + "Anchor BL/ActiveCharHUD/Char1 New/HPBar/HPLabel").GetComponent<UILabel>().text);
 
-		Shoot(op, 1);
-		World.Run(0.2f);
+		Put("Operator3", 10f, 3f);
+		Program.Click(Hud + "Anchor BL/ActiveCharHUD/Char3 New");
+		ItemButton("ButtonFragGrenade");
+		Tap(op.transform.position);
+		Assert.True(RunUntil(CGUIHUD.IsMissionEndTextVisible, 5f));
 		Assert.Equal(ECharStates.DEAD, op.GetCurrState());
 		Assert.Equal(-1, data.GetTurnsBeforeDies());
+		Assert.Equal(EMissionDoneResult.FAILED_OPERATOR_LOST, CLevelInit.GetMissionDoneState());
+		Assert.False(CGUIActCharPanel.IsPanelVisible());
 
 		CCharacter enemy = C("Terrorist2");
 		enemy.Hit(60, Op(1).gameObject, 0.5f, Vector3.forward, false, EHitDamageType.SHOT);
@@ -119,6 +124,8 @@ public class CharacterTests
 	public void LastAPSpentEndsTurnAndNextTurnResetsAP()
 	{
 		Play();
+		foreach (CCharacter enemy in CCharacterManager.GetCharsOfType(ECharType.TERRORIST))
+			enemy.transform.position += new Vector3(100f, 0f, 0f);	// no operator dies in the enemy turn
 		Shoot(Op(2), 100);
 		Op(1).GetCharDataComponent().SetAP(0);
 		Op(3).GetCharDataComponent().SetAP(0);

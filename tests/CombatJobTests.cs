@@ -31,13 +31,14 @@ public class CombatJobTests
 
 	static string Stat(int row) { return CStats.GetFormatedStatValColumn(EGameStatType.LEVEL).Split('\n')[row]; }
 
-	// A normal and a smart enemy hit twice last turn: the normal one (tolerating 2) runs into the nearest cover, the smart one (3) shoots.
+	// A normal and a smart enemy hit twice last turn: the normal one (tolerating 2) runs into the nearest cover (1 AP) and shoots with the other, the smart one (3) shoots.
 	[Fact]
 	public void UnderFireNormalEnemyTakesCoverSmartOneShoots()
 	{
 		Play();
 		foreach (CCharacter op in CCharacterManager.GetCharsOfType(ECharType.OPERATOR))
 			op.GetCharDataComponent().SetAP(0);	// no overwatch fire on the moving enemies
+		Put("Terrorist1", 8f, 26f);
 		foreach (string name in new[] { "Terrorist1", "Terrorist2" })
 			for (int i = 0; i < 2; i++)
 				C(name).Hit(1, C("Operator1").gameObject, Vector3.forward, false, EHitDamageType.SHOT);
@@ -47,6 +48,7 @@ public class CombatJobTests
 		Assert.Equal("Wall3", normal.GetMovementComponent().GetCurrCoverEnv().name);
 		Assert.True(Vector3.Distance(normal.transform.position, new Vector3(5.2f, 0f, 27.3f)) < 0.3f);
 		Assert.Equal(0, normal.GetAIComponent().Get_UnderFireCounter());
+		Assert.Equal(1, normal.GetAIComponent().Get_m_LastTurnFired());
 		Assert.Equal(new Vector3(17f, 0f, 26f), smart.transform.position);
 		Assert.Null(smart.GetMovementComponent().GetCurrCoverEnv());
 		Assert.Equal(1, smart.GetAIComponent().Get_m_LastTurnFired());

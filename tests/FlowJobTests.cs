@@ -246,6 +246,8 @@ public class FlowJobTests
 		Assert.StartsWith("2\n", CStats.GetFormatedStatValColumn(EGameStatType.LEVEL));
 
 		// his countdown (restored as saved before the turn start counted it) runs out three turn starts on: he dies and the mission is lost; Restart restarts the level
+		foreach (CCharacter enemy in CCharacterManager.GetCharsOfType(ECharType.TERRORIST))
+			enemy.transform.position += new Vector3(100f, 0f, 0f);	// none of the others dies first
 		const string end = Hud + "Anchor Middle/MissionEndPanel/";
 		for (int turn = 2; turn <= 4; turn++)
 		{

@@ -357,7 +357,7 @@ public class GuiJobTests
 		return dlg;
 	}
 
-	// A dialog shows nodes with speaker and face, runs its event, skips on demand, and waits for the player's next turn.
+	// A dialog shows nodes with speaker and face, runs its event, skips on demand, and waits for the end of the player's action or for his next turn.
 	[Fact]
 	public void DialogPlaysNodesAndWaitsForThePlayersTurn()
 	{
@@ -394,6 +394,15 @@ public class GuiJobTests
 		World.Run(0.6f);
 		Assert.True(CInput.NGUIButtonsEnabled());
 		Assert.False(Shown(t + "Text"));
+
+		TapTwice(new Vector3(10f, 0f, 14f));
+		Assert.Equal(ETurnState.PLR_ACTION_UNDERWAY, CTurnManager.GetCurrState());
+		CGUICharIngameTalk.PlayDialog("Dlg_Report", C("Operator2").gameObject);
+		Assert.False(CGUICharIngameTalk.IsActive());
+		Assert.True(RunUntil(CGUICharIngameTalk.IsActive, 5f));
+		Assert.Equal(1, CTurnManager.GetCurrentTurn());
+		SkipTalk();
+		World.Run(0.6f);
 
 		Program.Click(Hud + "AnchorTR/ButtonEndTurn");
 		CGUICharIngameTalk.PlayDialog("Dlg_Report", C("Operator2").gameObject);
