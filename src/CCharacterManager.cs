@@ -303,6 +303,8 @@ public class CCharacterManager
 		CGUIHUDInvItems.RefreshOperatorInv();
 		if (Object.FindObjectsOfType(typeof(CGUIActCharPanel)).Length > 0 && CGUIActCharPanel.IsPanelVisible())
 			CGUIActCharPanel.ToggleActiveCharPanel(true, 0);
+		if (Object.FindObjectsOfType(typeof(CGUIEnemyPanel)).Length > 0 && CGUIEnemyPanel.IsPanelVisible())
+			CGUIEnemyPanel.ToggleEnemyCharPanel(true);
 		CGUIColoredBcg.Refresh();
 		CCharFloatName.RefreshLabels();
 	}

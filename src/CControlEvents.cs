@@ -272,7 +272,7 @@ public class CControlEvents
 	/// </summary>
 	static void OpenDatapad()
 	{
-		if (CGUIDatapad.IsDatapadActive())
+		if (CGUIDatapad.IsDatapadActive() || CGUIHUD.IsMissionTextVisible())
 			return;
 		CancelTargeting();
 		CGUIDatapad.EnableDatapad(true, false, !CGUIIngameMenu.IsInGameMenuActive());

@@ -515,6 +515,10 @@ public class CControls : MonoBehaviour, IInputHandler {
 			return;
 		}
 		
+		//in-game menu? Back quits there (Input_Button_Back)
+		if(CGUIIngameMenu.IsInGameMenuActive())
+			return;
+		
 		//armory?
 		if(CGUIArmory.armoryActive) {
 			GameObject go = GameObject.Find("_GUIEquip/2D Camera/AnchorTop/PanelArmory/BottomPart/ButtonExit");

@@ -99,7 +99,10 @@ public class CInput : MonoBehaviour
 			return;
 
 		if (Input.GetKeyDown(KeyCode.Escape))
+		{
+			s_InputHandler.Input_Button_Back();
 			CControls.PressedBack();
+		}
 		if (Input.GetKeyDown(KeyCode.Menu))
 			s_InputHandler.Input_Button_Menu();
 

@@ -27,13 +27,13 @@ public class CPerfInspector : MonoBehaviour
         s_Instance = null;
     }
 
-    /// <summary>
-    /// Calling this twice throws, because the dictionaries keep earlier keys and Dictionary.Add
-    /// rejects duplicates.
-    /// </summary>
     public static void CheckPerformance(bool full, bool fps_check = false)
     {
         Debug.Log("[PERF INSPECTOR] ************* INIT ***************** ");
+        s_UsedMaterials.Clear();
+        s_UsedShaders.Clear();
+        s_GOsMaterials.Clear();
+        s_GOsShaders.Clear();
         s_AllGOs = FindObjectsOfType(typeof(GameObject)) as GameObject[];
         Debug.Log("[PERF INSPECTOR] ** EXISTING OBJECTS: "+s_AllGOs.Length);
 
