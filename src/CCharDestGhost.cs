@@ -220,13 +220,13 @@ public class CCharDestGhost : MonoBehaviour, IOnDemandUpdate {
 		UpdateGhostPos( screen_pos, false, true );
 		
 		// Two-tap confirmation: the first tap only previews a spot; a second tap within 0.75 of it
-		// orders the move when AP allows, and the ghost closes either way.
+		// orders the move when the spot is valid and AP allows, and the ghost closes either way.
 		if ( s_TappedPositionVisible ) {
 			s_TappedPositionVisible = false;
 			
 			float distToTappedPos = Vector3.Distance( s_TappedPosition, s_CurrentSpot );
 			if ( distToTappedPos < 0.75f ) {
-				if ( s_CurrentSpotValidity != ESpotValidity.TOO_FAR_FROM_NAVMESH ) {
+				if ( IsCurrDestValid() ) {
 					if ( CCharacterManager.GetActiveChar().GetMovementComponent().HasEnoughAPToMoveTo( s_CurrentSpot ) ) {
 						MoveToCurrDest();
 					}
@@ -482,9 +482,7 @@ public class CCharDestGhost : MonoBehaviour, IOnDemandUpdate {
 
 		// move only inside area check
 		if ( CLevelInit.GetMoveOnlyInsideArea() ) {
-			// Measures from s_TappedPosition, the spot of the last first tap, not from the current
-			// spot, so while dragging this result does not follow the cursor.
-			float distFromCenter = Vector3.Distance( s_TappedPosition, CLevelInit.GetMoveAreaCenter() );
+			float distFromCenter = Vector3.Distance( s_CurrentSpot, CLevelInit.GetMoveAreaCenter() );
 			if ( distFromCenter > CLevelInit.GetMoveAreaMaxDistFromCenter() ) {
 				current_spot_validity = ESpotValidity.INVALID_AREA;
 				destination_invalid = true;

@@ -193,8 +193,7 @@ public class CCombatMath : MonoBehaviour
         bool attackerInCoverOnFullCoverTiles = attacker.GetSensesComponent().HasTargetGreatCover(target);
         bool targetOnExtraCover = (target.GetStateManagerComponent().GetCurrentSpecialState() == ESpecialStates.EXTRA_COVER);
         bool attackingThroughSmoke = CTools.IsSmokeBetweenChars(attacker, target);
-        // This reads the shaken state of the target, not of the attacker.
-        bool attackerShaken = target.GetStateManagerComponent().IsShaken();
+        bool attackerShaken = attacker.GetStateManagerComponent().IsShaken();
         bool attackerUsesSilencer = attacker.GetWeaponManagerComponent().HasSilencerAttached();
 
         switch (ability)
@@ -236,11 +235,9 @@ public class CCombatMath : MonoBehaviour
                     {
                         chanceToHit += c_DefenceRecourses[aimingTableColumnIndex];
 
-                        // For an operator target on extra cover, the running total is multiplied
-                        // after the defence penalty, so the base chance and cover penalties are
-                        // scaled too. For example, (0.75-0.2)*1.5 = 0.825.
+                        // An operator target on extra cover gets 1.5 times the defence penalty.
                         if (target.GetCharType() == ECharType.OPERATOR)
-                            chanceToHit *= 1.5f;
+                            chanceToHit += c_DefenceRecourses[aimingTableColumnIndex] * 0.5f;
 
                         advancedString = advancedString + ", defence recourse (" + ((c_DefenceRecourses[aimingTableColumnIndex])*100.0f).ToString() + ")";
                     }
@@ -568,13 +565,9 @@ public class CCombatMath : MonoBehaviour
         return GetCriticalBonusBySkill(currentSkill, weaponType);
     }
 
-    /// <summary>
-    /// This uses the knife crit step of 0.0025 per point as the hit step. c_KnifeAttackSkillHitStep
-    /// is not read.
-    /// </summary>
     public static float GetCloseCombatHitProbModifier(int currentSkill)
     {
-        return c_CriticalSkillKnifeStep * currentSkill;
+        return c_KnifeAttackSkillHitStep * currentSkill;
     }
 
     public static float GetCloseCombatCritProbModifier(int currentSkill)

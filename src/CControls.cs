@@ -383,8 +383,8 @@ public class CControls : MonoBehaviour, IInputHandler {
         bool closest_is_char = false;
 		for(int i = 0; i < hits.Length; i++) {
             hit_is_char = hits[i].collider.GetComponent<CCharacter>() != null;
-            // is closest = true if current hit is closer than most recent or if a char is hit between two objects
-            if((!closest_is_char && hit_is_char) || (hits[i].distance < ray_distance_closest && (!hit_is_char || !closest_is_char))) {
+            // a char beats any object; among chars, or among objects while no char was hit, the closer hit wins
+            if((!closest_is_char && hit_is_char) || (hits[i].distance < ray_distance_closest && (hit_is_char || !closest_is_char))) {
                 closest_is_char = hit_is_char;
             	idx_closest = i;
 				ray_distance_closest = hits[i].distance;

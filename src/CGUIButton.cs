@@ -170,9 +170,9 @@ public class CGUIButton : MonoBehaviour
 
 		CControls.ResetLastUserInputTime();
 
-		// Any press or release within 0.5s of the last fired event is dropped, a wider window than
-		// the 0.25s click delay, so a release just after a click or held event does nothing.
-		if (Time.realtimeSinceStartup-m_LastTimeEventFired<0.5f) return;
+		// A press within 0.5s of the last fired event is dropped, a wider window than the 0.25s
+		// click delay; a release always ends the press.
+		if (state && Time.realtimeSinceStartup-m_LastTimeEventFired<0.5f) return;
 
 		if (!m_IsInitFrame)
 		{

@@ -297,7 +297,7 @@ public class CGUIHUD : MonoBehaviour
             TweenColor.Begin(m_RotateCamButtL, 0.5f, Color.white);
             TweenColor.Begin(m_RotateCamButtR, 0.5f, Color.white);
         }
-        else
+        else if (!fade_in)
         {
             if (m_RotateCamButtsVisible)
             {
@@ -503,12 +503,12 @@ public class CGUIHUD : MonoBehaviour
         s_Instance.m_MissionTextVisible = show;
 
         // Log analytics
-        if (CLevelInit.IsGeneratedMission())
+        if (show && CLevelInit.IsGeneratedMission())
         {
             GA.API.Design.NewEvent("GameFlow:AnyGeneratedLevelStarted:" + CLevelInit.GetGeneratedMissionType() + ":" + Application.loadedLevelName);
             GA.API.Design.NewEvent("GameFlow:LevelStarted:" + Application.loadedLevelName + ":Generated:" + CLevelInit.GetGeneratedMissionType());
         }
-        else
+        else if (show)
         {
             GA.API.Design.NewEvent("GameFlow:AnyCampaignLevelStarted");
             GA.API.Design.NewEvent("GameFlow:LevelStarted:" + Application.loadedLevelName + ":Campaign");

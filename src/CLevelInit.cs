@@ -770,9 +770,6 @@ public class CLevelInit : MonoBehaviour
         }
 
         m_LevelInitedTimes++;
-
-        // Always called at the end.
-        InitialGameFadeInStatic();
 	}
 
     /// <summary>

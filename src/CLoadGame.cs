@@ -41,11 +41,13 @@ public class CLoadGame : MonoBehaviour {
 			// be found.
 			FileStream outFile = new FileStream(Application.persistentDataPath + "/" + save_name + ".sav", FileMode.Open);
 			GZipStream zipped = new GZipStream(outFile, CompressionMode.Decompress);
-			l_XmlReader = XmlReader.Create(zipped);
+			l_XmlReader = XmlReader.Create(zipped, new XmlReaderSettings { CloseInput = true });
 		}else
 		{
 			l_XmlReader = XmlReader.Create(Application.persistentDataPath+"/"+save_name+".xml");
 		}
+		// closes the file, and the gzip stream over it, when this method ends, also on a parse error
+		using XmlReader t_OpenReader = l_XmlReader;
 		
 		
 		// saving data
@@ -598,10 +600,12 @@ public class CLoadGame : MonoBehaviour {
 							// emptied before the read, so one save never adds to the lists of
 							// another.
 							CCharacterManager.AddToGlobalVisList( true, CCharacterManager.GetAnyCharForName( actGeneralAIDataPlrChar ), actGeneralAIDataPlrChar_lastTurnSeen, new Vector3(actGeneralAIDataPlrChar_lastKnownPosX, actGeneralAIDataPlrChar_lastKnownPosY, actGeneralAIDataPlrChar_lastKnownPosZ), actGeneralAIDataPlrChar_charsAwareOfIt );
+							actGeneralAIDataPlrChar_charsAwareOfIt.Clear();
 							continue;
 						
 						case "GeneralAIData_OpChar":
 							CCharacterManager.AddToGlobalVisList( false, CCharacterManager.GetAnyCharForName( actGeneralAIDataOpChar ), actGeneralAIDataOpChar_lastTurnSeen, new Vector3(actGeneralAIDataOpChar_lastKnownPosX, actGeneralAIDataOpChar_lastKnownPosY, actGeneralAIDataOpChar_lastKnownPosZ), actGeneralAIDataOpChar_charsAwareOfIt );
+							actGeneralAIDataOpChar_charsAwareOfIt.Clear();
 							continue;
 
 						case "TriggerZone":
@@ -951,11 +955,12 @@ public class CLoadGame : MonoBehaviour {
 		{
 			FileStream outFile = new FileStream(Application.persistentDataPath + "/" + saveGameName + ".sav", FileMode.Open);
 			GZipStream zipped = new GZipStream(outFile, CompressionMode.Decompress);
-			l_XmlReader = XmlReader.Create(zipped);
+			l_XmlReader = XmlReader.Create(zipped, new XmlReaderSettings { CloseInput = true });
 		}else
 		{
 			l_XmlReader = XmlReader.Create(Application.persistentDataPath+"/"+saveGameName+".xml");
 		}
+		using XmlReader t_OpenReader = l_XmlReader;
 		
 		// Reads the whole file; a later CurrentCamp or CurrentLvl overwrites an earlier one, and
 		// -1 stays when the element is missing.
@@ -1001,11 +1006,12 @@ public class CLoadGame : MonoBehaviour {
 		{
 			FileStream outFile = new FileStream(Application.persistentDataPath + "/" + saveGameName + ".sav", FileMode.Open);
 			GZipStream zipped = new GZipStream(outFile, CompressionMode.Decompress);
-			l_XmlReader = XmlReader.Create(zipped);
+			l_XmlReader = XmlReader.Create(zipped, new XmlReaderSettings { CloseInput = true });
 		}else
 		{
 			l_XmlReader = XmlReader.Create(Application.persistentDataPath+"/"+saveGameName+".xml");
 		}
+		using XmlReader t_OpenReader = l_XmlReader;
 		
 		while (l_XmlReader.Read())
 		{

@@ -97,6 +97,8 @@ public class CMine : MonoBehaviour
 		// Remote mines ignore the trigger completely.
 		if ((int)m_MineType == (int)EMineType.PROXIMIY_MINE)
 		{
+			// goes off once, however many colliders enter before it does
+			m_IsActive = false;
 			StartCoroutine(OnTriggerEnteredDelayed(other));
 		}
 	}

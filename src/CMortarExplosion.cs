@@ -141,13 +141,7 @@ public class CMortarExplosion : MonoBehaviour
         {
             if (spot.m_Active)
             {
-                if (spot.DecreaseCountdown())
-                {
-                    // Re-entering here changes s_ExplosionsList through activation, so the loop
-                    // must break right after.
-                    EvaluateMortarExplosions();
-                    break;
-                }
+                spot.DecreaseCountdown();
             }
             else
             {
@@ -183,6 +177,10 @@ public class CMortarExplosion : MonoBehaviour
             if (tr)
             {
                 m_ParticleSystem = tr.GetComponent<ParticleSystem>();
+                if (m_ParticleSystem)
+                {
+                    m_ParticleSystem.enableEmission = false;
+                }
             }
         }
     }
@@ -306,6 +304,7 @@ public class CMortarExplosion : MonoBehaviour
                 if (isActive)
                 {
                     EnableMortarFire(true);
+                    s_CurrentlyActiveCount++;
                 }
                 
                 mortarExpl.m_Active = isActive;

@@ -12,8 +12,8 @@ public class CObjectList : MonoBehaviour
     // reset the static variables BEFORE a new scene is loaded
     public static void ResetStaticVars()
     {
-        s_ObjectStored = false;
         ClearObjectLists();
+        s_ObjectStored = false;
     }
 
     static void ClearObjectLists()

@@ -107,8 +107,9 @@ public class CTurnManager : MonoBehaviour
 	void EndTurnLoc(bool force_plr_turn, float delay)
 	{
 		// Stops every coroutine on this instance, including a pending interrupt camera timeout,
-		// before the new turn sequence starts.
+		// before the new turn sequence starts; the lock that timeout would clear goes with it.
 		StopAllCoroutines();
+		m_InterruptActionCameraLock = false;
 		StartCoroutine(EndTurnCor(force_plr_turn, delay));
 	}
 
@@ -197,7 +198,7 @@ public class CTurnManager : MonoBehaviour
 				CCharacter dyingChar = CCharacterManager.CheckDeathCountdowns();
 				
 				// A character whose countdown expired is shown and killed, and the rest of the
-				// turn setup is skipped. The in-progress guard stays set on that path.
+				// turn setup is skipped. The in-progress guard is cleared on that path too.
 				if (dyingChar)
 				{
 					CCameraManager.GetStrategyCamera().Move(dyingChar.gameObject.transform.position);
@@ -209,6 +210,7 @@ public class CTurnManager : MonoBehaviour
 					yield return new WaitForSeconds(1.5F);
 				
 					dyingChar.GetActionManagerComponent().CreateAndInitAction(ECharActions.DEAD, ECharActions.NOTDEF);
+					s_TurnEndInProgress = false;
 					yield break;
 				}
 				
@@ -448,6 +450,9 @@ public class CTurnManager : MonoBehaviour
 		// postpone next actioncam switch
 		if (enable == false) // on disable
 		{
+			// Stops the earlier timeout started by name, so repeated interrupts restart the 5
+			// second lock instead of an older timer releasing it early.
+			s_Instance.StopCoroutine("InterruptActionCameraTimeout");
 			s_Instance.StartCoroutine("InterruptActionCameraTimeout", 5.0F);
 		}
 	}
@@ -459,10 +464,6 @@ public class CTurnManager : MonoBehaviour
 	
 	IEnumerator InterruptActionCameraTimeout(float time)
 	{
-		// Stops the earlier timeout started by name, so repeated interrupts restart the 5 second
-		// lock instead of an older timer releasing it early.
-		StopCoroutine("InterruptActionCameraTimeout");
-		
 		m_InterruptActionCameraLock = true;
 		
 		yield return new WaitForSeconds(time);

@@ -136,6 +136,7 @@ public class CWeaponData : MonoBehaviour
                 {
                     rigidbody.useGravity = false;
                     rigidbody.isKinematic = true;
+                    m_Falling = false;
                 }
             }
         }

@@ -10,7 +10,7 @@ public class CharacterTests
 		target.Hit(damage, C("Terrorist1").gameObject, Vector3.forward, false, EHitDamageType.SHOT);
 	}
 
-	// 1 AP up to the near walk distance (6 m), 2 up to the far one (12 m), 3 (too far, refused) beyond; impaired halves them.
+	// 1 AP up to the near walk distance (6 m), 2 up to the far one (12 m), 3 (too far, refused) beyond; impaired halves them; a spot by another character is refused.
 	[Fact]
 	public void WalkAPCostBandsByDistanceAndDestination()
 	{
@@ -28,6 +28,11 @@ public class CharacterTests
 
 		// too far (13 m from where the operator stands): the walk is refused
 		TapTwice(new Vector3(-3f, 0f, 10f));
+		Assert.Equal(new Vector3(10f, 0f, 10f), op.transform.position);
+		Assert.Equal(2, op.GetCharDataComponent().GetCurrAP());
+
+		// next to another operator (12,0,10): the spot is invalid and the walk is refused
+		TapTwice(new Vector3(12f, 0f, 10.6f));
 		Assert.Equal(new Vector3(10f, 0f, 10f), op.transform.position);
 		Assert.Equal(2, op.GetCharDataComponent().GetCurrAP());
 	}

@@ -37,7 +37,11 @@ public class CombatJobTests
 	{
 		Play();
 		foreach (CCharacter op in CCharacterManager.GetCharsOfType(ECharType.OPERATOR))
+		{
 			op.GetCharDataComponent().SetAP(0);	// no overwatch fire on the moving enemies
+			op.transform.position += new Vector3(100f, 0f, 0f);
+		}
+		Put("Operator1", 9f, 15f);	// the one operator in sight, near enough for the shaken enemies to shoot
 		Put("Terrorist1", 8f, 26f);
 		foreach (string name in new[] { "Terrorist1", "Terrorist2" })
 			for (int i = 0; i < 2; i++)
@@ -101,7 +105,7 @@ public class CombatJobTests
 		World.Run(0.5f);
 
 		Target("Terrorist1");
-		Assert.Equal(new[] { "58%", "83%", "65%" }, new[] { Chance("ButtonBasicShot"), Chance("ButtonAimedShot"), Chance("ButtonKnife") });
+		Assert.Equal(new[] { "58%", "83%", "62%" }, new[] { Chance("ButtonBasicShot"), Chance("ButtonAimedShot"), Chance("ButtonKnife") });
 		Random.seed = 1;	// every bullet of the round misses
 		Program.Click(Hud + "Anchor BR/EnemyPanel/ButtonBasicShot");
 		World.Run(0.3f);
@@ -230,7 +234,7 @@ public class CombatJobTests
 		Assert.Null(C("Operator2").GetCharDataComponent().GetRemoteMine());
 	}
 
-	// Mortar fire arms spots near the squad with a 1-2 turn countdown; at the turn start a spot run out explodes, hurting by distance.
+	// Mortar fire arms spots near the squad with a 1-2 turn countdown; at the turn start a spot run out explodes, hurting by distance, and the others count down once.
 	[Fact]
 	public void MortarSpotsCountDownAndExplode()
 	{
@@ -262,6 +266,13 @@ public class CombatJobTests
 		Assert.Equal(100f, HP("Operator3"));
 		Assert.True(spots[2].m_Active);
 		Assert.Equal(1, spots[2].m_TurnsTillExplodes);
+		Assert.Equal(2, spots[0].m_TurnsTillExplodes);	// armed after the countdown
+
+		// a spot going off counts the others down once only
+		EndTurnUntil(3);
+		Assert.False(spots[2].m_Active);
+		Assert.True(spots[0].m_Active);
+		Assert.Equal(1, spots[0].m_TurnsTillExplodes);
 	}
 
 	// Opening a box (1 AP, within 2 m) grants its credits once; in the tutorial it completes the box objective and ends the mission.
@@ -369,6 +380,15 @@ public class CombatJobTests
 		Assert.Equal(0.75f, prob(7.4f, EAbilities.BASIC_SHOT), 4);
 		at.GetSensesComponent().m_MaxSpotDist = 20f;
 
+		// extra cover costs a target 20, an operator target 1.5 times that
+		tg.GetStateManagerComponent().SetCurrentSpecialState(ESpecialStates.EXTRA_COVER);
+		Assert.Equal(0.3f, prob(7f, EAbilities.BASIC_SHOT), 4);
+		CCharacter op = C("Operator1");
+		op.transform.position = new Vector3(47f, 0f, 40f);
+		op.GetStateManagerComponent().SetCurrentSpecialState(ESpecialStates.EXTRA_COVER);
+		Assert.Equal(0.2f, CCombatMath.GetAbilityProb(EAbilities.BASIC_SHOT, at, op), 4);
+		tg.GetStateManagerComponent().SetCurrentSpecialState(ESpecialStates.NONE);
+
 		// a rifle doubles the damage roll in the nearest band, 1.5x in the next, plain from 5 m on
 		System.Func<float, int> damage = d =>
 		{
@@ -383,7 +403,7 @@ public class CombatJobTests
 		Assert.InRange(damage(4f), (int)(plain * 1.5f) - 1, (int)(plain * 1.5f));
 	}
 
-	// Shots clamp to 5-95 % (aimed at least 10 %); a shaken target costs 15; a knife from behind is capped at 98 %; other abilities give 0.
+	// Shots clamp to 5-95 % (aimed at least 10 %); a shaken attacker costs 15, a shaken target nothing; a knife from behind is capped at 98 %; other abilities give 0.
 	[Fact]
 	public void CombatMathClamps()
 	{
@@ -404,6 +424,8 @@ public class CombatJobTests
 		Assert.Equal(0.1f, prob(18f, EAbilities.AIMED_SHOT), 4);
 		Assert.Equal(0.85f, prob(4f, EAbilities.BASIC_SHOT), 4);
 		tg.GetStateManagerComponent().SetShaken();
+		Assert.Equal(0.85f, prob(4f, EAbilities.BASIC_SHOT), 4);
+		at.GetStateManagerComponent().SetShaken();
 		Assert.Equal(0.7f, prob(4f, EAbilities.BASIC_SHOT), 4);
 
 		tg.transform.rotation = Quaternion.Euler(0f, 270f, 0f);	// facing the attacker

@@ -222,7 +222,7 @@ public class FlowJobTests
 		Assert.False(File.Exists(save));
 		Assert.StartsWith("1\n", CStats.GetFormatedStatValColumn(EGameStatType.LEVEL));
 		Op(2).Hit(100, C("Terrorist1").gameObject, Vector3.forward, false, EHitDamageType.SHOT);
-		Op(1).transform.position = new Vector3(14f, 0f, 12f);
+		Op(1).transform.position = new Vector3(14f, 0f, 2f);	// away from the enemies, so only Op(2) is dying
 		Program.Click(Hud + "AnchorTR/ButtonEndTurn");
 		Assert.True(FramesUntil(() => PlayerTurn(2), 240) < 240);
 		Assert.True(File.Exists(save));
@@ -241,7 +241,7 @@ public class FlowJobTests
 		Assert.False(CGUIHUD.IsMissionTextVisible());
 		Assert.False(CTransLevelData.ShouldLoadeSavedGameOnInit());
 		Assert.Equal(2, CTurnManager.GetCurrentTurn());
-		Assert.True(Vector3.Distance(new Vector3(14f, 0f, 12f), Op(1).transform.position) < 0.01f);
+		Assert.True(Vector3.Distance(new Vector3(14f, 0f, 2f), Op(1).transform.position) < 0.01f);
 		Assert.Equal(ECharStates.INCAPACITATED, Op(2).GetCurrState());
 		Assert.StartsWith("2\n", CStats.GetFormatedStatValColumn(EGameStatType.LEVEL));
 

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static World;
@@ -7,6 +9,12 @@ using static World;
 public class SaveGameTests
 {
 	static string SaveFile(string ext) { return Path.Combine(World.DataPath, "savegame." + ext); }
+
+	// each operator the enemies saw, with the enemies that saw him
+	static string VisList()
+	{
+		return string.Join(";", CCharacterManager.GetGlobalVisList(true).ConvertAll(d => d.Char.name + ":" + string.Join(",", d.CharsAwareOfIt)));
+	}
 
 	static void AssertLevelInfo()
 	{
@@ -17,7 +25,7 @@ public class SaveGameTests
 		Assert.Equal(1, lvl);
 	}
 
-	// savegame.xml (a handheld) restores characters, AI, turn, objectives, conditions and mortar spots at the level start.
+	// savegame.xml (a handheld) restores characters, AI, turn, objectives, conditions, mortar spots and who saw whom at the level start; reading it lets the file go.
 	[Fact]
 	public void XmlSaveRestoresTheLevelAtItsStart()
 	{
@@ -36,6 +44,8 @@ public class SaveGameTests
 		CGameEvents.ProcessGameEvents(EGameEvent.OBJECTIVE_COMPLETED, "Obj_ReachExit");
 		CGameEvents.ProcessGameEvents(EGameEvent.SET_CONDITION, "Cond_Saved");
 		CMortarExplosion.EnableMortarFire(true, true);
+		CCharacterManager.AddToGlobalVisList(true, C("Operator1"), 3, Vector3.zero, new List<string> { "Terrorist3" });
+		CCharacterManager.AddToGlobalVisList(true, C("Operator2"), 3, Vector3.zero, new List<string> { "Terrorist4" });
 		World.Run(2f);
 		CCameraStrategy cam = CCameraManager.GetStrategyCamera();
 		cam.SetPivotPositionDirectly(new Vector3(20f, 0f, 30f));
@@ -47,11 +57,13 @@ public class SaveGameTests
 		Assert.Equal(ECharStates.INCAPACITATED, C("Operator4").GetCharState());
 		string mortar = string.Join(",", System.Array.ConvertAll(spots, s => s.name + s.m_Active + s.m_TurnsTillExplodes + s.m_TurnsSinceActive));
 		Assert.Contains("True", mortar);
+		string seen = VisList();
 
 		CSaveGame.Save(false);
 		Assert.True(File.Exists(SaveFile("xml")));
 		Assert.False(File.Exists(SaveFile("sav")));
 		AssertLevelInfo();
+		using (new FileStream(SaveFile("xml"), FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }	// the reader let the file go
 
 		CTransLevelData.SetLoadSavedGameOnInit(true);
 		World.Load("Scene_1_1", 3f);
@@ -81,9 +93,11 @@ public class SaveGameTests
 		Assert.Equal(50f, cam.GetCameraComponent().fieldOfView);
 		spots = Object.FindObjectsOfType(typeof(CMortarExplosion)) as CMortarExplosion[];
 		Assert.Equal(mortar, string.Join(",", System.Array.ConvertAll(spots, s => s.name + s.m_Active + s.m_TurnsTillExplodes + s.m_TurnsSinceActive)));
+		Assert.Equal(System.Array.FindAll(spots, s => s.m_Active).Length, (int)typeof(CMortarExplosion).GetField("s_CurrentlyActiveCount", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
+		Assert.Equal(seen, VisList());
 	}
 
-	// On a computer the save is gzip savegame.sav in the data folder; a fresh game finds it there and loads it.
+	// On a computer the save is gzip savegame.sav in the data folder; a fresh game finds it there and loads it, letting the file go.
 	[Fact]
 	public void GzipSaveLoadsIntoAFreshGame()
 	{
@@ -104,6 +118,7 @@ public class SaveGameTests
 		AssertLevelInfo();
 		World.Start();
 		CLoadGame.Load();
+		using (new FileStream(SaveFile("sav"), FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }	// the reader let the file go
 		World.Run(1f);
 		Assert.True(Vector3.Distance(new Vector3(6f, 0f, 13f), C("Operator2").transform.position) < 0.01f);
 		Assert.False(GameObject.Find("_Gameplay/ExitZone").GetComponent<CTriggerZone>().IsActive());
