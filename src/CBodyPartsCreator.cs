@@ -111,7 +111,7 @@ public class CBodyPartsCreator : MonoBehaviour
         part.transform.localPosition = pos;
         part.transform.localEulerAngles = new Vector3(rot.x, rot.y, rot.z);
 
-        collider = part.AddComponent<CapsuleCollider>() as CapsuleCollider;
+        collider = part.AddComponent<CapsuleCollider>();
         collider.radius = radius;
         collider.height = height;
         collider.direction = axis;
@@ -134,7 +134,7 @@ public class CBodyPartsCreator : MonoBehaviour
         part.transform.parent = s_ParentGO.transform.Find(path);
         part.transform.localPosition = pos;
 
-        collider = part.AddComponent<BoxCollider>() as BoxCollider;
+        collider = part.AddComponent<BoxCollider>();
         collider.size = size;
         collider.isTrigger = true;
 
@@ -154,7 +154,7 @@ public class CBodyPartsCreator : MonoBehaviour
         part.transform.parent = s_ParentGO.transform.Find(path);
         part.transform.localPosition = pos;
 
-        collider = part.AddComponent<SphereCollider>() as SphereCollider;
+        collider = part.AddComponent<SphereCollider>();
         collider.radius = radius;
         collider.isTrigger = true;
 
@@ -164,7 +164,7 @@ public class CBodyPartsCreator : MonoBehaviour
 
     static void AddPhysLayer(GameObject go)
     {
-        CPhysicalLayers layer = go.AddComponent<CPhysicalLayers>() as CPhysicalLayers;
+        CPhysicalLayers layer = go.AddComponent<CPhysicalLayers>();
         layer.m_BodyPart = true;
     }
 
@@ -174,7 +174,7 @@ public class CBodyPartsCreator : MonoBehaviour
     /// </summary>
     static void AddScript(GameObject go, string name, int dmg_min, int dmg_max)
     {
-        CBodyPartCollider script = go.AddComponent<CBodyPartCollider>() as CBodyPartCollider;
+        CBodyPartCollider script = go.AddComponent<CBodyPartCollider>();
         script.m_BodyPartName = name;
     }
 }

@@ -173,7 +173,7 @@ public class CCharAI : MonoBehaviour
 		if (profile.GetTargetSelectionIShotAt() && target == m_LastTarget && m_LastTurnFired >= turn - 1)
 			modifier += 0.1f;
 		if (profile.GetTargetSelectionLowHP())
-			modifier += 0.5f * (1.0f - (float)target.GetCharDataComponent().GetHP() / target.GetCharDataComponent().GetMaxHP());
+			modifier += 0.5f * (1.0f - target.GetCharDataComponent().GetHP() / target.GetCharDataComponent().GetMaxHP());
 		if (profile.GetTargetSelectionShotFriend())
 		{
 			foreach (CCharacter friend in CCharacterManager.GetCharsOfType(ECharType.TERRORIST))

@@ -182,7 +182,7 @@ public class CMathHelper
 
             // The middle third runs linearly from 2/9 to 7/9, which joins both quadratic ends
             // without a gap.
-            return currfact1 + (currfact2 - currfact1) * ((float)(acttime - fasttime) / (float)(alltime - 2f * fasttime));
+            return currfact1 + (currfact2 - currfact1) * ((acttime - fasttime) / (alltime - 2f * fasttime));
         }
     }
 
