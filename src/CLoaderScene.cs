@@ -126,8 +126,6 @@ public class CLoaderScene : MonoBehaviour {
 	// static funcs
 	static public void Toggle(bool state, float time)
 	{
-		float t_Time = time;
-
 		// Hiding clears the texts and background at once, but IsVisible only turns false after the
 		// delay.
 		if(!state)
@@ -137,7 +135,7 @@ public class CLoaderScene : MonoBehaviour {
 			s_Instance.m_BcgTexture .gameObject.SetActive(false);
 		}
 
-		s_Instance.SetIsVis(t_Time, state);
+		s_Instance.SetIsVis(time, state);
 	}
 
 

@@ -232,7 +232,6 @@ public class CMathHelper
         _x = radius * Mathf.Cos(angleRadians);
         _y = radius * Mathf.Sin(angleRadians);
 
-        Vector2 pos = new Vector2(_x, _y);
-        return pos;
+        return new Vector2(_x, _y);
     }
 }
