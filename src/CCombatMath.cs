@@ -290,9 +290,7 @@ public class CCombatMath : MonoBehaviour
                 // apply only to shots, since this is the shot case.
                 if (attackingThroughSmoke)
                 {
-                    // This subtracts a literal 0.5, while the log line below prints
-                    // c_AttackingThroughSmokeAdjust. Keep the two equal.
-                    chanceToHit -= 0.5f;
+                    chanceToHit -= c_AttackingThroughSmokeAdjust;
                     advancedString = advancedString + ", smoke recourse (" + ((c_AttackingThroughSmokeAdjust)*100.0f).ToString() + ")";
                 }
 

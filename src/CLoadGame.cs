@@ -104,9 +104,9 @@ public class CLoadGame : MonoBehaviour {
 		int t_TurnsBeforeDeath = -1;
 
 		//char inventory
-		string[] t_InvItemName = new string[ 5 ];
+		string[] t_InvItemName = new string[ CCharInventory.c_SlotsCount ];
 
-		int[] t_InvItemCount = new int[ 5 ];
+		int[] t_InvItemCount = new int[ CCharInventory.c_SlotsCount ];
 
 		// states
 		string t_StateName = string.Empty;
@@ -760,7 +760,7 @@ public class CLoadGame : MonoBehaviour {
 							// ! CCharInventory
 							CCharInventory t_CharInv = t_LoadedCharGameObj.GetComponent<CCharInventory>();
 							
-							for(int i=0; i<5; i++)
+							for(int i=0; i<CCharInventory.c_SlotsCount; i++)
 							{
 								// Slots with count 0 or less stay empty, so an item name saved
 								// with no count is dropped.
@@ -854,7 +854,7 @@ public class CLoadGame : MonoBehaviour {
 							t_CharHasSpawned = false;
 
 							// Inventory
-							for(int i=0; i<5; i++)
+							for(int i=0; i<CCharInventory.c_SlotsCount; i++)
 							{
 								t_InvItemName[i] = string.Empty;
 								t_InvItemCount[i] = 0;
