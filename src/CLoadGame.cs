@@ -39,8 +39,8 @@ public class CLoadGame : MonoBehaviour {
 			// Outside the editor on computer builds the save is a gzip-wrapped .sav; every other
 			// case reads plain .xml. Save and load must agree on this split or the file will not
 			// be found.
-			FileStream outFile = new FileStream(Application.persistentDataPath + "/" + save_name + ".sav", FileMode.Open);
-			GZipStream zipped = new GZipStream(outFile, CompressionMode.Decompress);
+			FileStream inFile = new FileStream(Application.persistentDataPath + "/" + save_name + ".sav", FileMode.Open);
+			GZipStream zipped = new GZipStream(inFile, CompressionMode.Decompress);
 			l_XmlReader = XmlReader.Create(zipped, new XmlReaderSettings { CloseInput = true });
 		}else
 		{
@@ -953,8 +953,8 @@ public class CLoadGame : MonoBehaviour {
 		// read the saved game
 		if(CTools.PlayedOnComputer() && !Application.isEditor)
 		{
-			FileStream outFile = new FileStream(Application.persistentDataPath + "/" + saveGameName + ".sav", FileMode.Open);
-			GZipStream zipped = new GZipStream(outFile, CompressionMode.Decompress);
+			FileStream inFile = new FileStream(Application.persistentDataPath + "/" + saveGameName + ".sav", FileMode.Open);
+			GZipStream zipped = new GZipStream(inFile, CompressionMode.Decompress);
 			l_XmlReader = XmlReader.Create(zipped, new XmlReaderSettings { CloseInput = true });
 		}else
 		{
@@ -1004,8 +1004,8 @@ public class CLoadGame : MonoBehaviour {
 		// read the saved game
 		if(CTools.PlayedOnComputer() && !Application.isEditor)
 		{
-			FileStream outFile = new FileStream(Application.persistentDataPath + "/" + saveGameName + ".sav", FileMode.Open);
-			GZipStream zipped = new GZipStream(outFile, CompressionMode.Decompress);
+			FileStream inFile = new FileStream(Application.persistentDataPath + "/" + saveGameName + ".sav", FileMode.Open);
+			GZipStream zipped = new GZipStream(inFile, CompressionMode.Decompress);
 			l_XmlReader = XmlReader.Create(zipped, new XmlReaderSettings { CloseInput = true });
 		}else
 		{
