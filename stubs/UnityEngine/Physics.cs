@@ -25,13 +25,13 @@ namespace UnityEngine
 
 		public static Vector3 gravity { get { return s_Gravity; } set { s_Gravity = value; } }
 
-		/// The enabled colliders of active objects, in creation order.
 		internal static void ResetState()
 		{
 			s_Triggers.Clear();
 			s_Contacts.Clear();
 		}
 
+		/// The enabled colliders of active objects, in creation order.
 		static List<Collider> LiveColliders()
 		{
 			List<Collider> list = new List<Collider>();
